@@ -1,0 +1,7 @@
+namespace wFirmaClient.Dto
+{
+    public class ContractorWrapper
+    {
+        public Contractor contractor { get; set; }
+    }
+}

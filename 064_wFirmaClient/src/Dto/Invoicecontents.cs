@@ -1,0 +1,7 @@
+namespace wFirmaClient.Dto
+{
+    public class Invoicecontents
+    {
+        public Invoicecontent invoicecontent { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace wFirmaClient.Dto
+{
+    public class Invoices
+    {
+        public Invoice invoice { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace wFirmaClient.Responses
+{
+    public class Invoices
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace wFirmaClient.Responses
+{
+    public class Responce
+    {
+        public Status status { get; set; }
+    }
+
+
+}

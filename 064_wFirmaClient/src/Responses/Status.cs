@@ -1,0 +1,8 @@
+namespace wFirmaClient.Responses
+{
+    public class Status
+    {
+        public string code { get; set; }   
+    }
+
+}

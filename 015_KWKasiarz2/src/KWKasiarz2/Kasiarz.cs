@@ -77,7 +77,7 @@ namespace KWKasiarz2
             }
             try
             {
-                Assembly dllToLoad = Assembly.LoadFrom(Settings.Option.Model);
+                Assembly dllToLoad = Assembly.LoadFrom(System.IO.Path.Combine(Application.StartupPath, Settings.Option.Model));
                 foreach (var single in dllToLoad.GetExportedTypes())
                 {
                     // The interface is matched by name, so a same-named interface from another

@@ -36,7 +36,7 @@ namespace KWKasiarz2
             }
             // The file sits in the program's startup folder, not a per-user folder, so every user
             // of this machine shares it.
-            IniFile ini = new IniFile(Application.StartupPath + @"\" + "KWKasiarz2" + ext + ".ini");
+            IniFile ini = new IniFile(System.IO.Path.Combine(Application.StartupPath, "KWKasiarz2" + ext + ".ini"));
 
             // Each read passes the current field as its default, so a key missing from the file
             // keeps the value already in memory, the field initialisers on a fresh object.
@@ -79,7 +79,7 @@ namespace KWKasiarz2
             {
                 ext = _nrWieleKas.ToString();
             }
-            IniFile ini = new IniFile(Application.StartupPath + @"\" + "KWKasiarz2" + ext + ".ini");
+            IniFile ini = new IniFile(System.IO.Path.Combine(Application.StartupPath, "KWKasiarz2" + ext + ".ini"));
 
             // PortName, BaudRate and DataBits go through WriteValue overloads for their own types,
             // while enums and bools are written as their ToString text, the same form Read parses

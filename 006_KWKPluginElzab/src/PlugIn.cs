@@ -234,6 +234,7 @@ namespace KWKPluginElzab
                     int* paragon = &nrparagonu;
                     CElzab.ReceiptNumber(paragon);
                 }
+                nrParagonu = nrparagonu;
 
                 return true;
             }
@@ -297,7 +298,14 @@ namespace KWKPluginElzab
         }
         public bool TransactionLineRabat(char vat, string name, decimal total, KWKasiarzPlugin.TypRabatu typ, decimal discount)
         {
-            return true;
+            // A discount off the sales of one tax rate: a percentage of total, or an amount
+            // (sent as 1.00 x the amount in hundredths). Rates map as in TransactionLine.
+            decimal kwota = typ == KWKasiarzPlugin.TypRabatu.RabatProcentowy ? Math.Round(total * discount / 100, 2) : Math.Abs(discount);
+            int val = (vat >= 'A' && vat <= 'F') ? vat - 'A' + 1 : 0x06;
+            if (name.Length > 28) { name = name.Remove(28); }
+            int ret = CElzab.pReceiptItemEx(0x02, name, val, 0, 100, 0x02, "", Convert.ToInt32(kwota * 100));
+            Blad(ret);
+            return ret == 0;
         }
         public bool TransactionExtraLine(byte typ, string opis)
         {
@@ -423,19 +431,21 @@ namespace KWKPluginElzab
         }
 		#endregion
 		#region Transakcje fakturowe
+		// The driver functions used here have no invoice header, so an invoice goes through the
+		// receipt calls: its lines and payments are printed, the buyer's data is not.
 		public bool TransactionStartF(string numer, string odbiorca1, string odbiorca2, string odbiorca3, string nip, DateTime termPlatnosci, string formaPlatnosci)
-		{ return false; }
+		{ return TransactionStart(numer); }
 
 		public bool TransactionLineF(byte line, string name, double quantity, string unit, char vat, decimal price, decimal gross, KWKasiarzPlugin.TypRabatu typ, decimal discount)
-		{ return false; }
+		{ return TransactionLine(line, name, quantity, unit, vat, price, gross, typ, discount); }
 
 		public bool TransactionEndF(decimal total)
-		{ return false; }
+		{ return TransactionEnd(total, total, "", "", ""); }
 		
         public bool TransactionEndF(decimal[] kwota, KWKasiarzPlugin.TypPlatnosci[] platnosc, string[] opisPlatnosci,
              decimal total, KWKasiarzPlugin.TypRabatu typ, decimal discount, string line1, string line2, string line3,
              string zaplacono, string nazwa_kupującego, string nazwa_sprzedającego)
-        { return false; }
+        { return TransactionEnd(kwota, platnosc, opisPlatnosci, total, typ, discount, line1, line2, line3); }
 
 		#endregion
 

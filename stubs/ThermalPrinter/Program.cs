@@ -121,7 +121,7 @@ class Program
                     break;
                 case "#s":
                     if (ps.Length > 0 && ps[0] == "1") { data = "1;7/" + string.Join("/", Rates) + "/"; sum = true; }
-                    else data = Now.ToString("yy;MM;dd") + "/" + reportNo + "/" + invoiceNo + "/" + Money(daily.Sum()) + "/" + receiptNo + "/";
+                    else data = Now.ToString("yy;MM;dd") + "/" + reportNo + "/" + invoiceNo + "/" + Money(daily.Sum()) + "/" + dailyReceipts + "/" + receiptNo + "/";
                     break;
                 case "#u": data = "STAND-IN PRINTER"; sum = true; break;
                 case "$h": err = Start(ps, text); break;
@@ -179,7 +179,7 @@ class Program
         decimal qty = Amount(q.Substring(0, d));
         string[] v = t[2].Split('/');
         int rate = v[0][0] - 'A';
-        if (rate < 0 || rate > 6) return 17;
+        if (rate < 0 || rate > 6) return 18;
         decimal price = Amount(v[1]), gross = Amount(v[2]);
         if (Math.Abs(Math.Round(qty * price, 2) - gross) > 0.01m) return 20;
         decimal value = gross, discount = 0;

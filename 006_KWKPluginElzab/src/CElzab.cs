@@ -30,7 +30,7 @@ namespace KWKPluginElzab
         [DllImport(Driver)] public static extern int OpenDrawer(int drawer);
 
         /// <summary>
-        /// The clock as "yy.MM.dd;HH:mm:ss"; the buffer is grown to hold it whatever the caller
+        /// The clock as "yy.MM.dd;HH:mm:ss;w"; the buffer is grown to hold it whatever the caller
         /// seeded it with.
         /// </summary>
         public static int pReadClock(StringBuilder text)

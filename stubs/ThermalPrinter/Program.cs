@@ -259,7 +259,8 @@ class Program
             for (int i = 4; i < a.Length - 2; i++)
             {
                 paid += Amount(a[i]);
-                lines.Add((t.Length > i ? t[i - 1].Trim() : "") + " forma " + (i - 3) + " " + Money(Amount(a[i])));
+                string name = t.Length > i ? t[i - 1].Trim() : "";
+                lines.Add((name == "" ? "Inna forma" : name) + " " + Money(Amount(a[i])));
             }
         }
         if (paid > total) lines.Add("Reszta " + Money(paid - total));

@@ -31,9 +31,14 @@ static time_t now(void) { return time(NULL) + clock_offset; }
 
 int CommunicationInit(int port, int baud, int timeout)
 {
-    char line[256];
+    char line[256], name[512];
     FILE *f;
-    snprintf(path, sizeof path, "elzabdr_COM%d.txt", port);
+    snprintf(name, sizeof name, "elzabdr_COM%d.txt", port);
+    if (strcmp(name, path) != 0) {  /* another port is another printer, with its own counters */
+        strcpy(path, name);
+        report_no = in_receipt = 0;
+        memset(daily, 0, sizeof daily);
+    }
     receipt_no = 0;
     f = fopen(path, "r");
     if (f) {
@@ -58,12 +63,12 @@ int ReadVAT(int *count, int *a, int *b, int *c, int *d, int *e, int *f, int *g)
     return 0;
 }
 
-/* "yy.MM.dd;HH:mm:ss" */
+/* "yy.MM.dd;HH:mm:ss;w", w the day of the week (0 Sunday) */
 int pReadClock(char *text)
 {
     time_t t = now();
     if (!opened) return 1;
-    strftime(text, 18, "%y.%m.%d;%H:%M:%S", localtime(&t));
+    strftime(text, 20, "%y.%m.%d;%H:%M:%S;%w", localtime(&t));
     return 0;
 }
 

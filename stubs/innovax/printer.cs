@@ -27,8 +27,15 @@ namespace innovax
         public string ComPort { get; set; }
         public string BaudRate { get; set; }
 
+        // Another port is another printer, with its own counters.
         public bool OpenPort(bool wait)
         {
+            if (file != ComPort)
+            {
+                receiptNo = invoiceNo = reportNo = 0;
+                Array.Clear(daily, 0, 7);
+                inTransaction = false;
+            }
             file = ComPort;
             open = !string.IsNullOrEmpty(file);
             if (open && File.Exists(file))
@@ -86,8 +93,15 @@ namespace innovax
             return Item(name, unit, quantity, ptu, price, 0, 0);
         }
 
-        public void TRpayIn(int form, double amount, string name) { payments.Add("Gotowka " + Money((decimal)amount)); paid += (decimal)amount; }
-        public void TRpfn(int mode, int form, int count, double amount, string name) { payments.Add((name.Trim() == "" ? "Karta" : name.Trim()) + " " + Money((decimal)amount)); paid += (decimal)amount; }
+        public void TRpayIn(int form, double amount, string name) { Pay("Gotowka", amount); }
+        public void TRpfn(int mode, int form, int count, double amount, string name) { Pay(name.Trim() == "" ? "Karta" : name.Trim(), amount); }
+
+        void Pay(string name, double amount)
+        {
+            if (amount == 0) return;
+            payments.Add(name + " " + Money((decimal)amount));
+            paid += (decimal)amount;
+        }
         public void TRrest(int form, double amount, string name) { change = (decimal)amount; }
         // kind 3 is an amount, 1 a percentage off the whole receipt.
         public void TRpx(int kind, double value, string name) { discountKind = kind; discount = (decimal)value; }

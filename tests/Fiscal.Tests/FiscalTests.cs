@@ -103,3 +103,213 @@ namespace Fiscal.Tests
         }
     }
 }
+
+namespace Fiscal.Tests
+{
+    public class ThermalTests
+    {
+        const string Model = "KWKPluginThermal.dll";
+
+        static void Sale(Kasiarz k)
+        {
+            k.AddTransactionLine("Ser", 1.2345, "kg", 'A', 3.10m, 3.83m, 0, 0);
+            k.AddTransactionLine("Śniadanie", 1, "szt", 'B', 30.00m, 30.00m, 0, 0);
+        }
+
+        [Fact]
+        public void ReceiptRoundsQuantityAndTakesTwoPayments()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                Assert.True(k.TransactionEnd(25m, 8.83m, 0, 0, 0, false, 3, ""), k.ErrorString);
+                Assert.Contains("Ser 1.235 kg x 3.10 = 3.83 A\nŚniadanie 1.000 szt x 30.00 = 30.00 B\n", d.Text);
+                Assert.Contains("SUMA PLN 33.83\nGotowka 25.00\nInna forma 8.83\nKONIEC PARAGONU\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void ReceiptWithADiscountIsCancelled()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                k.AddTransactionLine("Rabat", 1, "", ' ', -3.83m, -3.83m, 0, 0);
+                Assert.False(k.TransactionEnd(30m, 0, 0, 0, 0, false, 3, ""));
+                Assert.Equal("PARAGON ANULOWANY\n\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void InvoiceIsRefused()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                Assert.False(k.TransactionEndF("FV 8/2026", "Hotel", "", "", "5260001246", DateTime.Today, false, 33.83m, 0, 0, false, 3));
+                Assert.Equal("", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DrawerOpensWithTheReceipt()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model, false);
+                Sale(k);
+                Assert.True(k.TransactionEnd(33.83m, 0, 0, 0, 0, true, 3, ""), k.ErrorString);
+                Assert.StartsWith("SZUFLADA OTWARTA\nSZUFLADA OTWARTA\nPARAGON FISKALNY nr 1\n", d.Text);
+                Assert.Contains("SUMA PLN 33.83\nGotowka 33.83\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DailyReportSumsTheDay()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model, false);
+                Sale(k);
+                Assert.True(k.TransactionEnd(33.83m, 0, 0, 0, 0, false, 3, ""), k.ErrorString);
+                Assert.True(k.DaportDobowy(true));
+                Assert.Contains("RAPORT DOBOWY nr 1\n", d.Text);
+                Assert.Contains("SPRZEDAZ A 23.00 3.83\nSPRZEDAZ B 8.00 30.00\nLICZBA PARAGONOW 1\nSUMA 33.83\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void TestModePrintsNothing()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                k.Settings.Option.TrybTestowy = true;
+                Sale(k);
+                Assert.True(k.TransactionEnd(33.83m, 0, 0, 0, 0, false, 3, ""));
+                Assert.Equal("", d.Text);
+            }
+        }
+    }
+}
+
+namespace Fiscal.Tests
+{
+    public class InnovaActiveXTests
+    {
+        const string Model = "JaldeDex.dll";
+
+        static void Sale(Kasiarz k)
+        {
+            k.AddTransactionLine("Kawa", 2, "szt", 'A', 5.00m, 10.00m, 0, 0);
+            k.AddTransactionLine("Nocleg", 1, "doba", 'B', 180.00m, 180.00m, 0, 0);
+        }
+
+        [Fact]
+        public void ReceiptTakesCashAndCardAndGivesChange()
+        {
+            using (Device d = new Device("innovax"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                Assert.True(k.TransactionEnd(50m, 150m, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.Contains("Kawa 2 x 5.00 = 10.00 A\nNocleg 1 x 180.00 = 180.00 B\n", d.Text);
+                Assert.Contains("SUMA PLN 190.00\nGotowka 50.00\nKarta 150.00\nReszta 10.00\nKONIEC PARAGONU\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DrawerOpensWithTheReceipt()
+        {
+            using (Device d = new Device("innovax"))
+            {
+                Kasiarz k = d.Kasiarz(Model, false);
+                Sale(k);
+                Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, true, 2, ""), k.ErrorString);
+                Assert.StartsWith("SZUFLADA OTWARTA\nSZUFLADA OTWARTA\nPARAGON FISKALNY nr 1\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DailyReportSumsTheDay()
+        {
+            using (Device d = new Device("innovax"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.True(k.DaportDobowy(true));
+                Assert.Contains("RAPORT DOBOWY nr 1\n" + DateTime.Today.ToString("yyyy-MM-dd") + "\nSPRZEDAZ A 23.00 10.00\nSPRZEDAZ B 8.00 180.00\nSUMA 190.00\n", d.Text);
+            }
+        }
+    }
+
+    public class ElzabTests
+    {
+        const string Model = "KWKPluginElzab.dll";
+
+        static void Sale(Kasiarz k)
+        {
+            k.AddTransactionLine("Kawa", 2, "szt", 'A', 5.00m, 10.00m, 0, 0);
+            k.AddTransactionLine("Nocleg", 1, "doba", 'B', 180.00m, 180.00m, 0, 0);
+        }
+
+        [Fact]
+        public void ReceiptWithDiscountTakesCardAndCashOnThePortsNumber()
+        {
+            using (Device d = new Device("elzab"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                k.AddTransactionLine("Rabat", 1, "", ' ', -20.00m, -20.00m, 0, 0);
+                Assert.True(k.TransactionEnd(50m, 150m, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.Contains("PARAGON FISKALNY nr 1\n", d.Text);
+                Assert.Contains("Kawa 2.00 szt x 5.00 = 10.00 A\nNocleg 1.00 doba x 180.00 = 180.00 B\nRabat A -9.99\nRabat B -10.01\n", d.Text);
+                Assert.Contains("SUMA PLN 170.00\nKarta 150.00\nGotówka 50.00\nReszta 30.00\nKONIEC PARAGONU\n", d.Text);
+                Assert.Equal(1, k.NrParagonu);
+            }
+        }
+
+        [Fact]
+        public void InvoicePrintsThroughTheReceiptCalls()
+        {
+            using (Device d = new Device("elzab"))
+            {
+                Kasiarz k = d.Kasiarz(Model, false);
+                Sale(k);
+                Assert.True(k.TransactionEndF("FV 9/2026", "Hotel", "", "", "5260001246", DateTime.Today, false, 190m, 0, 0, false, 2), k.ErrorString);
+                Assert.Contains("SUMA PLN 190.00\nGotówka 190.00\nKONIEC PARAGONU\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DrawerOpensWithTheReceipt()
+        {
+            using (Device d = new Device("elzab"))
+            {
+                Kasiarz k = d.Kasiarz(Model, false);
+                Sale(k);
+                Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, true, 2, ""), k.ErrorString);
+                Assert.StartsWith("SZUFLADA OTWARTA\nSZUFLADA OTWARTA\nPARAGON FISKALNY nr 1\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DailyReportCoversTheDay()
+        {
+            using (Device d = new Device("elzab"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
+                Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.True(k.DaportDobowy(true));
+                string day = DateTime.Today.ToString("yyyy-MM-dd");
+                Assert.Contains("RAPORT OKRESOWY " + day + " - " + day + "\n", d.Text);
+                Assert.Contains("SPRZEDAZ A 10.00\nSPRZEDAZ B 180.00\nSUMA 190.00\n", d.Text);
+            }
+        }
+    }
+}

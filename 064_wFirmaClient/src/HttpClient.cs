@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -47,7 +48,7 @@ namespace wFirmaClient
             }
 
             Console.WriteLine(responce);
-            message = Regex.Match(responce, @"\""message\"":(.*)\"",").Groups[1].Value;
+            message = Regex.Match(responce, @"\""message\"":\""(.*)\"",").Groups[1].Value;
             message = Regex.Unescape(message);
 
             return false;
@@ -70,7 +71,7 @@ namespace wFirmaClient
                 using (WebClient wc = new WebClient())
                 {
                     wc.Headers.Add("User-Agent", "Mozilla/5.0 (Windows NT 10.0; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/47.0.2526.106 Safari/537.36");
-                    var date = wc.DownloadString("http://www.timeapi.org/utc/now");
+                    var date = wc.DownloadString(ConfigurationManager.AppSettings["TimeUrl"] ?? "http://www.timeapi.org/utc/now");
                     return DateTime.Parse(date);
                 }
             }

@@ -72,6 +72,7 @@ namespace wFirmaClient
             invoice.AddContent(content1);
             var addInvoiceRequest = new Requests.AddInvoiceRequest();
             addInvoiceRequest.AddInvoice(invoice);
+            w.AddInvoice(addInvoiceRequest);
 
             var serie = w.GetSeries();
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using Newtonsoft.Json.Linq;
 using wFirmaClient.Dto;
 using wFirmaClient.Requests;
@@ -15,7 +16,7 @@ namespace wFirmaClient.Api
 
         public string Host
         {
-            get { return "https://api2.wfirma.pl/"; }
+            get { return ConfigurationManager.AppSettings["wFirmaHost"] ?? "https://api2.wfirma.pl/"; }
         }
 
         public bool IsTrialExpired
@@ -103,7 +104,7 @@ namespace wFirmaClient.Api
 
         public bool DeleteGoods(AddGoodsRequest parameters)
         {
-            var action = "goods/delete delete?inputFormat=json";
+            var action = "goods/delete?inputFormat=json";
             var payload = parameters.ToJson();
             var result = client.Post(Host + action, payload);
 

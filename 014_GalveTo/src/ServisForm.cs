@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
 using System.IO;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Net.Mail;
 
@@ -231,7 +232,7 @@ namespace GalveTo
             // to 0 ends the loop. With v0_25 and v0_14 present, only v0_25 is sent.
             for (int i = 30 ; i > 11 ; i--)
             {
-                string plik = String.Format("backup\\v0_{0}.sdf", i);
+                string plik = Path.Combine("backup", String.Format("v0_{0}.sdf", i));
                 if (File.Exists(plik))
                 {
                     zips.Add(plik);
@@ -272,7 +273,7 @@ namespace GalveTo
                     from = email.ToString();
                 string temat = Msg02.Text;
                 Update();
-                if (mail.SendMail(from, "programy@vendor.example", temat, logsInfo, Kmail.SMTP.Mailer.MailFormat.Text, "send@vendor.example", "SMTP_PASSWORD", "vendor.example", 587))
+                if (mail.SendMail(from, "programy@vendor.example", temat, logsInfo, Kmail.SMTP.Mailer.MailFormat.Text, "send@vendor.example", "SMTP_PASSWORD", ConfigurationManager.AppSettings["SmtpHost"] ?? "vendor.example", int.Parse(ConfigurationManager.AppSettings["SmtpPort"] ?? "587")))
                 {
                     pictureBox1.Visible = true;
                     wysylanieLabel.Visible = true;

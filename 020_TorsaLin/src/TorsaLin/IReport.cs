@@ -13,7 +13,14 @@ namespace TorsaLin
         Day,
         Week,
         Month,
-        AnyPeriod
+        AnyPeriod,
+        EveryDay,
+        ManualGenerate,
+        DATE_INTERVAL_AND_HOTELS,
+        BackgroundGenerating,
+        Menu,
+        AfterPrint,
+        Since1993toNow
     }
     public interface IReport
     {

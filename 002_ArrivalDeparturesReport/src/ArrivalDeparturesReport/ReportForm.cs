@@ -1,0 +1,25 @@
+using System;
+using System.Windows.Forms;
+using FastReport;
+
+namespace ArrivalDeparturesReport
+{
+    /// <summary>
+    /// Preview window of a report returned by DataLayer.Generate.
+    /// </summary>
+    public class ReportForm : Form
+    {
+        private Report report;
+        private FastReport.Preview.PreviewControl previewControl1 = new FastReport.Preview.PreviewControl { Dock = DockStyle.Fill };
+
+        public ReportForm(Report report)
+        {
+            this.report = report;
+            Text = ArrivalDeparturesReport.T("ArrivalDeparturesReport");
+            WindowState = FormWindowState.Maximized;
+            Controls.Add(previewControl1);
+            report.Preview = previewControl1;
+            Load += (o, e) => { if (report.Prepare()) report.ShowPrepared(); };
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CKWSQL;
+using TorsaLin;
+
+namespace Start
+{
+    /// <summary>
+    /// Stands in for the hotel program's main window: connects to the database, then either opens
+    /// the main window (no arguments) or runs one of the hosts' own calls typed on the command line.
+    /// </summary>
+    static class Program
+    {
+        [STAThread]
+        static int Main(string[] args)
+        {
+            // The reports look for their templates under reports\ relative to the working folder.
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            var settings = ConfigurationManager.AppSettings;
+            CAbstractDataBase context = new CMySQL();
+            context.Connect(settings["host"], settings["user"], settings["password"], settings["database"], false);
+            CDaneObiektu.DataBase = context;
+            CCountries.DataBase = context;
+
+            var parameters = new List<KeyValuePair<string, object>>
+            {
+                new KeyValuePair<string, object>("hotel_id", int.Parse(settings["hotel_id"])),
+                new KeyValuePair<string, object>("user_id", int.Parse(settings["user_id"])),
+                new KeyValuePair<string, object>("langPath", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "reports") + Path.DirectorySeparatorChar)
+            };
+
+            if (args.Length == 0)
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Application.Run(new MainForm(context, parameters));
+                return 0;
+            }
+            switch (args[0])
+            {
+                case "report":
+                    return Report(context, parameters, args);
+                default:
+                    Console.Error.WriteLine("usage: Start.exe [report \"<Name>\" <from> <to> [hotel_id]]");
+                    return 2;
+            }
+        }
+
+        /// <summary>
+        /// Runs a report's non-interactive Generate and prints the prepared report as text.
+        /// </summary>
+        static int Report(CAbstractDataBase context, List<KeyValuePair<string, object>> parameters, string[] args)
+        {
+            IReport report = new ReportManager(context, parameters).GetReports().FirstOrDefault(r => r.Name == args[1]);
+            if (report == null)
+            {
+                Console.Error.WriteLine("No report named " + args[1]);
+                return 1;
+            }
+            report.Parameters = parameters;
+            int hotel_id = args.Length > 4 ? int.Parse(args[4]) : (int)parameters.First(p => p.Key == "hotel_id").Value;
+            FastReport.Report prepared = report.Generate(context, DateTime.Parse(args[2], CultureInfo.InvariantCulture), DateTime.Parse(args[3], CultureInfo.InvariantCulture), parameters, hotel_id);
+            if (prepared == null)
+            {
+                Console.Error.WriteLine(report.Name + " returns no report for a period");
+                return 1;
+            }
+            prepared.Prepare();
+            using (Stream stdout = Console.OpenStandardOutput())
+                new FastReport.Export.Text.TextExport().Export(prepared, stdout);
+            return 0;
+        }
+    }
+}

@@ -192,6 +192,7 @@ namespace FastReport.Preview
         internal void ShowText(string prepared)
         {
             text.Text = (prepared ?? "").Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+            text.Select(0, 0);
         }
 
         public void RefreshReport()

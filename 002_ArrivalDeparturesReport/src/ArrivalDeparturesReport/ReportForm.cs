@@ -16,6 +16,7 @@ namespace ArrivalDeparturesReport
         {
             this.report = report;
             Text = ArrivalDeparturesReport.T("ArrivalDeparturesReport");
+            Size = new System.Drawing.Size(900, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             report.Preview = previewControl1;

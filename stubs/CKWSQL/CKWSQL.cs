@@ -40,7 +40,8 @@ namespace CKWSQL
         {
             var builder = new MySqlConnectionStringBuilder
             {
-                Server = host == "localhost" ? Server : host,
+                // SQL Server Compact (CMsCeSQL) is handed no host: the database is on this machine.
+                Server = host == "localhost" || host == "" ? Server : host,
                 Port = Port,
                 UserID = user,
                 Password = password,
@@ -51,9 +52,21 @@ namespace CKWSQL
                 Pooling = pooling
             };
             Disconnect();
-            connection = new MySqlConnection(builder.ConnectionString);
+            connectionString = builder.ConnectionString;
+            connection = new MySqlConnection(connectionString);
             connection.Open();
             DataBase = database;
+            return true;
+        }
+
+        private string connectionString;
+
+        /// <summary>Opens again the database of the last Connect.</summary>
+        public bool Connect()
+        {
+            Disconnect();
+            connection = new MySqlConnection(connectionString);
+            connection.Open();
             return true;
         }
 

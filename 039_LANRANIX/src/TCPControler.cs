@@ -17,7 +17,7 @@ namespace LANRANIX{
 	public class TCPControler : ILanranix ,ITerminal{
 
 
-		public static Settings settings = new Settings ();
+		public static Settings settings = USBControler.settings;
 		public static string Terminal_id = "";
 		private string recived = "";
 		public TcpClient client;

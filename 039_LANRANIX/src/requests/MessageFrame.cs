@@ -16,7 +16,7 @@ namespace LANRANIX.requests {
     protected MessageFrame() {
     }
 
-    public string GetMessage(bool? withETX = true) {
+    public string GetMessage(bool? logging = true) {
       string message = this.sep + this.message_id + this.sep;
 
       foreach (string parameter in this.parameters) {
@@ -24,7 +24,7 @@ namespace LANRANIX.requests {
       }
 
       // A null argument throws here, since .Value is read without a check.
-      if (withETX.Value) {
+      if (logging.Value) {
 
         message += this.etx;
         // Runs after ETX is appended but before STX is prepended, so LRC covers the body and ETX

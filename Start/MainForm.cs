@@ -20,6 +20,7 @@ namespace Start
             foreach (ToolStripMenuItem item in new ReportManager(context, parameters).BuildMenuItems())
                 reports.DropDownItems.Add(item);
             menu.Items.Add(reports);
+            menu.Items.Add(Fiscal.Menu());
             MainMenuStrip = menu;
             Controls.Add(menu);
         }

@@ -45,8 +45,18 @@ namespace Start
             {
                 case "report":
                     return Report(context, parameters, args);
+                case "receipt":
+                    int at = Array.IndexOf(args, "--cash");
+                    string[] items = args.Skip(1).Take((at < 0 ? args.Length : at) - 1).ToArray();
+                    string result = Fiscal.Receipt(items, at < 0 ? (decimal?)null : decimal.Parse(args[at + 1], CultureInfo.InvariantCulture));
+                    Console.WriteLine(result);
+                    return result.StartsWith("Receipt") ? 0 : 1;
+                case "dailyreport":
+                    string report = Fiscal.DailyReport();
+                    Console.WriteLine(report);
+                    return report == "Daily report printed" ? 0 : 1;
                 default:
-                    Console.Error.WriteLine("usage: Start.exe [report \"<Name>\" <from> <to> [hotel_id]]");
+                    Console.Error.WriteLine("usage: Start.exe [report \"<Name>\" <from> <to> [hotel_id] | receipt \"<name;qty;unit;vat;price>\"... [--cash N] | dailyreport]");
                     return 2;
             }
         }

@@ -313,3 +313,23 @@ namespace Fiscal.Tests
         }
     }
 }
+
+namespace Fiscal.Tests
+{
+    public class BrokerTests
+    {
+        [Fact]
+        public void ModelWithoutAPlugInLeavesThePrinterUnconfigured()
+        {
+            using (Device d = new Device("innovax"))
+            {
+                Kasiarz k = d.Kasiarz("KWKasiarz2.dll");
+                k.AddTransactionLine("Kawa", 1, "szt", 'A', 5.00m, 5.00m, 0, 0);
+                Assert.False(k.TransactionEnd(5m, 0, 0, 0, 0, false, 2, ""));
+                Assert.Null(k.Drukarka);
+                Assert.Equal(-1, k.ErrorInt);
+                Assert.Equal("Druk. fisk. nie skonfigurowana", k.ErrorString);
+            }
+        }
+    }
+}

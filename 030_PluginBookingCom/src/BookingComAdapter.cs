@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelveNia.IxvaTo.PluginApiInterface;
+using KajWare.IxvaTo.PluginApiInterface;
 using PluginBookingCom.XmlBookingComRateplan;
 
 namespace PluginBookingCom

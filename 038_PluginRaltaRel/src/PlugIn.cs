@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
-using VelveNia.IxvaTo;
-using VelveNia.IxvaTo.PluginApiInterface;
+using KajWare.IxvaTo;
+using KajWare.IxvaTo.PluginApiInterface;
 using System.Xml;
 using System.IO;
 using System.Data;

@@ -839,7 +839,7 @@ display_all='true' />
     <prices>
         <price value='{5}' date_from='{2}' date_to='{3}'> </price>
     </prices>
-</product>", rateplan, rateplan.available.Value, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price.Value.ToString("F2").Replace(",", "."));
+</product>", rateplan.roomType, rateplan.available.Value, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price.Value.ToString("F2").Replace(",", "."));
                 }
                 else if (rateplan.price != null && rateplan.available == null)
                 {
@@ -848,7 +848,7 @@ display_all='true' />
     <prices>
         <price value='{5}' date_from='{2}' date_to='{3}'> </price>
     </prices>
-</product>", rateplan, rateplan.available, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price.Value.ToString("F2").Replace(",", "."));
+</product>", rateplan.roomType, rateplan.available, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price.Value.ToString("F2").Replace(",", "."));
                 }
                 else if (rateplan.price == null && rateplan.available != null)
                 {
@@ -856,7 +856,7 @@ display_all='true' />
     <inventory>
         <availability qty='{1}' date_from='{2}' date_to='{3}'></availability>
     </inventory>
-</product>", rateplan, rateplan.available.Value, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price);
+</product>", rateplan.roomType, rateplan.available.Value, rateplan.dtFrom.ToString("yyyy-MM-dd"), rateplan.dtTill.ToString("yyyy-MM-dd"), _hotelID, rateplan.price);
                 }
 
                 s += xmlbody + "\r\n";

@@ -689,7 +689,7 @@ display_all='true' />
                     {
                         if (item.Attributes["name"].Value != "Taxe de séjour")
                         {
-                            if (item.Attributes["name"].Value != "Petit déjeuner")//optiony
+                            if (item.Attributes["name"].Value == "Petit déjeuner")//optiony
                                 drRoom["MealType"] = "Breakfast";
 
                             roomPrice += decimal.Parse(item.Attributes["total_price"].Value, ci);

@@ -9,10 +9,12 @@ namespace ChannelService
     /// <summary>
     /// Every request carries userToken (userID, password). Connect answers &lt;userToken&gt;True|False,
     /// SetAllotment and SetPrice store the range and answer True, GetOrders answers &lt;Orders&gt; with
-    /// the bookings put in (each an &lt;Order&gt; in the host's order layout).
+    /// the order layout's schema and the bookings put in (each an &lt;Order&gt; in that layout).
     /// </summary>
     public class AgroBookingHandler : IChannelHandler
     {
+        static readonly XElement schema = XElement.Load(typeof(AgroBookingHandler).Assembly.GetManifestResourceStream("AgroBookingOrders.xsd"));
+
         public string Name { get { return "agrobooking"; } }
 
         public string Handle(ChannelRequest request, ChannelState state)
@@ -34,7 +36,7 @@ namespace ChannelService
                         name == "SetAllotment" ? (int)root.Element("availableAllotment") : (int?)null);
                     break;
                 case "GetOrders":
-                    return new XElement("Orders", state.List("booking")).ToString();
+                    return new XElement("Orders", schema, state.List("booking")).ToString();
                 default:
                     return new XElement("error", "Unknown request " + name).ToString();
             }

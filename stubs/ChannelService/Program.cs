@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace ChannelService
 {
-    static class Program
+    public static class Program
     {
         /// <summary>Handlers of the channels served; a channel's handler is added here.</summary>
         public static IChannelHandler[] AllHandlers()

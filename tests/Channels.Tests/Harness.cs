@@ -25,7 +25,7 @@ namespace Channels.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = new ChannelServer(port, new AgroBookingHandler(), new NovaresaHandler());
+            Server = new ChannelServer(port, ChannelService.Program.AllHandlers());
             Server.Start();
             Base = "http://127.0.0.1:" + port + "/";
         }

@@ -5,6 +5,7 @@ using System.IO;
 using CKWSQL;
 using FastReport;
 using IxvaTo.mod_statystyki;
+using HousekeepingReport1;
 
 namespace HousekeepingReport2
 {

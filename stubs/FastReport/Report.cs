@@ -17,7 +17,7 @@ using FastReport.Preview;
 
 namespace FastReport
 {
-    public class Report : IDisposable
+    public partial class Report : IDisposable
     {
         private readonly List<DataSourceBase> dataSources = new List<DataSourceBase>();
         private readonly List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();

@@ -45,8 +45,8 @@ namespace HousekeepingReport
 
 			//Generate report data that contains all need information
 			Command command = new Command("SELECT cleaning_days.*, Rezerwacje.DataOd, Rezerwacje.DataDo, Pokoje.Symbol, (Rezerwacje.Osob+Rezerwacje.Dzieci1+Rezerwacje.Dzieci2+Rezerwacje.Dzieci3) as Osob FROM cleaning_days LEFT JOIN \r\nRezerwacje ON cleaning_days.reservation_id=Rezerwacje.RezerwacjaID LEFT JOIN Pokoje ON cleaning_days.room_id=Pokoje.PokojID\r\nWHERE ((cleaning_days.weekdays IS NULL AND cleaning_days.interval IS NULL AND cleaning_days.date > @dateFrom AND cleaning_days.date < @dateTo) OR (cleaning_days.weekdays IS NOT NULL OR cleaning_days.interval IS NOT NULL)) AND Pokoje.hotel_id= @hotelID");
-			command.AddParameter("@dateFrom", SqlDbType.DateTime, from.ToString("dd-MM-yyyy"));
-			command.AddParameter("@dateTo", SqlDbType.DateTime, to.AddDays(1).ToString("dd-MM-yyyy"));
+			command.AddParameter("@dateFrom", SqlDbType.DateTime, from.Date);
+			command.AddParameter("@dateTo", SqlDbType.DateTime, to.AddDays(1).Date);
 			command.AddParameter("@hotelId", SqlDbType.Int, hotel_id);
 			DataTable tab = context.ExecuteDataTable( command );
 			// Recurring rows come back from the query regardless of date, so this filter trims the

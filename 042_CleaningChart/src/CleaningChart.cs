@@ -154,9 +154,9 @@ FROM cleaning_days
                         else
                             roomRow[day.ToString()] += "/D";
                     }
-                    // Cleaning plans belong to one reservation and room; rows with a null
-                    // reservation_id would make the int cast fail.
-                    foreach (DataRow cleanDay in cleaningList.Where(x => (int)x["reservation_id"] == (int)rezerwacja["RezerwacjaID"] && (int)x["room_id"] == (int)rezerwacja["PokojID"]).Rows)
+                    // Cleaning plans belong to one reservation and room; rows with no
+                    // reservation_id belong to none.
+                    foreach (DataRow cleanDay in cleaningList.Where(x => x["reservation_id"].ToNullableInt() == (int)rezerwacja["RezerwacjaID"] && (int)x["room_id"] == (int)rezerwacja["PokojID"]).Rows)
                     {
                         var days = getCleaningDays(cleanDay, dataOd, leavingDate, dtStr.Month, dtStr.Year);
                         // A plan whose notes contain "refresh" in any letter case gives R markers;

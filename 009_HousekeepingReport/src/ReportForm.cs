@@ -16,6 +16,7 @@ namespace HousekeepingReport
 		{
 			this.report = report;
 			Text = HousekeepingReport.T("HousekeepingReport");
+			Size = new System.Drawing.Size(900, 600);
 			WindowState = FormWindowState.Maximized;
 			Controls.Add(previewControl1);
 			report.Preview = previewControl1;

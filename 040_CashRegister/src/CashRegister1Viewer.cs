@@ -15,6 +15,7 @@ namespace CashRegister
         {
             this.report = report;
             Text = CashRegister1Report.T("CashRegister1");
+            Size = new System.Drawing.Size(900, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             report.Preview = previewControl1;

@@ -15,6 +15,7 @@ namespace CleaningChart
         {
             this.report = report;
             Text = CleaningChartReport.T("CleaningChartReport");
+            Size = new System.Drawing.Size(900, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             report.Preview = previewControl1;

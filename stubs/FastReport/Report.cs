@@ -24,7 +24,14 @@ namespace FastReport
 
         public string FileName { get; set; }
         public string Title { get; set; }
-        public PreviewControl Preview { get; set; }
+        private PreviewControl preview;
+
+        /// <summary>The control the prepared report is shown in; its RefreshReport prepares this report again.</summary>
+        public PreviewControl Preview
+        {
+            get { return preview; }
+            set { preview = value; if (value != null) value.Report = this; }
+        }
 
         /// <summary>The text laid out by the last Prepare, null before it.</summary>
         public string PreparedText { get; private set; }
@@ -195,8 +202,13 @@ namespace FastReport.Preview
             text.Select(0, 0);
         }
 
+        internal Report Report;
+
+        /// <summary>Prepares the report again, with the parameter values it has now, and shows it.</summary>
         public void RefreshReport()
         {
+            if (Report != null && Report.Prepare())
+                ShowText(Report.PreparedText);
         }
     }
 }

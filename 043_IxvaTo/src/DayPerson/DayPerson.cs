@@ -96,6 +96,8 @@ namespace DayPerson
             // Each row must be committed before the next AddNew.
             BindingSource bSourceSch = new BindingSource();
             bSourceSch.DataSource = tab_1;
+            // Mono's AddNew leaves the position where it was, and EndEdit commits only the current row.
+            bSourceSch.ListChanged += (s, e) => { if (e.ListChangedType == System.ComponentModel.ListChangedType.ItemAdded) bSourceSch.Position = e.NewIndex; };
 
             strOd = dtStr.ToShortDateString();
 
@@ -223,8 +225,7 @@ GROUP BY Rezerwacje.RezerwacjaID, Klienci.Nazwisko, Rezerwacje.Uwagi, GrupyRezer
 ");
             cm.AddParameter("@data", System.Data.SqlDbType.DateTime, dtStr);
             cm.AddParameter("@data1", System.Data.SqlDbType.DateTime, dtStr.AddDays(-1));
-            // This query filters by TorsaLin.CDaneObiektu.HotelID, not by the HotelID argument.
-            cm.AddParameter("@hotel_id", System.Data.SqlDbType.Int, TorsaLin.CDaneObiektu.HotelID);
+            cm.AddParameter("@hotel_id", System.Data.SqlDbType.Int, HotelID);
             System.Data.DataTable rezTab = DataBase.Basic.ExecuteDataTable2(cm);
 
             cm = new CKWSQL.Command(
@@ -240,7 +241,7 @@ GROUP BY service_type.symbol, service_type.is_half, service.date_from, Rezerwacj
 ");
             cm.AddParameter("@data", System.Data.SqlDbType.DateTime, dtStr);
             cm.AddParameter("@data1", System.Data.SqlDbType.DateTime, dtStr.AddDays(1));
-            cm.AddParameter("@hotel_id", System.Data.SqlDbType.Int, TorsaLin.CDaneObiektu.HotelID);
+            cm.AddParameter("@hotel_id", System.Data.SqlDbType.Int, HotelID);
             System.Data.DataTable ilRezTab = DataBase.Basic.ExecuteDataTable2(cm);
 
             foreach (System.Data.DataRow rezRow in rezTab.Rows)
@@ -331,12 +332,12 @@ GROUP BY service_type.symbol, service_type.is_half, service.date_from, Rezerwacj
             IxvaTo.mod_services.Meals meals = new IxvaTo.mod_services.Meals(0);
             // Meals turns the PosilkiSuma totals into service entries, which the code below
             // filters by date and reservation.
-            IxvaTo.mod_services.Meals.MealsFromTabSum(meals, ilRezTabSum, tabRezTabSum);
+            IxvaTo.mod_services.Meals.MealsFromTabSum(meals, ilRezTabSum, tabRezTabSum, 1, null, null);
 
             // Only services lying fully within the chosen day are kept: they start at or after
             // midnight and end by the next midnight. A reservation already listed by Numer is
             // dropped.
-            List<GalveTo> serviceFromRez = meals.services.Where(service => service.date_from >= dtStr && service.date_to <= dtStr.AddDays(1) && tab_1.Select("Numer='" + service.reservation_id.ToString() + "'").Length == 0).ToList();
+            List<IxvaTo.Service> serviceFromRez = meals.services.Where(service => service.date_from >= dtStr && service.date_to <= dtStr.AddDays(1) && tab_1.Select("Numer='" + service.reservation_id.ToString() + "'").Length == 0).ToList();
             // Reservations are split by whether they belong to a group. ids holds single
             // reservations and idsGr holds reservations from groups. Distinct gives one row per
             // reservation.

@@ -377,7 +377,7 @@ WHERE id=@id");
 						ON p.type_id = p2.type_id AND p.id > p2.id
 				WHERE p2.type_id IS NULL
 				");
-                cmd.AddParameter("@food", SqlDbType.TinyInt, (byte)ServiceCategory.Food);
+                cmd.AddParameter("@food", SqlDbType.TinyInt, (byte)ServiceType.Category.Food);
                 foreach (DataRow row in DayPerson.DataBase.Basic.ExecuteDataTable(cmd).Rows)
                 {
                     PricePlan e = new PricePlan(row);

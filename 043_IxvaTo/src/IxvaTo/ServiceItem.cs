@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Data;
 using CKWSQL;
-using DayPerson.DataBase;
+using static DayPerson.DataBase;
 
 namespace IxvaTo
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Data;
 using CKWSQL;
 using System.ComponentModel;
-using DayPerson.DataBase;
+using static DayPerson.DataBase;
 using TorsaLin;
 using IxvaTo.mod_services;
 

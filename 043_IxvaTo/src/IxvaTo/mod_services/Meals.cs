@@ -30,7 +30,7 @@ namespace IxvaTo.mod_services
             this.reservationID = reservationID;
             // Fills da and tabServices, which Write later uses to push the changes back.
             services = Service.Query(out da, out tabServices,
-                                    reservationID: reservationID, category: ServiceType.Category.Meal);
+                                    reservationID: reservationID, category: ServiceType.Category.Food);
 
             // korekta do rezerwacji nr 0
             if (reservationID == 0 && services.Count > 0)
@@ -47,7 +47,7 @@ namespace IxvaTo.mod_services
         public Meals(int reservationID, bool isGroup) {
             this.reservationID = reservationID;
             services = Service.Query(out da, out tabServices,
-                                    reservationID: null, category: ServiceType.Category.Meal, group_reservation_id: reservationID);
+                                    reservationID: null, category: ServiceType.Category.Food, group_id: reservationID);
         }
 
 

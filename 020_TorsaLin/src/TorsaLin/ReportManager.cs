@@ -26,9 +26,9 @@ namespace TorsaLin
     
         /// <summary>
         /// Relative to the application base directory, so it must end with a separator; the default
-        /// is "reports\".
+        /// is "reports" and the platform's separator.
         /// </summary>
-        private string path = @"reports\";
+        private string path = "reports" + Path.DirectorySeparatorChar;
 
         public ReportManager(CAbstractDataBase context, List<KeyValuePair<string, object>> parameters)
         {

@@ -118,7 +118,8 @@ namespace FastReport
                 var date = (DateTime)value;
                 return date.ToString(date.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
             }
-            return Convert.ToString(value, CultureInfo.InvariantCulture);
+            // One row a line: a value's own line breaks become spaces.
+            return Convert.ToString(value, CultureInfo.InvariantCulture).Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
         }
 
         public void ShowPrepared()

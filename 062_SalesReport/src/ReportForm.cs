@@ -248,6 +248,8 @@ WHERE dok_dokument.dok_hotel_id=@hotel_id AND dok_dokument.dok_typ<60 AND dok_do
                 // Both payment date columns are filled from dok_dataplat.
                 newRow["DataPlatnosci"] = DateTime.Parse(row["dok_dataplat"].ToString());
                 newRow["DataZaplaty"] = DateTime.Parse(row["dok_dataplat"].ToString());
+                // Commits the row; a row left new stays in the grid whatever the filter says.
+                newRow.EndEdit();
             }
 
             nudNetto.Value = sumaNetto;

@@ -78,7 +78,7 @@ namespace TotalSales
 			string formaNazwa = dlg.formaNazwa;
 			bool not = dlg.cNieZawiera;
 			bool def = dlg.bZdefiniowany;
-			bool grupa = dlg.grupaA;
+			bool grupa = dlg.grupaA != 0;
 			bool payment = dlg.Payment;
 			
 			int userID = dlg.userID;

@@ -71,9 +71,8 @@ namespace TotalSales
             if (cForm.ShowDialog() != System.Windows.Forms.DialogResult.OK) { return; }
 
             DateTime dtStr = cForm.dtStart.Date;
-            // Moved to the next midnight so the selected end day is included; the query's upper
-            // bound is exclusive.
-            DateTime dtEnd = cForm.dtEnd.Date.AddDays(1);
+            // getData moves a midnight end to the next midnight, so the selected end day is included.
+            DateTime dtEnd = cForm.dtEnd.Date;
             int userID = cForm.userID; //-1 oznacza wszyscy użytkownicy
 
             new TotalSalesViewer(Report(db, hotel_id, path, dtStr, dtEnd, userID)).ShowDialog(); //wywołanie podglądu raportu
@@ -108,8 +107,7 @@ ORDER BY dok_user_id
 ;";
             command = new Command(query);
             command.AddParameter("@DataS", System.Data.SqlDbType.DateTime, dtStr);
-            // An end at exactly midnight is pushed one more day. An end from Show is already
-            // midnight, so the range reaches one day past the selected end date.
+            // An end at exactly midnight is pushed one more day, so the end day is included.
             if (dtEnd.Hour == 0 && dtEnd.Minute == 0)
             {
                 command.AddParameter("@DataK", System.Data.SqlDbType.DateTime, dtEnd.AddDays(1));
@@ -207,7 +205,7 @@ ORDER BY dok_user_id
         {
             // Searches from the end, so the most recently added block, which belongs to the
             // current user, is matched first.
-            for (int i = tab1.Rows.Count - 1; i >= tab2.Rows.Count - tab1.Rows.Count; i--)
+            for (int i = tab1.Rows.Count - 1; i >= tab1.Rows.Count - tab2.Rows.Count; i--)
             {
                 if ((int)tab1.Rows[i]["PlatnoscID"] == plID)
                 {

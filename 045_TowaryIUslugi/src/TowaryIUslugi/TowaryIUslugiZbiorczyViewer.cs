@@ -15,6 +15,7 @@ namespace TowaryIUslugiZbiorczy
         public TowaryIUslugiZbiorczyViewer(Report report)
         {
             Text = "Goods and services";
+            Size = new System.Drawing.Size(900, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             this.report = report;

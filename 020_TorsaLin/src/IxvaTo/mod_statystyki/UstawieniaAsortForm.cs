@@ -44,7 +44,6 @@ namespace IxvaTo.mod_statystyki
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new System.Drawing.Size(330, dokumenty ? 290 : 170);
             if (godziny)
             {
                 dtpStart.Format = dtpEnd.Format = DateTimePickerFormat.Custom;
@@ -80,6 +79,7 @@ namespace IxvaTo.mod_statystyki
             Controls.Add(btnCancel);
             AcceptButton = btnOK;
             CancelButton = btnCancel;
+            ClientSize = new System.Drawing.Size(330, y + 45);
             Load += UstawieniaAsortForm_Load;
         }
 

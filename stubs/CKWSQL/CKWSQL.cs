@@ -4,6 +4,7 @@
 // MariaDB as well; the SQL Server syntax the parts hand in is translated (see Translate).
 using System;
 using System.Data;
+using System.Linq;
 using System.Text.RegularExpressions;
 using MySqlConnector;
 
@@ -101,7 +102,23 @@ namespace CKWSQL
             return cmd;
         }
 
+        /// <summary>As ExecuteDataTable; the table also carries its key where the rows hold it once each, as callers find rows by it.</summary>
         public DataTable ExecuteDataTable2(Command command)
+        {
+            var table = new DataTable();
+            using (var adapter = new MySqlDataAdapter(Create(command)))
+            {
+                adapter.Fill(table);
+                var key = adapter.FillSchema(new DataTable(), SchemaType.Source).PrimaryKey;
+                try { table.PrimaryKey = key.Select(c => table.Columns[c.ColumnName]).ToArray(); }
+                catch (ArgumentException) { }
+                catch (DataException) { }
+            }
+            return table;
+        }
+
+        public DataTable ExecuteDataTable2(string sql) { return ExecuteDataTable2(new Command(sql)); }
+        public DataTable ExecuteDataTable(Command command)
         {
             var table = new DataTable();
             using (var adapter = new MySqlDataAdapter(Create(command)))
@@ -109,9 +126,7 @@ namespace CKWSQL
             return table;
         }
 
-        public DataTable ExecuteDataTable2(string sql) { return ExecuteDataTable2(new Command(sql)); }
-        public DataTable ExecuteDataTable(Command command) { return ExecuteDataTable2(command); }
-        public DataTable ExecuteDataTable(string sql) { return ExecuteDataTable2(new Command(sql)); }
+        public DataTable ExecuteDataTable(string sql) { return ExecuteDataTable(new Command(sql)); }
 
         public object ExecuteScalar(Command command)
         {

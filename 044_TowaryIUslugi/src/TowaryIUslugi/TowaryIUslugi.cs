@@ -83,6 +83,7 @@ namespace TowaryIUslugi
             string cond = "";
             string dodatkoweJoin = "";
             string extrafields = "";
+            string extragroup = "";
             // A group value of 0 means every product group. The Asortyment join is added only when
             // a group is chosen.
             if (grupaA != 0)
@@ -90,6 +91,7 @@ namespace TowaryIUslugi
                 dodatkoweJoin = "INNER JOIN Asortyment ON RezerwAsortyment.AsortymentID = Asortyment.AsortymentID";
                 cond += " AND (Asortyment.GrupaID=@GrupaID)";
                 extrafields += ", Asortyment.GrupaID AS GroupID";
+                extragroup += ", Asortyment.GrupaID";
             }
             // An empty string or "%" means every product name, so the LIKE filter is left out. Any
             // other text is passed unchanged as the LIKE pattern.
@@ -101,14 +103,14 @@ namespace TowaryIUslugi
             // Example: 10.00 x 3 at 10% discount gives a net of 27.00, and at 23% VAT a gross of
             // 33.21. A row matches when the reservation's start date falls inside the range.
             CKWSQL.Command cmd = new CKWSQL.Command(string.Format(@"SELECT        RezerwAsortyment.Nazwa AS Name, SUM(RezerwAsortyment.Ilosc) AS Quantity, SUM((RezerwAsortyment.Netto * RezerwAsortyment.Ilosc) * (1.0 - RezerwAsortyment.Rabat / 100.0)) AS Netto, 
-                         SUM(((RezerwAsortyment.Netto * RezerwAsortyment.Ilosc) * (1.0 - RezerwAsortyment.Rabat / 100.0)) * (1.0 + RezerwAsortyment.VAT / 100.0)) AS Brutto, Pokoje.Symbol AS NORooms, Klienci.Nazwisko AS LastName                        
+                         SUM(((RezerwAsortyment.Netto * RezerwAsortyment.Ilosc) * (1.0 - RezerwAsortyment.Rabat / 100.0)) * (1.0 + RezerwAsortyment.VAT / 100.0)) AS Brutto, Pokoje.Symbol AS NORooms, Klienci.Nazwisko AS LastName{2}                        
 FROM            Rezerwacje INNER JOIN
                          RezerwAsortyment ON Rezerwacje.RezerwacjaID = RezerwAsortyment.RezerwacjaID INNER JOIN
                          Klienci ON Rezerwacje.KlientID = Klienci.KlientID INNER JOIN
                          Pokoje ON Rezerwacje.PokojID = Pokoje.PokojID {0}
 WHERE        (Rezerwacje.DataOd >= @dtStr) AND (Rezerwacje.DataOd <= @dtEnd) AND Pokoje.hotel_id=@hotel_id {1}
-GROUP BY RezerwAsortyment.Nazwa, Pokoje.Symbol, Klienci.Nazwisko{2}
-", dodatkoweJoin, cond, extrafields));
+GROUP BY RezerwAsortyment.Nazwa, Pokoje.Symbol, Klienci.Nazwisko{3}
+", dodatkoweJoin, cond, extrafields, extragroup));
             cmd.AddParameter("@dtStr", SqlDbType.DateTime, dtStr);
             cmd.AddParameter("@dtEnd", SqlDbType.DateTime, dtEnd);
             // Both parameters are always added, even when the SQL text does not reference them.

@@ -96,9 +96,10 @@ namespace IxvaTo.mod_statystyki
         private void UstawieniaAsortForm_Load(object sender, EventArgs e)
         {
             var groups = DataBase.ExecuteDataTable("SELECT GrupaID, Nazwa FROM AsortymentGrupy ORDER BY Nazwa");
-            groups.Rows.InsertAt(groups.NewRow(), 0);
-            groups.Rows[0]["GrupaID"] = 0;
-            groups.Rows[0]["Nazwa"] = Extensions.T("All");
+            var all = groups.NewRow();
+            all["GrupaID"] = 0;
+            all["Nazwa"] = Extensions.T("All");
+            groups.Rows.InsertAt(all, 0);
             cbGrupa.DataSource = groups;
             cbGrupa.DisplayMember = "Nazwa";
             cbGrupa.ValueMember = "GrupaID";

@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Reports.Tests
 {
+    // Windows are opened from one test at a time: Mono's Windows Forms is not safe across threads.
+    [Collection("Windows")]
     public class GoodsAndServicesTests
     {
         readonly CAbstractDataBase db = Db.Connect();

@@ -803,6 +803,7 @@ namespace PluginRaltaRel
 	    <password>{1}</password>
         <hotelID>{2}</hotelID>
     </userToken>
+    <ratePlanID>{3}</ratePlanID>
     <roomTypeID>{4}</roomTypeID>
     <dateFrom>{5}</dateFrom>
     <dateTill>{6}</dateTill>

@@ -38,5 +38,16 @@ namespace VelteRex
 
         [DllImport("btlock57L.dll")]
         public static extern int SerialNo_FromNow();        
+
+        /// <summary>
+        /// Argument values for the library calls.
+        /// </summary>
+        public static class BeTechArg
+        {
+            /// <summary>
+            /// Beeps the reader makes once a card is written and readable.
+            /// </summary>
+            public const byte Card_Readable = 2;
+        }
     }
 }

@@ -1,0 +1,85 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DalsaRix;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Locks.Tests
+{
+    /// <summary>
+    /// Runs every test in the output folder (plug-ins, settings and card files are relative to
+    /// it) and answers the dialogs the plug-ins open, in this process or, through xdotool, in
+    /// PluginRunner's.
+    /// </summary>
+    static class Dialogs
+    {
+        static Dialogs()
+        {
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(Dialogs).Assembly.Location));
+        }
+
+        public static void InOutputFolder() { }
+
+        /// <summary>Loads a plug-in in this process as DalvaBex does in a 32-bit process.</summary>
+        public static ALNOVIAZamek Direct(string system, string subsystem)
+        {
+            InOutputFolder();
+            return (ALNOVIAZamek)typeof(DalvaBex).GetMethod("LoadPluginByDll", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { system, subsystem });
+        }
+
+        /// <summary>
+        /// Calls act while a timer hands each form that opens, newest first, to the answers in
+        /// turn; the text of every message box is collected into messages.
+        /// </summary>
+        public static T Answer<T>(Func<T> act, out string messages, params Action<Form>[] answers)
+        {
+            int next = 0;
+            string shown = "";
+            var seen = new System.Collections.Generic.HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !seen.Contains(f));
+                if (form == null)
+                    return;
+                seen.Add(form);
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    shown += string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + form.Text + "\n";
+                    form.Close();
+                }
+                else if (next < answers.Length)
+                    answers[next++](form);
+                else
+                    form.Close();
+            };
+            timer.Start();
+            try
+            {
+                return act();
+            }
+            finally
+            {
+                timer.Stop();
+                messages = shown;
+            }
+        }
+
+        public static void Set(Form form, string name, string text)
+        {
+            form.Controls.Find(name, true).Single().Text = text;
+        }
+
+        public static void Click(Form form, string name)
+        {
+            ((Button)form.Controls.Find(name, true).Single()).PerformClick();
+        }
+    }
+}

@@ -38,6 +38,7 @@ namespace VelteRex
             Button btnCan = new Button { Text = "Anuluj", DialogResult = DialogResult.Cancel, Left = 210, Top = 144 };
             Controls.Add(btnNew);
             Controls.Add(btnCan);
+            AcceptButton = btnNew;
             CancelButton = btnCan;
         }
 

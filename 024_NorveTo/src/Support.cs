@@ -120,8 +120,8 @@ namespace NorveTo
             return command;
         }
         /// <summary>
-        /// XOR of all ASCII bytes. Characters above 127 become '?' before the XOR. Results of 0x80
-        /// and above do not come back as the same single byte from UTF8.GetString.
+        /// XOR of all ASCII bytes. Characters above 127 become '?' before the XOR. The result is
+        /// one char with the LRC's value, which SendMessage sends as that byte.
         /// </summary>
         public static string CalculateLRC(string toEncode)
         {
@@ -131,7 +131,7 @@ namespace NorveTo
             {
                 LRC ^= bytes[i];
             }
-            return System.Text.Encoding.UTF8.GetString(new byte[1] { LRC });
+            return ((char)LRC).ToString();
         }
 
     }

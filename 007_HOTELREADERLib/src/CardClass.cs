@@ -57,5 +57,34 @@ namespace HOTELREADERLib
 		[DispId(37)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void UpdateCard();
+
+		public virtual extern string AuthorizationCode { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern CLockType LockType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern short LockSubType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern bool ToCollector { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern CCardType CardType { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern byte Building { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern byte Floor { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern byte Room { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern byte SubRoom { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern byte Cleaning { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern DateTime StartDate { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern DateTime ExpireDate { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+		public virtual extern DateTime CardKey { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+		public virtual extern LockEvent LockEvent { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+		public virtual extern event _ICardEvents_ReadProgressEventHandler ReadProgress;
 	}
 }

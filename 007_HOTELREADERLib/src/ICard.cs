@@ -50,5 +50,23 @@ namespace HOTELREADERLib
 		[DispId(37)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		void UpdateCard();
+
+		string AuthorizationCode { get; set; }
+		CLockType LockType { get; set; }
+		short LockSubType { get; set; }
+		bool ToCollector { get; set; }
+		CCardType CardType { get; set; }
+		byte Building { get; set; }
+		byte Floor { get; set; }
+		byte Room { get; set; }
+		byte SubRoom { get; set; }
+		byte Cleaning { get; set; }
+		DateTime StartDate { get; set; }
+		DateTime ExpireDate { get; set; }
+		/// <summary>
+		/// The guest's key; a card opens only the doors whose key it holds.
+		/// </summary>
+		DateTime CardKey { get; set; }
+		LockEvent LockEvent { get; }
 	}
 }

@@ -23,5 +23,12 @@ namespace HOTELREADERLib
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(4)]
 		void Add([MarshalAs(UnmanagedType.Interface)] PerEvent pEvent);
+
+		int Count { get; }
+
+		/// <summary>
+		/// Events are numbered from 1 to Count.
+		/// </summary>
+		PerEvent this[int index] { get; }
 	}
 }

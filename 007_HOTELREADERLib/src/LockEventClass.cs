@@ -20,5 +20,9 @@ namespace HOTELREADERLib
 		[DispId(4)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public virtual extern void Add([MarshalAs(UnmanagedType.Interface)] PerEvent pEvent);
+
+		public virtual extern int Count { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+		public virtual extern PerEvent this[int index] { [MethodImpl(MethodImplOptions.InternalCall)] get; }
 	}
 }

@@ -82,9 +82,32 @@ namespace VelteRex
             return true;
         }
 
+		/// <summary>
+		/// Shows the door id, suite and public door masks and the validity of the card on the
+		/// reader; false when the reader reports an error.
+		/// </summary>
 		public bool ReadCard()
 		{
-			return true;
+			try
+			{
+				long cardSN, guestSN;
+				int guestIndex;
+				StringBuilder doorNr = new StringBuilder(6), suite = new StringBuilder(4), publicDoors = new StringBuilder(8);
+				StringBuilder dateFrom = new StringBuilder(10), dateTo = new StringBuilder(10);
+				int res = VelteRexSupport.Read_Guest_Card(port, reader, sector, password, out cardSN, out guestSN, out guestIndex, doorNr, suite, publicDoors, dateFrom, dateTo);
+				if (res != 0)
+				{
+					MessageBox.Show("Błąd odczytu karty: " + (ErrorCode)res);
+					return false;
+				}
+				MessageBox.Show(String.Format("DoorID: {0}\r\nSuit doors: {1}\r\nPublic doors: {2}\r\nStart time: {3}\r\nEnd time: {4}", doorNr, suite, publicDoors, dateFrom, dateTo));
+				return true;
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+				return false;
+			}
 		}
 		
         public bool ShowOptionsForm()

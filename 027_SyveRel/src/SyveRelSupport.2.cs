@@ -6,17 +6,13 @@ namespace SyveRel
     /// <summary>
     /// Helper class to manage DLL imports
     /// </summary>
-    public static class SyveRelSupport
+    static partial class SyveRelSupport
     {
 
         /// <summary>
         /// No CallingConvention is given, so the platform default (StdCall on Windows) is assumed
         /// for every import here.
         /// </summary>
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_ComSet(Int32 sComPort, Int64 sBaudRate);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_ComClose(COMDATA shopkan);
 
         [DllImport("LibPC.dll")]
         public extern static System.Int32 u_CheckPsw(COMDATA shopkan, Byte sMode, byte[] ucPswBuffa);
@@ -73,41 +69,11 @@ namespace SyveRel
         /// no port at all and receive only the 3-byte site ID from ScSysID.
         /// </summary>
         [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_CheckPsw(COMDATA scomData, Byte sMode, byte[] ucPswBuffa);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteInitCard(byte[] sdsysID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteAddrCard(byte[] sdsysID, byte bldgNo, byte fldNo, byte roomNo);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteClkCard(byte[] sdsysID, byte[] time);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteDataCard(byte[] sdsysID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteGuestCard(byte[] sdsysID, byte bldgNo, byte fldNo, byte roomNo, byte[] time, ref MOREDOOR doors, byte keyType);
-        [DllImport("LibPC.dll")]
         public extern static System.Int32 u_E555_New_WriteGuestCard_v108_2(byte[] sdsysID, byte bldgNo, byte fldNo, byte roomNo, byte[] time, ref MOREDOOR doors, byte keyType);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteSemiGateCard(byte[] sdsysID, byte cardID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteGateCard(byte[] sdsysID, byte cardID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteCancelGateCard(byte[] sdsysID, byte cardID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_ReadCard(byte[] sdsysID, ref CardDataInfo info);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteFlrCard(byte[] sdsysID, byte bldgNo, byte cardID, byte fldFrom, byte fldTo, byte[] dateFrom, byte[] dateTo, byte[] timeFrom, byte[] timeTo, byte flag, byte roomFrom, byte roomTo);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteEmgCard(byte[] sdsysID, byte cardID);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteFlrBlkCard(byte[] sdsysID, byte fldNo, byte flgOpt);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_New_WriteEmgBlkCard(byte[] sdsysID, byte fldNo, byte flgOpt);
         [DllImport("LibPC.dll")]
         public extern static System.Int32 u_E555_ReadCardID_Old(COMDATA scomData, byte[] string_ID);
         [DllImport("LibPC.dll")]
         public extern static System.Int32 u_E555_ReadIdKey(COMDATA scomData, byte[] string_Id);
-        [DllImport("LibPC.dll")]
-        public extern static System.Int32 u_E555_SetPsw(COMDATA scomData, Byte sMode, byte[] ucPswBuffa);
 
     }
 }

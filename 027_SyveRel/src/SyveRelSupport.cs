@@ -7,7 +7,7 @@ namespace SyveRel
     /// P/Invoke declarations for HTESReader.DLL, which must be on the DLL search path. Every
     /// function returns an int status code.
     /// </summary>
-    internal static class SyveRelSupport
+    internal static partial class SyveRelSupport
     {
 
         #region DllImports

@@ -240,12 +240,14 @@ namespace SyveRel
         }
 
 
+        /// <summary>
+        /// Opens the card-reading window on this controller.
+        /// </summary>
         public bool ReadCard()
         {
+            using (ReadCard form = new ReadCard(this))
+                form.ShowDialog();
             return true;
-
-
-
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Locks.Tests
                 seen.Add(form);
                 if (form.GetType().Name == "MessageBoxForm")
                 {
-                    shown += string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)) + form.Text + "\n";
+                    shown += form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form) + "\n";
                     form.Close();
                 }
                 else if (next < answers.Length)
@@ -70,6 +70,17 @@ namespace Locks.Tests
                 timer.Stop();
                 messages = shown;
             }
+        }
+
+        /// <summary>
+        /// Starts xdotool waiting for a window of PluginRunner named title (a regular expression)
+        /// to press keys in it; with no title it presses keys in whatever has the focus after a
+        /// moment.
+        /// </summary>
+        public static Process InRunner(string title, string keys)
+        {
+            string find = title == null ? "sleep 2" : "xdotool windowfocus --sync $(xdotool search --sync --name '" + title + "' | head -1); sleep 0.5";
+            return Process.Start(new ProcessStartInfo("sh", "-c \"" + find + "; xdotool key " + keys + "\"") { UseShellExecute = false });
         }
 
         public static void Set(Form form, string name, string text)

@@ -45,10 +45,42 @@ namespace Start
             {
                 case "report":
                     return Report(context, parameters, args);
+                case "lock":
+                    return Lock(args);
                 default:
-                    Console.Error.WriteLine("usage: Start.exe [report \"<Name>\" <from> <to> [hotel_id]]");
+                    Console.Error.WriteLine("usage: Start.exe [report \"<Name>\" <from> <to> [hotel_id] | lock <System> read|write <room> <from> <to>]");
                     return 2;
             }
+        }
+
+        /// <summary>
+        /// Reads the card on a lock system's encoder, or writes a guest card for a room
+        /// ("<room>" in building 1, floor 1, or "<building>/<floor>/<room>") and a stay, through
+        /// the plug-in DalvaBex finds; prints what the plug-in returns.
+        /// </summary>
+        static int Lock(string[] args)
+        {
+            List<DalsaRix.ALNOVIAZamek> plugins;
+            if (args.Length < 3 || !DalsaRix.DalvaBex.DiscoverPlugins().TryGetValue(args[1], out plugins))
+            {
+                Console.Error.WriteLine("No lock system named " + (args.Length > 1 ? args[1] : ""));
+                return 1;
+            }
+            DalsaRix.ALNOVIAZamek plugin = plugins[0];
+            bool result = plugin.Start();
+            if (result && args[2] == "read")
+                result = plugin.ReadCard();
+            else if (result && args[2] == "write")
+            {
+                string[] room = args[3].Split('/');
+                if (room.Length == 1)
+                    room = new[] { "1", "1", room[0] };
+                result = plugin.WriteGuestCard(room[0], room[1], room[2], "", DateTime.Parse(args[4], CultureInfo.InvariantCulture),
+                    DateTime.Parse(args[5], CultureInfo.InvariantCulture), true, 0, "", DalsaRix.Permission.Receptionist);
+            }
+            plugin.Stop();
+            Console.WriteLine(result);
+            return result ? 0 : 1;
         }
 
         /// <summary>

@@ -56,7 +56,12 @@ namespace Locks.Tests
                     form.Close();
                 }
                 else if (next < answers.Length)
-                    answers[next++](form);
+                {
+                    // Answered from the message loop, so the timer goes on ticking while the
+                    // answer opens further dialogs.
+                    Action<Form> answer = answers[next++];
+                    form.BeginInvoke((Action)(() => answer(form)));
+                }
                 else
                     form.Close();
             };
@@ -85,7 +90,11 @@ namespace Locks.Tests
 
         public static void Set(Form form, string name, string text)
         {
-            form.Controls.Find(name, true).Single().Text = text;
+            Control control = form.Controls.Find(name, true).Single();
+            if (control is NumericUpDown)
+                ((NumericUpDown)control).Value = decimal.Parse(text);
+            else
+                control.Text = text;
         }
 
         public static void Click(Form form, string name)

@@ -93,6 +93,13 @@ namespace Locks.Tests
             Control control = form.Controls.Find(name, true).Single();
             if (control is NumericUpDown)
                 ((NumericUpDown)control).Value = decimal.Parse(text);
+            else if (control is ComboBox)
+            {
+                ComboBox combo = (ComboBox)control;
+                if (!combo.Items.Contains(text))
+                    combo.Items.Add(text);
+                combo.SelectedItem = text;
+            }
             else
                 control.Text = text;
         }

@@ -27,6 +27,7 @@ namespace Start
                 foreach (ALNOVIAZamek plugin in system.Value)
                     locks.DropDownItems.Add(LockMenu(plugin));
             menu.Items.Add(locks);
+            menu.Items.Add(Fiscal.Menu());
             MainMenuStrip = menu;
             Controls.Add(menu);
         }

@@ -11,7 +11,7 @@ namespace Locks.Tests
 {
     /// <summary>
     /// NorveTo (024) on the encoder stand-in behind a socat pty. Opening the pty needs
-    /// ptymodem.so preloaded (LD_PRELOAD) in the test process; PluginRunner gets it here.
+    /// libptymodem.so preloaded, which the run settings give the test host and PluginRunner.
     /// </summary>
     public class NorveToTests : IDisposable
     {
@@ -29,7 +29,6 @@ namespace Locks.Tests
             socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + port + " \"EXEC:mono " + Path.GetFullPath("NorveToEncoder.exe") + " " + card + "\"") { UseShellExecute = false });
             for (int i = 0; i < 100 && !File.Exists(port); i++)
                 Thread.Sleep(50);
-            Environment.SetEnvironmentVariable("LD_PRELOAD", Path.GetFullPath("ptymodem.so"));
         }
 
         public void Dispose()

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
 
 namespace VelteRex
 {
@@ -8,37 +6,11 @@ namespace VelteRex
     /// Encoder settings kept in BeTech.xml: hotel password, COM port, reader type and card
     /// sector. OK writes the boxes back into the dictionary it was given.
     /// </summary>
-    public class Config : Form
+    public class Config : DalsaRix.SettingsForm
     {
-        private Dictionary<string, string> settings;
-        private static readonly string[] keys = { "password", "port", "reader", "sector" };
-
         public Config(Dictionary<string, string> settings)
+            : base(settings, "BeTech", "password", "port", "reader", "sector")
         {
-            this.settings = settings;
-            Text = "BeTech";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            ClientSize = new System.Drawing.Size(260, 40 + keys.Length * 26);
-            for (int i = 0; i < keys.Length; i++)
-            {
-                Controls.Add(new Label { Text = keys[i], Left = 10, Top = 13 + i * 26, Width = 80 });
-                string value;
-                settings.TryGetValue(keys[i], out value);
-                Controls.Add(new TextBox { Name = keys[i], Text = value ?? "", Left = 100, Top = 10 + i * 26, Width = 150 });
-            }
-            Button ok = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK, Left = 94, Top = 12 + keys.Length * 26 };
-            ok.Click += btnOK_Click;
-            Button cancel = new Button { Text = "Anuluj", DialogResult = DialogResult.Cancel, Left = 175, Top = ok.Top };
-            Controls.Add(ok);
-            Controls.Add(cancel);
-            AcceptButton = ok;
-            CancelButton = cancel;
-        }
-
-        private void btnOK_Click(object sender, EventArgs e)
-        {
-            foreach (string key in keys)
-                settings[key] = Controls[key].Text;
         }
     }
 }

@@ -29,6 +29,10 @@ namespace CyveNia
         public int KWHMonth { get { return _KWHMonth; } set { _KWHMonth = value; } }
         public bool KWHUserID { get { return _KWHUserID; } set { _KWHUserID = value; } }
         public bool MultiSet { get { return false; } }
+        public bool AllowRoomClosing { get { return false; } }
+        public DateTime DateLastGetOrder { get; set; }
+        public bool NeedSetOrders { get { return false; } }
+        public DataSet GetAllOrders() { return null; }
         public string Name { get { return "Cyvenia"; } set {} }
         public string NazwaPomBool1 { get { return "Download Hotel System's default rates"; } }
         public string NazwaPomBool2 { get { return ""; } }

@@ -329,7 +329,7 @@ namespace PluginRaltaRel
                 uc.Password = _passwd;
                 GetPropertiesRequest propertyrequest = new GetPropertiesRequest();
                 propertyrequest.Credentials = uc;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetPropertiesResponse response = cm.GetProperties(propertyrequest);
                 if (response.Status.Success)
                 {
@@ -359,7 +359,7 @@ namespace PluginRaltaRel
                 uc.Password = _passwd;
                 GetPropertiesRequest propertyrequest = new GetPropertiesRequest();
                 propertyrequest.Credentials = uc;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetPropertiesResponse response = cm.GetProperties(propertyrequest);
                 if (response.Status.Success)
                 {
@@ -399,7 +399,7 @@ namespace PluginRaltaRel
                 hc.Password = _passwd;
                 GetRatePlansRequest ratesstatusrequest = new GetRatePlansRequest();
                 ratesstatusrequest.Credentials = hc;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetRatePlansResponse response = cm.GetRatePlans(ratesstatusrequest);
                 if (response.Status.Success)
                 {
@@ -436,7 +436,7 @@ namespace PluginRaltaRel
                 hc.Password = _passwd;
                 GetRoomsRequest roomrequest = new GetRoomsRequest();
                 roomrequest.Credentials = hc;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetRoomsResponse response = cm.GetRooms(roomrequest);
                 if (response.Status.Success)
                 {
@@ -482,7 +482,7 @@ namespace PluginRaltaRel
                 // Allotment is sent as a byte. In an unchecked context only the low 8 bits
                 // survive, so 300 is sent as 44 and -1 as 255.
                 ratesstatusrequest.Allotment = (byte)available;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 SetRateResponse response = cm.SetRate(ratesstatusrequest);
                 // The log entry is written before success is checked, so every request is recorded
                 // whether it succeeded or failed.
@@ -525,7 +525,7 @@ namespace PluginRaltaRel
                 ratesstatusrequest.Allotment = (byte)available;
                 ratesstatusrequest.Price = price;
 
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 SetRateResponse response = cm.SetRate(ratesstatusrequest);
                 if (response.Status.Success)
                     return true;
@@ -558,7 +558,7 @@ namespace PluginRaltaRel
                 ratesstatusrequest.DateTill = dtTill;
                 ratesstatusrequest.RatePlanId = Int32.Parse(reatePlanID);
                 ratesstatusrequest.RoomId = Int32.Parse(roomType);
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetRateInfoResponse response = cm.GetRateInfo(ratesstatusrequest);
                 if (response.Status.Success)
                 {
@@ -603,7 +603,7 @@ namespace PluginRaltaRel
                 ratesstatusrequest.DateTill = dtTill;
                 // Only Price is set, so no allotment value goes out with this request.
                 ratesstatusrequest.Price = price;
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 SetRateResponse response = cm.SetRate(ratesstatusrequest);
                 if (response.Status.Success)
                     return true;
@@ -645,7 +645,7 @@ namespace PluginRaltaRel
                 // Error is set to the start date before the call. After a successful download
                 // Error still holds this date, not an empty string.
                 _err = sdt.ToShortDateString();
-                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager();
+                PluginRaltaRel.com.raltarel.ChannelManager cm = new PluginRaltaRel.com.raltarel.ChannelManager { Url = _url };
                 GetOrdersResponse response = cm.GetOrders(getor);
 
                 if (response.Status.Success)
@@ -926,7 +926,7 @@ namespace PluginRaltaRel
                 bool ret = true;
 
                 // One client and one credentials object are reused for every period in the loop.
-                ChannelManager cm = new ChannelManager();
+                ChannelManager cm = new ChannelManager { Url = _url };
                 PluginRaltaRel.com.raltarel.HotelCredentials hc = new PluginRaltaRel.com.raltarel.HotelCredentials();
                 hc.HotelId = _hotelID;
                 hc.UserName = _user;

@@ -9,7 +9,7 @@ namespace ChannelService
         /// <summary>Handlers of the channels served; a channel's handler is added here.</summary>
         public static IChannelHandler[] AllHandlers()
         {
-            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler(), new CyveNiaHandler(), new RaltaRelHandler() };
+            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler(), new CyveNiaHandler(), new RaltaRelHandler(), new ValsaNoHandler() };
         }
 
         /// <summary>ChannelService.exe [port] (default 8089): serves until killed.</summary>

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using RevenueReportNetto.DataBase;
+using static RevenueReportNetto.DataBase;
 using CKWSQL;
 using FastReport;
 namespace IxvaTo.mod_statystyki

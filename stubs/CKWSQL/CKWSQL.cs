@@ -22,6 +22,12 @@ namespace CKWSQL
 
         public void AddParameter(string name, SqlDbType type, object value)
         {
+            // A date handed in as text in the program's short date format is converted, as the
+            // database server of the host program does for a date parameter or a date comparison.
+            DateTime date;
+            if (value is string && (type == SqlDbType.DateTime || type == SqlDbType.SmallDateTime || type == SqlDbType.Date || type == SqlDbType.VarChar)
+                && DateTime.TryParseExact((string)value, System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out date))
+                value = date;
             Parameters.AddWithValue(name, value ?? DBNull.Value);
         }
     }

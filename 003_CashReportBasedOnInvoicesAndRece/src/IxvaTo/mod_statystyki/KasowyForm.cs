@@ -63,6 +63,15 @@ namespace IxvaTo.mod_statystyki
 			this.userID = userID;
 		}
 
+		/// <summary>
+		/// For callers that hand in their connection instead of a user: all users are shown.
+		/// </summary>
+		public KasowyForm(DateTime str, DateTime end, byte b, int HotelID, CAbstractDataBase db)
+			: this(str, end, b, HotelID, 0)
+		{
+			CashReportBasedOnInvoicesAndReceipts.DataBase.Basic = db;
+		}
+
 		#region Zmienne
 
 
@@ -308,9 +317,9 @@ WHERE        (dok_dokument.dok_typ < 30) AND (dok_dokument.dok_hotel_id = @hotel
 			Command cSQL = new Command(tempSQL);
 
 			cSQL.AddParameter("@DataS", System.Data.SqlDbType.DateTime, dt.Date);
-			// Covers the whole of dtEnd's day: dt = 1 Mar, dtEnd = 31 Mar gives dok_datawyst >= 1
-			// Mar 00:00 and < 1 Apr 00:00.
-			cSQL.AddParameter("@DataE", System.Data.SqlDbType.DateTime, dtEnd.Date.AddDays(1d));
+			// dtEnd is already exclusive, as in the other modes: dt = 1 Mar, dtEnd = 1 Apr gives
+			// dok_datawyst >= 1 Mar 00:00 and < 1 Apr 00:00.
+			cSQL.AddParameter("@DataE", System.Data.SqlDbType.DateTime, dtEnd);
 			cSQL.AddParameter("@hotel_id", System.Data.SqlDbType.TinyInt, hotID);
 			cSQL.AddParameter("@UserID", System.Data.SqlDbType.Int, userID);
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System;
 using CKWSQL;
 using TorsaLin;
-using IxvaTo.mod_Dokument;
 using System.Linq;
 using System.Reflection;
 using System.Linq.Expressions;

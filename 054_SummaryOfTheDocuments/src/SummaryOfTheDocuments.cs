@@ -92,9 +92,9 @@ namespace SummaryOfTheDocuments
             IxvaTo.mod_statystyki.UstawieniaForm okno_ust = new IxvaTo.mod_statystyki.UstawieniaForm(DataBase.Basic, false, true, true, false);
             if (okno_ust.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
             DateTime dtStr = okno_ust.dtStart.Date;
-            // One day is added so the end date itself falls inside the period. The bound is
-            // midnight of the following day.
-            DateTime dtEnd = okno_ust.dtEnd.Date.AddDays(1);
+            // getData moves a midnight end to the following midnight, so the end date itself
+            // falls inside the period.
+            DateTime dtEnd = okno_ust.dtEnd.Date;
             int userID = okno_ust.userID;
 
             new SummaryOfTheDocumentsViewer(Report(db, hotel_id, path, dtStr, dtEnd, userID)).ShowDialog();

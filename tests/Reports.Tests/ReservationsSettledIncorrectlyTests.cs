@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Reports.Tests
 {
+    [Collection(Dialogs.Windows)]
     public class ReservationsSettledIncorrectlyTests
     {
         [Fact]

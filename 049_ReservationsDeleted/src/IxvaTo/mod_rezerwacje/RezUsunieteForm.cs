@@ -17,6 +17,7 @@ namespace IxvaTo.mod_rezerwacje
             split.Panel2.Controls.Add(Grid("dgvGrupowe", "Group reservations", grupowe));
             Controls.Add(split);
             Text = "Deleted reservations " + start.ToShortDateString() + " - " + end.AddDays(-1).ToShortDateString();
+            ClientSize = new System.Drawing.Size(984, 561);
             WindowState = FormWindowState.Maximized;
         }
 

@@ -32,6 +32,7 @@ namespace IxvaTo.mod_statystyki
             };
             Controls.Add(dgvRaport);
             Controls.Add(toolStrip);
+            ClientSize = new System.Drawing.Size(984, 561);
             WindowState = FormWindowState.Maximized;
         }
     }

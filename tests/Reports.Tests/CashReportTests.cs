@@ -9,7 +9,6 @@ using Xunit;
 namespace Reports.Tests
 {
     /// <summary>The cash report (003) and the settled advances report (053), which share its window.</summary>
-    [Collection(Dialogs.Windows)]
     public class CashReportTests
     {
         /// <summary>Documents of the hotel in March 2030; returns the hotel id.</summary>

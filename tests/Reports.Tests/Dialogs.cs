@@ -11,9 +11,6 @@ namespace Reports.Tests
     /// </summary>
     static class Dialogs
     {
-        /// <summary>The tests that open windows: one at a time, as each answers every open window.</summary>
-        public const string Windows = "Report windows";
-
         public static void Run(Action report, DateTime from, DateTime to, Action<Form> window)
         {
             var seen = new HashSet<Form>();

@@ -7,7 +7,6 @@ using Xunit;
 namespace Reports.Tests
 {
     /// <summary>The cancelled sales (052) and documents summary reports (054, 055).</summary>
-    [Collection(Dialogs.Windows)]
     public class DocumentReportsTests
     {
         [Fact]

@@ -9,7 +9,6 @@ using Xunit;
 namespace Reports.Tests
 {
     /// <summary>The deleted reservations (049) and reservation sources (050) reports.</summary>
-    [Collection(Dialogs.Windows)]
     public class ReservationReportsTests
     {
         /// <summary>A day of a period no other test uses; these reports read every hotel or hotel 1.</summary>

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Reports.Tests
 {
-    [Collection(Dialogs.Windows)]
     public class ReservationsSettledIncorrectlyTests
     {
         [Fact]

@@ -7,7 +7,6 @@ using Xunit;
 namespace Reports.Tests
 {
     /// <summary>The revenue report (060) and its net variant (061).</summary>
-    [Collection(Dialogs.Windows)]
     public class RevenueReportTests
     {
         /// <summary>Two rooms, one of them let for 1-2 March 2030 to two people; returns the hotel id.</summary>

@@ -6,6 +6,7 @@ using System.Linq;
 using PluginProfit.Properties;
 using System.Data.Odbc;
 using System.Collections;
+using TorsaLin;
 
 namespace PluginProfit
 {

@@ -33,11 +33,12 @@ namespace ChannelService
         public System.Collections.Specialized.NameValueCollection Headers;
         public System.Collections.Specialized.NameValueCollection Query;
 
-        /// <summary>Fields of a form-encoded body.</summary>
+        /// <summary>Fields of a form-encoded body; of a field sent twice the last counts, as in a PHP service.</summary>
         public Dictionary<string, string> Form()
         {
             return Body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(new[] { '=' }, 2))
-                .ToDictionary(p => Uri.UnescapeDataString(p[0].Replace('+', ' ')), p => p.Length > 1 ? Uri.UnescapeDataString(p[1].Replace('+', ' ')) : "");
+                .GroupBy(p => Uri.UnescapeDataString(p[0].Replace('+', ' ')))
+                .ToDictionary(g => g.Key, g => g.Last().Length > 1 ? Uri.UnescapeDataString(g.Last()[1].Replace('+', ' ')) : "");
         }
     }
 

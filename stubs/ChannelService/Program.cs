@@ -9,7 +9,8 @@ namespace ChannelService
         /// <summary>Handlers of the channels served; a channel's handler is added here.</summary>
         public static IChannelHandler[] AllHandlers()
         {
-            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler() };
+            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler(),
+                new ProfitHandler(), new SleepOKHandler(), new Update247Handler() };
         }
 
         /// <summary>ChannelService.exe [port] (default 8089): serves until killed.</summary>

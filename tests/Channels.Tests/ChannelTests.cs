@@ -15,7 +15,7 @@ namespace Channels.Tests
     {
         static DateTime D(int day) { return new DateTime(2027, 1, day); }
 
-        static T Fill<T>(T dialog, string roomType, DateTime from, DateTime till) where T : Form
+        internal static T Fill<T>(T dialog, string roomType, DateTime from, DateTime till) where T : Form
         {
             Get<TextBox>(dialog, "tbRoomType").Text = roomType;
             Get<DateTimePicker>(dialog, "dtpFrom").Value = from;
@@ -23,13 +23,13 @@ namespace Channels.Tests
             return dialog;
         }
 
-        static XElement Booking(string channel)
+        internal static XElement Booking(string channel)
         {
             return XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bookings", channel + ".xml"));
         }
 
         /// <summary>The DataSet an OrdersForm shows.</summary>
-        static DataSet Shown(Form ordersForm)
+        internal static DataSet Shown(Form ordersForm)
         {
             return ((DataTable)((DataGridView)Get<TabControl>(ordersForm, "tcTabele").TabPages[0].Controls[0]).DataSource).DataSet;
         }

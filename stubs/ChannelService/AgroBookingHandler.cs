@@ -13,7 +13,8 @@ namespace ChannelService
     /// </summary>
     public class AgroBookingHandler : IChannelHandler
     {
-        static readonly XElement schema = XElement.Load(typeof(AgroBookingHandler).Assembly.GetManifestResourceStream("AgroBookingOrders.xsd"));
+        /// <summary>The host order layout (Order/Rooms/Room/Prices/Price), sent inline before the bookings.</summary>
+        internal static readonly XElement schema = XElement.Load(typeof(AgroBookingHandler).Assembly.GetManifestResourceStream("AgroBookingOrders.xsd"));
 
         public string Name { get { return "agrobooking"; } }
 

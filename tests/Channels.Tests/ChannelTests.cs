@@ -68,6 +68,18 @@ namespace Channels.Tests
                 Assert.False(nova.SetAllotment("DBL", "0", D(1), D(2), 3));
                 Assert.Contains("Invalid token", nova.Error);
                 Assert.Empty(h.State("novaresa").Days);
+
+                h.State("profit").Accounts["hotel"] = "pw";
+                IPlugin profit = Get<IPlugin>(Tester("PluginProfit.dll", h.Base + "profit/", "hotel", "bad", 12), "ipi");
+                Assert.Null(profit.GetRatePlans());
+                Assert.Equal("Authentication failed for hotel", profit.Error);
+                foreach (string channel in new[] { "SleepOK", "Update247" })
+                {
+                    h.State(channel).Accounts["ola"] = "pw";
+                    IPlugin ipi = Get<IPlugin>(Tester("Plugin" + channel + ".dll", h.Base + channel.ToLower() + "/", "ola", "bad", 7), "ipi");
+                    Assert.False(ipi.Connect());
+                    Assert.Contains("Authentication Failed", ipi.Error);
+                }
             }
         }
 

@@ -8,7 +8,8 @@ namespace DrivverPrinter2
 
 /// <summary>
 /// Settings file in INI form ([Section] and Key=Value lines), read and written in place.
-/// A missing file, section or key gives the default; writing creates what is missing.
+/// A missing file, section or key gives the default; writing creates what is missing. The path's
+/// backslashes become this system's directory separator.
 /// </summary>
 public class IniFile
 {
@@ -16,7 +17,7 @@ public class IniFile
 
     public IniFile(string path)
     {
-        this.path = path;
+        this.path = path.Replace('\\', Path.DirectorySeparatorChar);
     }
 
     public string ReadValue(string section, string key, string def)

@@ -9,7 +9,7 @@ namespace ChannelService
         /// <summary>Handlers of the channels served; a channel's handler is added here.</summary>
         public static IChannelHandler[] AllHandlers()
         {
-            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler(), new WuBookHandler(), new RaltaRelXmlHandler(),
+            return new IChannelHandler[] { new AgroBookingHandler(), new NovaresaHandler(), new WuBookHandler(), new RaltaRelXmlHandler(), new CyveNiaHandler(), new RaltaRelHandler(), new ValsaNoHandler(),
                 new ProfitHandler(), new SleepOKHandler(), new Update247Handler() };
         }
 

@@ -15,7 +15,7 @@ namespace Channels.Tests
     {
         static DateTime D(int day) { return new DateTime(2027, 1, day); }
 
-        static T Fill<T>(T dialog, string roomType, DateTime from, DateTime till) where T : Form
+        internal static T Fill<T>(T dialog, string roomType, DateTime from, DateTime till) where T : Form
         {
             Get<TextBox>(dialog, "tbRoomType").Text = roomType;
             Get<DateTimePicker>(dialog, "dtpFrom").Value = from;
@@ -23,13 +23,13 @@ namespace Channels.Tests
             return dialog;
         }
 
-        static XElement Booking(string channel)
+        internal static XElement Booking(string channel)
         {
             return XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bookings", channel + ".xml"));
         }
 
         /// <summary>The DataSet an OrdersForm shows.</summary>
-        static DataSet Shown(Form ordersForm)
+        internal static DataSet Shown(Form ordersForm)
         {
             return ((DataTable)((DataGridView)Get<TabControl>(ordersForm, "tcTabele").TabPages[0].Controls[0]).DataSource).DataSet;
         }
@@ -68,6 +68,18 @@ namespace Channels.Tests
                 Assert.False(nova.SetAllotment("DBL", "0", D(1), D(2), 3));
                 Assert.Contains("Invalid token", nova.Error);
                 Assert.Empty(h.State("novaresa").Days);
+
+                h.State("profit").Accounts["hotel"] = "pw";
+                IPlugin profit = Get<IPlugin>(Tester("PluginProfit.dll", h.Base + "profit/", "hotel", "bad", 12), "ipi");
+                Assert.Null(profit.GetRatePlans());
+                Assert.Equal("Authentication failed for hotel", profit.Error);
+                foreach (string channel in new[] { "SleepOK", "Update247" })
+                {
+                    h.State(channel).Accounts["ola"] = "pw";
+                    IPlugin ipi = Get<IPlugin>(Tester("Plugin" + channel + ".dll", h.Base + channel.ToLower() + "/", "ola", "bad", 7), "ipi");
+                    Assert.False(ipi.Connect());
+                    Assert.Contains("Authentication Failed", ipi.Error);
+                }
             }
         }
 

@@ -108,13 +108,18 @@ namespace CKWSQL
             return cmd;
         }
 
-        /// <summary>As ExecuteDataTable; the table also carries its key where the rows hold it once each, as callers find rows by it.</summary>
+        /// <summary>
+        /// As ExecuteDataTable; a table read from one table (no join) also carries its key where the
+        /// rows hold it once each, as callers find rows by it.
+        /// </summary>
         public DataTable ExecuteDataTable2(Command command)
         {
             var table = new DataTable();
             using (var adapter = new MySqlDataAdapter(Create(command)))
             {
                 adapter.Fill(table);
+                if (Regex.IsMatch(command.Sql, @"\bJOIN\b", RegexOptions.IgnoreCase))
+                    return table;
                 var key = adapter.FillSchema(new DataTable(), SchemaType.Source).PrimaryKey;
                 try { table.PrimaryKey = key.Select(c => table.Columns[c.ColumnName]).ToArray(); }
                 catch (ArgumentException) { }

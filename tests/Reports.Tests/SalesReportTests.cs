@@ -73,6 +73,7 @@ namespace Reports.Tests
             finally
             {
                 register.Close();
+                context.ExecuteNonQuery("DELETE FROM FormyPlatnosci WHERE Nazwa = 'Cash" + tag + "'");
             }
         }
     }

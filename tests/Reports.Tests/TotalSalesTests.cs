@@ -8,13 +8,22 @@ namespace Reports.Tests
 {
     // Windows are opened from one test at a time: Mono's Windows Forms is not safe across threads.
     [Collection("Windows")]
-    public class TotalSalesTests
+    public class TotalSalesTests : IDisposable
     {
         readonly CAbstractDataBase db = Db.Connect();
         readonly int hotel = Db.NewHotelId();
         readonly string anna = "Anna" + Guid.NewGuid().ToString("N").Substring(0, 6), piotr = "Piotr" + Guid.NewGuid().ToString("N").Substring(0, 6);
         readonly string cash = "Cash" + Guid.NewGuid().ToString("N").Substring(0, 6), card = "Card" + Guid.NewGuid().ToString("N").Substring(0, 6);
         int drinks, annaId;
+
+        /// <summary>
+        /// 051's and 003's payment columns come from every payment form there is, so these go
+        /// again after each test.
+        /// </summary>
+        public void Dispose()
+        {
+            db.ExecuteNonQuery("DELETE FROM FormyPlatnosci WHERE Nazwa IN ('" + cash + "', '" + card + "')");
+        }
 
         /// <summary>
         /// Sales documents of 2 to 5 June 2030 (receipts, an invoice paid two ways, an advance

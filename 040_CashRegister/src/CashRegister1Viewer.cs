@@ -1,25 +1,15 @@
-using System;
-using System.Windows.Forms;
+using FastReport;
 
 namespace CashRegister
 {
     /// <summary>
     /// Preview window of a report returned by CashRegister1.Report.
     /// </summary>
-    public class CashRegister1Viewer : Form
+    public class CashRegister1Viewer : TorsaLin.ReportViewer
     {
-        private FastReport.Report report;
-        private FastReport.Preview.PreviewControl previewControl1 = new FastReport.Preview.PreviewControl { Dock = DockStyle.Fill };
-
-        public CashRegister1Viewer(FastReport.Report report)
+        public CashRegister1Viewer(Report report)
+            : base(report, CashRegister1Report.T("CashRegister1"))
         {
-            this.report = report;
-            Text = CashRegister1Report.T("CashRegister1");
-            Size = new System.Drawing.Size(900, 600);
-            WindowState = FormWindowState.Maximized;
-            Controls.Add(previewControl1);
-            report.Preview = previewControl1;
-            Load += (o, e) => { if (report.Prepare()) report.ShowPrepared(); };
         }
     }
 }

@@ -1,25 +1,15 @@
-using System;
-using System.Windows.Forms;
+using FastReport;
 
 namespace CleaningChart
 {
     /// <summary>
     /// Preview window of a report returned by CleaningChart.Report.
     /// </summary>
-    public class CleaningChartViewer : Form
+    public class CleaningChartViewer : TorsaLin.ReportViewer
     {
-        private FastReport.Report report;
-        private FastReport.Preview.PreviewControl previewControl1 = new FastReport.Preview.PreviewControl { Dock = DockStyle.Fill };
-
-        public CleaningChartViewer(FastReport.Report report)
+        public CleaningChartViewer(Report report)
+            : base(report, CleaningChartReport.T("CleaningChartReport"))
         {
-            this.report = report;
-            Text = CleaningChartReport.T("CleaningChartReport");
-            Size = new System.Drawing.Size(900, 600);
-            WindowState = FormWindowState.Maximized;
-            Controls.Add(previewControl1);
-            report.Preview = previewControl1;
-            Load += (o, e) => { if (report.Prepare()) report.ShowPrepared(); };
         }
     }
 }

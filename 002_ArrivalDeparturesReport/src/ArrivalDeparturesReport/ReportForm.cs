@@ -1,5 +1,3 @@
-using System;
-using System.Windows.Forms;
 using FastReport;
 
 namespace ArrivalDeparturesReport
@@ -7,20 +5,11 @@ namespace ArrivalDeparturesReport
     /// <summary>
     /// Preview window of a report returned by DataLayer.Generate.
     /// </summary>
-    public class ReportForm : Form
+    public class ReportForm : TorsaLin.ReportViewer
     {
-        private Report report;
-        private FastReport.Preview.PreviewControl previewControl1 = new FastReport.Preview.PreviewControl { Dock = DockStyle.Fill };
-
         public ReportForm(Report report)
+            : base(report, ArrivalDeparturesReport.T("ArrivalDeparturesReport"))
         {
-            this.report = report;
-            Text = ArrivalDeparturesReport.T("ArrivalDeparturesReport");
-            Size = new System.Drawing.Size(900, 600);
-            WindowState = FormWindowState.Maximized;
-            Controls.Add(previewControl1);
-            report.Preview = previewControl1;
-            Load += (o, e) => { if (report.Prepare()) report.ShowPrepared(); };
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using FastReport;
 
 namespace DayPerson
@@ -6,18 +5,11 @@ namespace DayPerson
     /// <summary>
     /// Preview window of the report that DayPerson.Report builds.
     /// </summary>
-    public class DayPersonViewer : Form
+    public class DayPersonViewer : TorsaLin.ReportViewer
     {
-        private FastReport.Preview.PreviewControl previewControl1 = new FastReport.Preview.PreviewControl { Dock = DockStyle.Fill };
-
         public DayPersonViewer(Report report)
+            : base(report, DayPerson.T("DayPersonReport"))
         {
-            Text = DayPerson.T("DayPersonReport");
-            Size = new System.Drawing.Size(900, 600);
-            WindowState = FormWindowState.Maximized;
-            Controls.Add(previewControl1);
-            report.Preview = previewControl1;
-            Load += (o, e) => { if (report.Prepare()) report.ShowPrepared(); };
         }
     }
 }

@@ -16,7 +16,7 @@ if ! mariadb-admin -h127.0.0.1 -P3306 -uroot ping >/dev/null 2>&1; then
         sleep 1
     done
 fi
-for db in nowabazazsdf database ixvato_2015_12_18_150249; do
+for db in nowabazazsdf database ixvato_2015_12_18_150249 kwh_malta; do
     $sql -e "CREATE DATABASE IF NOT EXISTS \`$db\` CHARACTER SET utf8mb4"
     $sql "$db" <"$here/schema.sql"
 done

@@ -82,9 +82,10 @@ namespace CKWSQL
             return cmd;
         }
 
+        /// <summary>The result table belongs to a DataSet of its own, which callers may detach it from.</summary>
         public DataTable ExecuteDataTable2(Command command)
         {
-            var table = new DataTable();
+            var table = new DataSet().Tables.Add();
             using (var adapter = new MySqlDataAdapter(Create(command)))
                 adapter.Fill(table);
             return table;

@@ -17,7 +17,7 @@ using FastReport.Preview;
 
 namespace FastReport
 {
-    public class Report : IDisposable
+    public partial class Report : IDisposable
     {
         private readonly List<DataSourceBase> dataSources = new List<DataSourceBase>();
         private readonly List<KeyValuePair<string, object>> parameters = new List<KeyValuePair<string, object>>();
@@ -167,7 +167,7 @@ namespace FastReport.Data
         public bool Enabled { get; set; }
     }
 
-    public class DataSourceBase : DataComponentBase
+    public partial class DataSourceBase : DataComponentBase
     {
         internal DataTable Table;
     }

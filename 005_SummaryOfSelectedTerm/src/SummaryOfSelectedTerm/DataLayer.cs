@@ -290,6 +290,8 @@ namespace SummaryOfSelectedTerm
       reservations.Columns.Add("StatusID", typeof(int));
       reservations.Columns.Add("DateToEdited", typeof(bool));
 
+      occupiedBeds = 0;
+      occubiedRooms = 0;
       rooms = new DataTable("Rooms");
       rooms.Columns.Add("RoomID", typeof(int));
       rooms.Columns.Add("RoomName", typeof(string));
@@ -325,7 +327,7 @@ namespace SummaryOfSelectedTerm
           // A product row whose Netto or VAT does not parse is skipped silently.
           decimal n = decimal.Parse(r["Netto"].ToString());
           int w = int.Parse(r["VAT"].ToString());
-          decimal g = n + n * w;
+          decimal g = n + n * w / 100;
           products.Rows.Add(r["RezerwacjaID"], r["Nazwa"], r["Ilosc"], r["Jednostka"], r["Netto"], r["VAT"], g, r["data"]);
         }
         catch
@@ -417,8 +419,6 @@ namespace SummaryOfSelectedTerm
             occupiedBeds += ((int.Parse(rRes["Osob"].ToString()) +
           int.Parse(rRes["Dzieci1"].ToString()) + int.Parse(rRes["Dzieci2"].ToString()) +
           int.Parse(rRes["Dzieci3"].ToString())) * dayynumber);
-            // These counters are only ever added to and are not reset here, so a second
-            // PrepareData call in the same process adds onto the first call's totals.
             occubiedRooms+=dayynumber;
           }
 
@@ -526,13 +526,13 @@ namespace SummaryOfSelectedTerm
         row2["NumberOfPeople"] = numberOfPeople + (int)(decimal)row["Liczba"];
         row2["Price"] = Price + (decimal)row["amount_total"];
       }
+      // A reservation whose meals come from the service rows above takes none from its summary.
+      DataRow[] fromServices = meals.Select();
       foreach (DataRow tab3 in tab.Rows)
       {
         DataRow row;
-        // The method ends at the first summary row whose reservation already has any meal row, so
-        // later rows in tab are not merged.
-        if (meals.Select("ReservationID=" + tab3["reservation_id"]).Length != 0)
-          return;
+        if (Array.Exists(fromServices, m => m["ReservationID"].Equals(tab3["reservation_id"])))
+          continue;
         DataRow[] rows = meals.Select(String.Format("MealTypeID={0} AND ReservationID={1}", tab3["type_id"].ToString(), 
                       tab3["reservation_id"].ToString()));
         DataRow target;

@@ -183,6 +183,11 @@ namespace SummaryOfSelectedTerm
         {
             return LocRm.GetString(nazwa);
         }
+
+        public System.Drawing.Image Image { get { return (System.Drawing.Image)LocRm.GetObject("img"); } }
+
+        /// <summary>The report sits at the top level, with no parent items to draw.</summary>
+        public List<System.Drawing.Image> ParentImage { get { return null; } }
     }
 
 }

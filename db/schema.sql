@@ -25,3 +25,22 @@ CREATE TABLE IF NOT EXISTS RezerwAsortyment (id INT AUTO_INCREMENT PRIMARY KEY, 
 CREATE TABLE IF NOT EXISTS dok_dokument (dok_id INT AUTO_INCREMENT PRIMARY KEY);
 ALTER TABLE dok_dokument ADD COLUMN IF NOT EXISTS dok_rez_id INT, ADD COLUMN IF NOT EXISTS dok_typ INT, ADD COLUMN IF NOT EXISTS dok_dodok_id INT, ADD COLUMN IF NOT EXISTS dok_hotel_id INT, ADD COLUMN IF NOT EXISTS dok_platnosc1_id INT, ADD COLUMN IF NOT EXISTS dok_platnosc2_id INT, ADD COLUMN IF NOT EXISTS dok_wbrutto1 DECIMAL(18,2), ADD COLUMN IF NOT EXISTS dok_wbrutto2 DECIMAL(18,2);
 CREATE TABLE IF NOT EXISTS log_rez (id INT AUTO_INCREMENT PRIMARY KEY, data DATETIME, rez_id INT, opis TEXT, user_id INT);
+
+-- 046 Gus, 047 LocalTax, 048 LocalTaxesCamping
+ALTER TABLE Klienci ADD COLUMN IF NOT EXISTS Countrie VARCHAR(10), ADD COLUMN IF NOT EXISTS Adres VARCHAR(255);
+ALTER TABLE Pokoje ADD COLUMN IF NOT EXISTS PokojeGrupyID INT;
+ALTER TABLE Rezerwacje ADD COLUMN IF NOT EXISTS OplMiejscowa TINYINT(1) DEFAULT 0;
+ALTER TABLE NazwaObiektu ADD COLUMN IF NOT EXISTS NIP VARCHAR(20), ADD COLUMN IF NOT EXISTS Pokoi INT DEFAULT 0;
+ALTER TABLE Users ADD COLUMN IF NOT EXISTS UserType VARCHAR(50);
+CREATE TABLE IF NOT EXISTS RezerwKlient (RezerwacjaID INT, KlientID INT, PRIMARY KEY (RezerwacjaID, KlientID));
+CREATE TABLE IF NOT EXISTS PokojeGrupy (GrupaID INT AUTO_INCREMENT PRIMARY KEY, Nazwa VARCHAR(100), RoomTypeId INT);
+CREATE TABLE IF NOT EXISTS pokoje_user (usr_id INT, pokoj_id INT, PRIMARY KEY (usr_id, pokoj_id));
+CREATE TABLE IF NOT EXISTS const_bool (nazwa VARCHAR(100), hotel_id INT, `bool` TINYINT(1), PRIMARY KEY (nazwa, hotel_id));
+CREATE TABLE IF NOT EXISTS const_dec (nazwa VARCHAR(100) PRIMARY KEY, cena DECIMAL(18,2));
+CREATE TABLE IF NOT EXISTS pole_rez (rez_id INT AUTO_INCREMENT PRIMARY KEY, data_od DATETIME, data_do DATETIME, klient_id INT, status INT);
+CREATE TABLE IF NOT EXISTS pole_rez_uslugi (id INT AUTO_INCREMENT PRIMARY KEY, rez_id INT, uslugi_id INT, ilosc INT, dni INT, brutto DECIMAL(18,2));
+-- Settings the reports read: rooms of every property on the room chart (off), minimum stay for the
+-- local tax (0: every stay) and the captions of the three child age groups.
+INSERT IGNORE INTO const_bool (nazwa, hotel_id, `bool`) VALUES ('GrafAllCom', 1, 0);
+INSERT IGNORE INTO const_dec (nazwa, cena) VALUES ('KlimSposob', 0);
+INSERT IGNORE INTO const_opis (nazwa, opis) VALUES ('Dziec1', 'Children 0-3'), ('Dziec2', 'Children 4-7'), ('Dziec3', 'Children 8-12');

@@ -20,8 +20,11 @@ namespace CKWSQL
             Sql = sql;
         }
 
+        /// <summary>A date handed in as text is read in the current culture, as the typed parameter is.</summary>
         public void AddParameter(string name, SqlDbType type, object value)
         {
+            if (value is string && (type == SqlDbType.DateTime || type == SqlDbType.SmallDateTime || type == SqlDbType.Date))
+                value = DateTime.Parse((string)value, System.Globalization.CultureInfo.CurrentCulture);
             Parameters.AddWithValue(name, value ?? DBNull.Value);
         }
     }
@@ -144,7 +147,8 @@ namespace CKWSQL
         {
             sql = Regex.Replace(sql, @"\[([^\]\r\n']+)\]", "`$1`");
             sql = Regex.Replace(sql, @"\bGETDATE\(\)", "NOW()", RegexOptions.IgnoreCase);
-            var top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bdatediff\(\s*(?:d|dd|day)\s*,\s*([^,()]+?)\s*,\s*([^,()]+?)\s*\)", "DATEDIFF($2, $1)", RegexOptions.IgnoreCase);
+            var top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+|@\w+)\s*\)?\s", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length).TrimEnd().TrimEnd(';') + " LIMIT " + top.Groups[1].Value;
             return sql;

@@ -1,0 +1,111 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CKWSQL;
+using Xunit;
+
+namespace Reports.Tests
+{
+    public class LocalTaxReportsTests
+    {
+        /// <summary>The two property rows the reports' headers read, and the countries' names.</summary>
+        static CAbstractDataBase Connect()
+        {
+            CAbstractDataBase context = Db.Connect();
+            context.ExecuteNonQuery(@"INSERT IGNORE INTO NazwaObiektu (NazwaObiektuID, Nazwa, Ulica, KodPocztowy, Miejscowosc, Countrie, NIP) VALUES
+                (0, 'Hotel Malta', 'Main St 1', '00-001', 'Poznan', 'PL', '7771234567'), (1, 'Hotel Malta - rooms', 'Main St 1', '00-001', 'Poznan', 'PL', '7771234567');
+                INSERT IGNORE INTO countries (value, text) VALUES ('PL', 'Poland'), ('DE', 'Germany'), ('GB', 'United Kingdom')");
+            return context;
+        }
+
+        [Fact]
+        public void GusCountsGuestsPersonNightsAndRoomNightsPerCountryAndAsksItsSettingsOnce()
+        {
+            CAbstractDataBase context = Connect();
+            int hotel = Db.NewHotelId();
+            DateTime day = SummaryData.Day(hotel);
+            var insert = new Command(@"
+INSERT INTO const_bool (nazwa, hotel_id, `bool`) VALUES ('GrafAllCom', @h, 0);
+INSERT INTO Pokoje (Symbol, hotel_id) VALUES ('G1', @h), ('G2', @h);
+SET @r1 = (SELECT PokojID FROM Pokoje WHERE hotel_id = @h AND Symbol = 'G1'), @r2 = (SELECT PokojID FROM Pokoje WHERE hotel_id = @h AND Symbol = 'G2');
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Kowalski', 'PL'); SET @k1 = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Muller', 'DE'); SET @k2 = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Smith', 'GB'); SET @k3 = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, status_id) VALUES (@r1, @d - INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 2, 3); SET @a = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, Dzieci1, status_id) VALUES (@r2, @d + INTERVAL 1 DAY, @d + INTERVAL 5 DAY, 3, 1, 4); SET @b = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, status_id) VALUES (@r2, @d, @d + INTERVAL 1 DAY, 1, 1); SET @c = LAST_INSERT_ID();
+INSERT INTO RezerwKlient VALUES (@a, @k1), (@b, @k2), (@b, @k3), (@c, @k3)");
+            insert.AddParameter("h", SqlDbType.Int, hotel);
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+            File.Delete("GUSSettings.xml");
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                Form settings = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GusSettings");
+                if (settings == null)
+                    return;
+                timer.Stop();
+                for (int i = 0; i < 5; i++)
+                    settings.Controls["txt" + i].Text = "value" + i;
+                ((Button)settings.AcceptButton).PerformClick();
+            };
+            timer.Start();
+
+            string[] lines = SummaryData.Generate("GusReport", context, day, day.AddDays(3), hotel);
+
+            // Stays cut to the period: 3 days of 2 Poles; 3 days of 4 people, one German and the
+            // three others counted as British; the cancelled stay not at all.
+            Assert.Equal(new[] { "DE\tGermany\t1\t3\t3", "PL\tPoland\t2\t6\t3", "GB\tUnited Kingdom\t3\t9\t3" }, lines.Where(l => l.Contains("\t") && !l.StartsWith("symbol")));
+            Assert.Contains("Total guests: 6", lines);
+            Assert.Contains("Total foreign guests: 4", lines);
+            Assert.Contains("Total foreign accommodations: 12", lines);
+            Assert.Contains("Total foreign rooms: 6", lines);
+            Assert.Equal("value0", System.Xml.Linq.XDocument.Load("GUSSettings.xml").Root.Element("REGON").Value);
+        }
+
+        [Fact]
+        public void LocalTaxListsTaxedStaysOfThePeriod()
+        {
+            CAbstractDataBase context = Connect();
+            DateTime day = SummaryData.Day(Db.NewHotelId());
+            var insert = new Command(@"
+INSERT INTO Klienci (Nazwisko) VALUES ('Kowalski'); SET @k = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (KlientID, DataOd, DataDo, Osob, Dzieci2, status_id, OplMiejscowa, OplataKlimat) VALUES
+  (@k, @d - INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 2, 1, 3, 1, 16), (@k, @d, @d + INTERVAL 2 DAY, 3, 0, 4, 0, 30), (@k, @d, @d + INTERVAL 1 DAY, 1, 0, 1, 1, 5)");
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+
+            string[] lines = SummaryData.Generate("LocalTaxReport", context, day, day.AddDays(3), 1);
+
+            // Only the stay liable to the tax and confirmed or checked in, with its days counted whole.
+            Assert.Contains(string.Format("Kowalski\t{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\t2\t0\t1\t0\t16.00\t4", day.AddDays(-1), day.AddDays(2)), lines);
+            Assert.Contains("(1 rows)", lines);
+            Assert.Contains("Object: Hotel Malta", lines);
+            Assert.Contains("NIP 7771234567", lines);
+            Assert.Contains("Child2: Children 4-7", lines);
+        }
+
+        [Fact]
+        public void CampingTaxIsTheRatePerPersonDayOverTheDaysInThePeriod()
+        {
+            CAbstractDataBase context = Connect();
+            DateTime day = SummaryData.Day(Db.NewHotelId());
+            var insert = new Command(@"
+INSERT INTO Klienci (Nazwisko, Adres) VALUES ('Kowalski', CONCAT('Main St 2', CHAR(13), CHAR(10), 'Poznan')); SET @k = LAST_INSERT_ID();
+INSERT INTO pole_rez (data_od, data_do, klient_id) VALUES (@d - INTERVAL 2 DAY, @d + INTERVAL 1 DAY, @k); SET @p = LAST_INSERT_ID();
+INSERT INTO pole_rez_uslugi (rez_id, uslugi_id, ilosc, dni, brutto) VALUES (@p, 1, 2, 4, 40), (@p, 2, 1, 4, 8), (@p, 3, 1, 4, 100)");
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+
+            string[] lines = SummaryData.Generate("LocalTaxesCamping", context, day, day.AddDays(7), 1);
+
+            // 2 of the 4 days fall in the period: adults 2 x 2 person-days at 5, a child 2 at 2;
+            // the pitch (service 3) carries no tax.
+            Assert.Contains(string.Format("{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\tKowalski\tMain St 2, Poznan\t2\t2\t20.00\t4\t5\t1\t2\t2\t2\t4.00\t6\t24.00", day, day.AddDays(1)), lines);
+            Assert.Contains("(1 rows)", lines);
+        }
+    }
+}

@@ -14,6 +14,7 @@ namespace LocalTax
         {
             this.report = report;
             Text = LocalTaxReport.T("LocalTaxReport");
+            ClientSize = new System.Drawing.Size(800, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             report.Preview = previewControl1;

@@ -14,6 +14,7 @@ namespace LocalTaxesCamping
         {
             this.report = report;
             Text = LocalTaxesCampingReport.T("LocalTaxesCampingReport");
+            ClientSize = new System.Drawing.Size(800, 600);
             WindowState = FormWindowState.Maximized;
             Controls.Add(previewControl1);
             report.Preview = previewControl1;

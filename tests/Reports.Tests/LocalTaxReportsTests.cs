@@ -33,10 +33,11 @@ SET @r1 = (SELECT PokojID FROM Pokoje WHERE hotel_id = @h AND Symbol = 'G1'), @r
 INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Kowalski', 'PL'); SET @k1 = LAST_INSERT_ID();
 INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Muller', 'DE'); SET @k2 = LAST_INSERT_ID();
 INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Smith', 'GB'); SET @k3 = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Nowak', '48'); SET @k4 = LAST_INSERT_ID();
 INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, status_id) VALUES (@r1, @d - INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 2, 3); SET @a = LAST_INSERT_ID();
 INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, Dzieci1, status_id) VALUES (@r2, @d + INTERVAL 1 DAY, @d + INTERVAL 5 DAY, 3, 1, 4); SET @b = LAST_INSERT_ID();
 INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, status_id) VALUES (@r2, @d, @d + INTERVAL 1 DAY, 1, 1); SET @c = LAST_INSERT_ID();
-INSERT INTO RezerwKlient VALUES (@a, @k1), (@b, @k2), (@b, @k3), (@c, @k3)");
+INSERT INTO RezerwKlient VALUES (@a, @k1), (@a, @k4), (@b, @k2), (@b, @k3), (@c, @k3)");
             insert.AddParameter("h", SqlDbType.Int, hotel);
             insert.AddParameter("d", SqlDbType.DateTime, day);
             context.ExecuteNonQuery(insert);
@@ -56,9 +57,10 @@ INSERT INTO RezerwKlient VALUES (@a, @k1), (@b, @k2), (@b, @k3), (@c, @k3)");
 
             string[] lines = SummaryData.Generate("GusReport", context, day, day.AddDays(3), hotel);
 
-            // Stays cut to the period: 3 days of 2 Poles; 3 days of 4 people, one German and the
-            // three others counted as British; the cancelled stay not at all.
-            Assert.Equal(new[] { "DE\tGermany\t1\t3\t3", "PL\tPoland\t2\t6\t3", "GB\tUnited Kingdom\t3\t9\t3" }, lines.Where(l => l.Contains("\t") && !l.StartsWith("symbol")));
+            // Stays cut to the period: 3 days of 2 Poles, one stored by dialling code, each country
+            // row adding its room-nights; 3 days of 4 people, one German and the three others
+            // counted as British; the cancelled stay not at all.
+            Assert.Equal(new[] { "DE\tGermany\t1\t3\t3", "PL\tPoland\t2\t6\t6", "GB\tUnited Kingdom\t3\t9\t3" }, lines.Where(l => l.Contains("\t") && !l.StartsWith("symbol")));
             Assert.Contains("Total guests: 6", lines);
             Assert.Contains("Total foreign guests: 4", lines);
             Assert.Contains("Total foreign accommodations: 12", lines);

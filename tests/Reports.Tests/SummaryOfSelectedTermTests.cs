@@ -8,6 +8,10 @@ using CKWSQL;
 using TorsaLin;
 using Xunit;
 
+// The report windows and the plug-ins' static data layers are used by one test at a time: Mono's
+// Windows Forms does not take windows opened from several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Reports.Tests
 {
     /// <summary>
@@ -80,7 +84,6 @@ SELECT @a, @b;");
         }
     }
 
-    [Collection("SummaryOfSelectedTerm.DataLayer")]
     public class SummaryOfSelectedTermTests
     {
         [Fact]
@@ -91,9 +94,10 @@ SELECT @a, @b;");
             DateTime day = SummaryData.Day(hotel);
             SummaryData.Insert(context, hotel, day, out stay1, out stay2);
 
+            SummaryData.Generate("Summary of selected term", context, day.AddDays(-3), day.AddDays(3), hotel);
             string[] lines = SummaryData.Generate("Summary of selected term", context, day.AddDays(-3), day.AddDays(3), hotel);
 
-            // Rooms: 4 nights + 3 nights occupied of 2 rooms x 7 days; beds: 2 x 4 + 2 x 3 of 5 x 7.
+            // A second run counts afresh. Rooms: 4 nights + 3 nights occupied of 2 rooms x 7 days; beds: 2 x 4 + 2 x 3 of 5 x 7.
             Assert.Contains("OccupiedRooms: 7", lines);
             Assert.Contains("FreeRooms: 7", lines);
             Assert.Contains("OccupiedBeds: 14", lines);
@@ -121,7 +125,6 @@ SELECT @a, @b;");
         }
     }
 
-    [Collection("SummaryOfSelectedTerm.DataLayer")]
     public class EndOfDayReportTests
     {
         [Fact]

@@ -4,6 +4,7 @@
 // MariaDB as well; the SQL Server syntax the parts hand in is translated (see Translate).
 using System;
 using System.Data;
+using System.Linq;
 using System.Text.RegularExpressions;
 using MySqlConnector;
 
@@ -20,12 +21,21 @@ namespace CKWSQL
             Sql = sql;
         }
 
-        /// <summary>A date handed in as text is read in the current culture, as the typed parameter is.</summary>
         public void AddParameter(string name, SqlDbType type, object value)
         {
-            if (value is string && (type == SqlDbType.DateTime || type == SqlDbType.SmallDateTime || type == SqlDbType.Date))
-                value = DateTime.Parse((string)value, System.Globalization.CultureInfo.CurrentCulture);
+            // A date handed in as text in the program's short date format is converted, as the
+            // database server of the host program does for a date parameter or a date comparison.
+            DateTime date;
+            if (value is string && (type == SqlDbType.DateTime || type == SqlDbType.SmallDateTime || type == SqlDbType.Date || type == SqlDbType.VarChar)
+                && DateTime.TryParseExact((string)value, System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out date))
+                value = date;
             Parameters.AddWithValue(name, value ?? DBNull.Value);
+        }
+
+        /// <summary>A text parameter of the given size.</summary>
+        public void AddParameter(string name, int size, object value)
+        {
+            Parameters.AddWithValue(name, value ?? DBNull.Value).Size = size;
         }
     }
 
@@ -43,7 +53,8 @@ namespace CKWSQL
         {
             var builder = new MySqlConnectionStringBuilder
             {
-                Server = host == "localhost" ? Server : host,
+                // SQL Server Compact (CMsCeSQL) is handed no host: the database is on this machine.
+                Server = host == "localhost" || host == "" ? Server : host,
                 Port = Port,
                 UserID = user,
                 Password = password,
@@ -54,9 +65,21 @@ namespace CKWSQL
                 Pooling = pooling
             };
             Disconnect();
-            connection = new MySqlConnection(builder.ConnectionString);
+            connectionString = builder.ConnectionString;
+            connection = new MySqlConnection(connectionString);
             connection.Open();
             DataBase = database;
+            return true;
+        }
+
+        private string connectionString;
+
+        /// <summary>Opens again the database of the last Connect.</summary>
+        public bool Connect()
+        {
+            Disconnect();
+            connection = new MySqlConnection(connectionString);
+            connection.Open();
             return true;
         }
 
@@ -85,18 +108,34 @@ namespace CKWSQL
             return cmd;
         }
 
-        /// <summary>The result table belongs to a DataSet of its own, which callers may detach it from.</summary>
+        /// <summary>As ExecuteDataTable; the table belongs to a DataSet of its own, which callers may detach it from, and carries its key where the rows hold it once each, as callers find rows by it.</summary>
         public DataTable ExecuteDataTable2(Command command)
         {
             var table = new DataSet().Tables.Add();
+            using (var adapter = new MySqlDataAdapter(Create(command)))
+            {
+                adapter.Fill(table);
+                // An empty result is a layout that callers add new rows to, keyless.
+                if (table.Rows.Count == 0)
+                    return table;
+                var key = adapter.FillSchema(new DataTable(), SchemaType.Source).PrimaryKey;
+                try { table.PrimaryKey = key.Select(c => table.Columns[c.ColumnName]).ToArray(); }
+                catch (ArgumentException) { }
+                catch (DataException) { }
+            }
+            return table;
+        }
+
+        public DataTable ExecuteDataTable2(string sql) { return ExecuteDataTable2(new Command(sql)); }
+        public DataTable ExecuteDataTable(Command command)
+        {
+            var table = new DataTable();
             using (var adapter = new MySqlDataAdapter(Create(command)))
                 adapter.Fill(table);
             return table;
         }
 
-        public DataTable ExecuteDataTable2(string sql) { return ExecuteDataTable2(new Command(sql)); }
-        public DataTable ExecuteDataTable(Command command) { return ExecuteDataTable2(command); }
-        public DataTable ExecuteDataTable(string sql) { return ExecuteDataTable2(new Command(sql)); }
+        public DataTable ExecuteDataTable(string sql) { return ExecuteDataTable(new Command(sql)); }
 
         public object ExecuteScalar(Command command)
         {

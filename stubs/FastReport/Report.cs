@@ -24,7 +24,14 @@ namespace FastReport
 
         public string FileName { get; set; }
         public string Title { get; set; }
-        public PreviewControl Preview { get; set; }
+        private PreviewControl preview;
+
+        /// <summary>The control the prepared report is shown in; its RefreshReport prepares this report again.</summary>
+        public PreviewControl Preview
+        {
+            get { return preview; }
+            set { preview = value; if (value != null) value.Report = this; }
+        }
 
         /// <summary>The text laid out by the last Prepare, null before it.</summary>
         public string PreparedText { get; private set; }
@@ -118,7 +125,8 @@ namespace FastReport
                 var date = (DateTime)value;
                 return date.ToString(date.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
             }
-            return Convert.ToString(value, CultureInfo.InvariantCulture);
+            // One row a line: a value's own line breaks become spaces.
+            return Convert.ToString(value, CultureInfo.InvariantCulture).Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
         }
 
         public void ShowPrepared()
@@ -192,10 +200,16 @@ namespace FastReport.Preview
         internal void ShowText(string prepared)
         {
             text.Text = (prepared ?? "").Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+            text.Select(0, 0);
         }
 
+        internal Report Report;
+
+        /// <summary>Prepares the report again, with the parameter values it has now, and shows it.</summary>
         public void RefreshReport()
         {
+            if (Report != null && Report.Prepare())
+                ShowText(Report.PreparedText);
         }
     }
 }

@@ -97,21 +97,6 @@ namespace FastReport.MSChart
     public class MSChartSeries : Base { }
 }
 
-namespace FastReport.Dialog
-{
-    public class DialogPage : Base { }
-}
-
-namespace FastReport.Barcode
-{
-    public class BarcodeObject : Base { }
-}
-
-namespace FastReport.Utils
-{
-    public static class Config { }
-}
-
 namespace FastReport.Functions
 {
     /// <summary>

@@ -85,8 +85,7 @@ INSERT INTO Rezerwacje (KlientID, DataOd, DataDo, Osob, Dzieci2, status_id, OplM
             // Only the stay liable to the tax and confirmed or checked in, with its days counted whole.
             Assert.Contains(string.Format("Kowalski\t{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\t2\t0\t1\t0\t16.00\t4", day.AddDays(-1), day.AddDays(2)), lines);
             Assert.Contains("(1 rows)", lines);
-            Assert.Contains("Object: Hotel Malta", lines);
-            Assert.Contains("NIP 7771234567", lines);
+            Assert.Contains(lines, l => l.StartsWith("Object: Hotel Malta") && l.EndsWith("NIP 7771234567"));
             Assert.Contains("Child2: Children 4-7", lines);
         }
 

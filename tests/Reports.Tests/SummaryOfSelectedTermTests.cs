@@ -8,10 +8,6 @@ using CKWSQL;
 using TorsaLin;
 using Xunit;
 
-// The report windows and the plug-ins' static data layers are used by one test at a time: Mono's
-// Windows Forms does not take windows opened from several threads at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Reports.Tests
 {
     /// <summary>
@@ -41,13 +37,15 @@ INSERT INTO dok_dokument (dok_rez_id, dok_typ, dok_hotel_id, dok_platnosc1_id, d
 UPDATE dok_dokument SET dok_dodok_id = 1 WHERE dok_rez_id = @b AND dok_wbrutto1 = 999;
 INSERT INTO RezerwAsortyment (RezerwacjaID, data, Nazwa, Ilosc, Jednostka, Netto, VAT) VALUES (@a, @d - INTERVAL 1 DAY, 'Water', 2, 'pcs', 10, 23);
 INSERT INTO Users (UserName) VALUES ('anna');
-INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @a, CONCAT('036', CHAR(9), 'new', CHAR(9), 'old'), LAST_INSERT_ID());
-SELECT @a, @b;");
+INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @a, CONCAT('036', CHAR(9), 'new', CHAR(9), 'old'), LAST_INSERT_ID());");
             insert.AddParameter("h", SqlDbType.Int, hotel);
             insert.AddParameter("d", SqlDbType.DateTime, day);
-            DataTable ids = context.ExecuteDataTable2(insert);
+            context.ExecuteNonQuery(insert);
+            var stays = new Command("SELECT RezerwacjaID FROM Rezerwacje JOIN Pokoje ON Rezerwacje.PokojID = Pokoje.PokojID WHERE hotel_id = @h ORDER BY Symbol");
+            stays.AddParameter("h", SqlDbType.Int, hotel);
+            DataTable ids = context.ExecuteDataTable2(stays);
             stay1 = Convert.ToInt32(ids.Rows[0][0]);
-            stay2 = Convert.ToInt32(ids.Rows[0][1]);
+            stay2 = Convert.ToInt32(ids.Rows[1][0]);
         }
 
         /// <summary>A day of its own for each hotel, so no other test's rows fall in its range.</summary>

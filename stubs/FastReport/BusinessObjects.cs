@@ -1,5 +1,5 @@
-// Part of the plain report-engine stand-in (see Report.cs): registering a list of objects, the
-// designer call, and the namespaces the parts import without using a type from them.
+// Part of the plain report-engine stand-in (see Report.cs): registering a list of objects and the
+// designer call.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -33,7 +33,3 @@ namespace FastReport
     }
 }
 
-namespace FastReport.Design { internal static class Namespace { } }
-namespace FastReport.Dialog { internal static class Namespace { } }
-namespace FastReport.Barcode { internal static class Namespace { } }
-namespace FastReport.Table { internal static class Namespace { } }

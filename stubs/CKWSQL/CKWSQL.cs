@@ -109,16 +109,18 @@ namespace CKWSQL
         }
 
         /// <summary>
-        /// As ExecuteDataTable; a table read from one table (no join) also carries its key where the
-        /// rows hold it once each, as callers find rows by it.
+        /// As ExecuteDataTable; the table belongs to a DataSet of its own, which callers may detach
+        /// it from. A table read from one table (no join) also carries its key where the rows hold
+        /// it once each, as callers find rows by it; an empty result is a layout that callers add
+        /// new rows to, keyless.
         /// </summary>
         public DataTable ExecuteDataTable2(Command command)
         {
-            var table = new DataTable();
+            var table = new DataSet().Tables.Add();
             using (var adapter = new MySqlDataAdapter(Create(command)))
             {
                 adapter.Fill(table);
-                if (Regex.IsMatch(command.Sql, @"\bJOIN\b", RegexOptions.IgnoreCase))
+                if (table.Rows.Count == 0 || Regex.IsMatch(command.Sql, @"\bJOIN\b", RegexOptions.IgnoreCase))
                     return table;
                 var key = adapter.FillSchema(new DataTable(), SchemaType.Source).PrimaryKey;
                 try { table.PrimaryKey = key.Select(c => table.Columns[c.ColumnName]).ToArray(); }
@@ -188,7 +190,8 @@ namespace CKWSQL
         {
             sql = Regex.Replace(sql, @"\[([^\]\r\n']+)\]", "`$1`");
             sql = Regex.Replace(sql, @"\bGETDATE\(\)", "NOW()", RegexOptions.IgnoreCase);
-            var top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?\s", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bdatediff\(\s*(?:d|dd|day)\s*,\s*([^,()]+?)\s*,\s*([^,()]+?)\s*\)", "DATEDIFF($2, $1)", RegexOptions.IgnoreCase);
+            var top = Regex.Match(sql, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+|@\w+)\s*\)?\s", RegexOptions.IgnoreCase);
             if (top.Success)
                 sql = "SELECT " + sql.Substring(top.Length).TrimEnd().TrimEnd(';') + " LIMIT " + top.Groups[1].Value;
             return sql;

@@ -175,7 +175,7 @@ namespace FastReport.Data
         public bool Enabled { get; set; }
     }
 
-    public class DataSourceBase : DataComponentBase
+    public partial class DataSourceBase : DataComponentBase
     {
         internal DataTable Table;
     }

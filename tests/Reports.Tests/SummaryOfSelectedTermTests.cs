@@ -30,8 +30,7 @@ INSERT INTO service_type (hotel_id, symbol, name, start_time, duration) VALUES (
 INSERT INTO price_plan (type_id) VALUES (@tb), (@td);
 INSERT INTO PosilkiSuma (RezerwacjaID, CalyS, CenaS, CalyO, CenaO) VALUES (@a, 6, 120, 6, 180);
 INSERT INTO service (quantity, date_from, reservation_id, type_id, amount_total) VALUES (2, @d + INTERVAL 13 HOUR, @b, @td, 60);
-INSERT INTO FormyPlatnosci (Nazwa) VALUES ('Cash'); SET @cash = LAST_INSERT_ID();
-INSERT INTO FormyPlatnosci (Nazwa) VALUES ('Card'); SET @card = LAST_INSERT_ID();
+SET @cash = (SELECT MIN(FormyPlatnosciID) FROM FormyPlatnosci WHERE Nazwa = 'Gotówka'), @card = (SELECT MIN(FormyPlatnosciID) FROM FormyPlatnosci WHERE Nazwa = 'Karta płatnicza');
 INSERT INTO dok_dokument (dok_rez_id, dok_typ, dok_hotel_id, dok_platnosc1_id, dok_wbrutto1, dok_platnosc2_id, dok_wbrutto2) VALUES
   (@a, 1, @h, @cash, 100, @card, 50), (@a, 1, @h, @cash, 30, NULL, NULL), (@b, 1, @h, @card, 200, NULL, NULL), (@b, 1, @h, @card, 999, NULL, NULL);
 UPDATE dok_dokument SET dok_dodok_id = 1 WHERE dok_rez_id = @b AND dok_wbrutto1 = 999;
@@ -140,9 +139,9 @@ INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @
             Assert.Contains("FreeRooms: 0", lines);
             Assert.Contains("OccupiedRoomsPercent: 1", lines);
             // Two cash documents summed, the card slot apart; a correcting document is left out.
-            Assert.Contains(stay1 + "\tCash\t130.00", lines);
-            Assert.Contains(stay1 + "\tCard\t50.00", lines);
-            Assert.Contains(stay2 + "\tCard\t200.00", lines);
+            Assert.Contains(stay1 + "\tGotówka\t130.00", lines);
+            Assert.Contains(stay1 + "\tKarta płatnicza\t50.00", lines);
+            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", lines);
             Assert.DoesNotContain(lines, l => l.Contains("999"));
             Assert.Contains(lines, l => l.StartsWith(stay1 + "\t") && l.EndsWith("\tKowalski\t100.00\t0.00\t0.00\t600.00\t100.00\t2\t0\t0\t0\t\t\t\t4\tTrue"));
             Assert.Contains(lines, l => l.Contains("\t" + stay1 + "\t(036) The end date old was changed to new\tanna"));
@@ -162,8 +161,8 @@ INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @
             string[] lines = SummaryData.Preview("End of day report", context, day, hotel, Db.ReportsFullPath, (bool?)false);
 
             Assert.Equal("End of day report", lines[0]);
-            Assert.Contains(stay2 + "\tCard\t200.00", lines);
-            Assert.Contains(stay2 + "\tCard\t200.00", SummaryData.Lines(File.ReadAllText(pdf)));
+            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", lines);
+            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", SummaryData.Lines(File.ReadAllText(pdf)));
         }
     }
 }

@@ -56,6 +56,7 @@ ALTER TABLE Rezerwacje ADD COLUMN IF NOT EXISTS status_id INT DEFAULT 0;
 CREATE TABLE IF NOT EXISTS Klienci (KlientID INT AUTO_INCREMENT PRIMARY KEY, Nazwisko VARCHAR(200));
 CREATE TABLE IF NOT EXISTS dok_kasowe (dks_id INT AUTO_INCREMENT PRIMARY KEY, dks_hotel_id INT, dks_typ INT, dks_nr VARCHAR(50), dks_nrpelny VARCHAR(50), dks_dataplat DATETIME, dks_user_id INT, dks_klient_id INT, dks_tytul VARCHAR(255), dks_kwota DECIMAL(18,2), dks_saldo DECIMAL(18,2), dks_dodok_id INT);
 CREATE TABLE IF NOT EXISTS dok_dokument (dok_id INT AUTO_INCREMENT PRIMARY KEY, dok_dodok_id INT, dok_typ INT, dok_datasprz DATETIME, dok_active TINYINT(1) DEFAULT 1, dok_user_id INT, dok_platnosc1_id INT, dok_platnosc2_id INT, dok_wbrutto1 DECIMAL(18,2), dok_wbrutto2 DECIMAL(18,2));
+ALTER TABLE dok_dokument ADD COLUMN IF NOT EXISTS dok_active TINYINT(1) DEFAULT 1;
 -- 043 IxvaTo (DayPerson report, services and meals)
 ALTER TABLE Rezerwacje ADD COLUMN IF NOT EXISTS KlientID INT, ADD COLUMN IF NOT EXISTS Uwagi TEXT, ADD COLUMN IF NOT EXISTS UwagiPosilki TEXT, ADD COLUMN IF NOT EXISTS status_id INT DEFAULT 0;
 CREATE TABLE IF NOT EXISTS Klienci (KlientID INT AUTO_INCREMENT PRIMARY KEY);

@@ -79,13 +79,14 @@ namespace Locks.Tests
 
         /// <summary>
         /// Starts xdotool waiting for a window of PluginRunner named title (a regular expression)
-        /// to press keys in it; with no title it presses keys in whatever has the focus after a
-        /// moment.
+        /// to press keys in it; with no title (a message box has none) it presses keys in whatever
+        /// has the focus every second, until the process is killed.
         /// </summary>
         public static Process InRunner(string title, string keys)
         {
-            string find = title == null ? "sleep 2" : "xdotool windowfocus --sync $(xdotool search --sync --name '" + title + "' | head -1); sleep 0.5";
-            return Process.Start(new ProcessStartInfo("sh", "-c \"" + find + "; xdotool key " + keys + "\"") { UseShellExecute = false });
+            string script = title == null ? "while sleep 1; do xdotool key " + keys + "; done"
+                : "xdotool windowfocus --sync $(xdotool search --sync --name '" + title + "' | head -1); sleep 0.5; xdotool key " + keys;
+            return Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
         }
 
         public static void Set(Form form, string name, string text)

@@ -71,8 +71,9 @@ namespace Locks.Tests
             Dialogs.InRunner("^Programowanie karty", "alt+n");
             Assert.True(plugin.WriteGuestCard("1", "2", "12", "", DateTime.Now, DateTime.Today.AddDays(3).AddHours(10), true, 0, "", Permission.Receptionist));
             Assert.Equal(new[] { DateTime.Today.AddDays(3).ToString("yyyy/MM/dd") + " 10:00", "12" }, File.ReadAllLines(card));
-            Dialogs.InRunner(null, "Return");
+            Process answer = Dialogs.InRunner(null, "Return");
             Assert.True(plugin.ReadCard());
+            answer.Kill();
             plugin.Stop();
         }
 

@@ -1,4 +1,4 @@
-// SMTP sink: a small mail server on 127.0.0.1 that takes every message it is given and keeps it,
+// Stand-in for the mail server (SMTP sink): a small mail server on 127.0.0.1 that takes every message it is given and keeps it,
 // as received (with Return-Path and Delivered-To lines for the envelope), in a file <folder>/<time>-<n>.eml.
 // It relays nothing and asks for no login. Start: SmtpSink.exe [port=2525] [folder=mail]
 using System;

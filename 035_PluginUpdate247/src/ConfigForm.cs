@@ -2,23 +2,12 @@ using System.Windows.Forms;
 
 namespace PluginUpdate247
 {
-    /// <summary>
-    /// The plug-in's own settings window. The plug-in keeps no settings of its own (the host sets
-    /// them through IPlugin), so it names the channel and closes.
-    /// </summary>
+    /// <summary>The plug-in's settings window that the host opens through ConfigForm(); it has nothing to set.</summary>
     public class ConfigForm : Form
     {
         public ConfigForm()
         {
-            Label lblInfo = new Label { Text = "Update247", AutoSize = true, Left = 12, Top = 12 };
-            Button btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 12, Top = 40 };
             Text = "Update247";
-            ClientSize = new System.Drawing.Size(240, 75);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            Controls.Add(lblInfo);
-            Controls.Add(btnOK);
-            AcceptButton = btnOK;
         }
     }
 }

@@ -9,8 +9,9 @@ using Summary = SummaryOfSelectedTerm.DataLayer;
 namespace EndOfDayReport
 {
     /// <summary>
-    /// Data of one report day: the summary data layer over the moment Date, which both ends of its
-    /// range take, so the day counts once.
+    /// Data of one report day: the summary data layer over the day from Date (07:00) to the next
+    /// day's 07:00, whose last second is left to the next day, as the summary counts both ends of its
+    /// range and the day counts once.
     /// </summary>
     public static class DataLayer
     {
@@ -19,7 +20,7 @@ namespace EndOfDayReport
 
         public static int hotel_id { get { return Summary.hotel_id; } set { Summary.hotel_id = value; } }
         public static CAbstractDataBase Context { get { return Summary.Context; } set { Summary.Context = value; } }
-        public static DateTime Date { get { return Summary.DateF; } set { Summary.DateF = Summary.DateT = value; } }
+        public static DateTime Date { get { return Summary.DateF; } set { Summary.DateF = value; Summary.DateT = value.AddDays(1).AddSeconds(-1); } }
 
         public static void PrepareData() { Summary.PrepareData(); }
 

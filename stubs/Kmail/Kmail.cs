@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Net.Mail;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace Kmail
 {
@@ -50,8 +49,18 @@ namespace Kmail.SMTP
             var mailer = new KMail2.KMail2();
             mailer.Client_SendCompleted = (sender, e) => { sent = e.Error == null && !e.Cancelled; done.Set(); };
             mailer.Client_Error = err => done.Set();
-            // Started on a pool thread, so the end of the send is not queued behind the waiting window's thread.
-            Task.Run(() => mailer.SendMail(to, from, "", subject, body, format != MailFormat.Text, files, user, password, host, port, false)).GetAwaiter().GetResult();
+            // Started with no synchronization context, so the end of the send comes on a pool thread and is not
+            // queued behind the calling thread, which waits here, whichever thread that is.
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                mailer.SendMail(to, from, "", subject, body, format != MailFormat.Text, files, user, password, host, port, false);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
             done.WaitOne();
             foreach (Attachment file in files)
                 file.Dispose();

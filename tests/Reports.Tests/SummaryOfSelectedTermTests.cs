@@ -124,45 +124,66 @@ INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @
 
     public class EndOfDayReportTests
     {
+        /// <summary>
+        /// The summary's rows around day, and sales of stay1 on the report day, the day before day:
+        /// before its 07:00, at 09:30 and 20:00, and at the next day's 07:00.
+        /// </summary>
+        static void Insert(CAbstractDataBase context, int hotel, DateTime day, out int stay1, out int stay2)
+        {
+            SummaryData.Insert(context, hotel, day, out stay1, out stay2);
+            var sales = new Command(@"INSERT INTO RezerwAsortyment (RezerwacjaID, data, Nazwa, Ilosc, Jednostka, Netto, VAT) VALUES
+  (@a, @d - INTERVAL 1 DAY + INTERVAL 6 HOUR, 'Late bar', 1, 'pcs', 5, 23), (@a, @d - INTERVAL 1 DAY + INTERVAL 570 MINUTE, 'Coffee', 2, 'pcs', 5, 23),
+  (@a, @d - INTERVAL 1 DAY + INTERVAL 20 HOUR, 'Wine', 1, 'pcs', 40, 23), (@a, @d + INTERVAL 7 HOUR, 'Early bar', 1, 'pcs', 5, 23)");
+            sales.AddParameter("a", SqlDbType.Int, stay1);
+            sales.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(sales);
+        }
+
         [Fact]
-        public void ReportsTheDayWithPaymentsByFormAndTheChangedDeparture()
+        public void ReportsTheDayFromSevenWithItsSalesPaymentsAndOccupancy()
         {
             CAbstractDataBase context = Db.Connect();
             int stay1, stay2, hotel = Db.NewHotelId();
             DateTime day = SummaryData.Day(hotel);
-            SummaryData.Insert(context, hotel, day, out stay1, out stay2);
+            Insert(context, hotel, day, out stay1, out stay2);
 
-            string[] lines = SummaryData.Generate("End of day report", context, day, day.AddDays(5), hotel);
+            string[] lines = SummaryData.Generate("End of day report", context, day.AddDays(-1), day.AddDays(5), hotel);
 
-            // Stays counted whole: 4 + 3 room-nights against 2 rooms for the day, none left free.
-            Assert.Contains("OccupiedRooms: 7", lines);
+            // The sales from 07:00 to the next day's 07:00, not those before it or at its end.
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\tCoffee\t2.00\tpcs\t5.00\t23\t6.15\t" + day.AddDays(-1).ToString("yyyy-MM-dd") + " 09:30"));
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\tWine\t1.00\tpcs\t40.00\t23\t49.20\t"));
+            Assert.DoesNotContain(lines, l => l.Contains("\tLate bar\t") || l.Contains("\tEarly bar\t") || l.Contains("\tWater\t"));
+            // Each stay has one day in the span: both rooms, 2 + 2 of 5 beds.
+            Assert.Contains("OccupiedRooms: 2", lines);
             Assert.Contains("FreeRooms: 0", lines);
-            Assert.Contains("OccupiedRoomsPercent: 1", lines);
+            Assert.Contains("OccupiedBeds: 4", lines);
+            Assert.Contains("FreeBeds: 1", lines);
             // Two cash documents summed, the card slot apart; a correcting document is left out.
             Assert.Contains(stay1 + "\tGotówka\t130.00", lines);
             Assert.Contains(stay1 + "\tKarta płatnicza\t50.00", lines);
-            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", lines);
             Assert.DoesNotContain(lines, l => l.Contains("999"));
             Assert.Contains(lines, l => l.StartsWith(stay1 + "\t") && l.EndsWith("\tKowalski\t100.00\t0.00\t0.00\t600.00\t100.00\t2\t0\t0\t0\t\t\t\t4\tTrue"));
             Assert.Contains(lines, l => l.Contains("\t" + stay1 + "\t(036) The end date old was changed to new\tanna"));
         }
 
         [Fact]
-        public void PreviewShowsTheDayAndExportsItsPdf()
+        public void MenuPreviewShowsYesterdaysSalesAndExportsItsPdf()
         {
             CAbstractDataBase context = Db.Connect();
             int stay1, stay2, hotel = Db.NewHotelId();
-            DateTime day = SummaryData.Day(hotel);
-            SummaryData.Insert(context, hotel, day, out stay1, out stay2);
-            string pdf = Application.StartupPath + "//reports//EndOfDay_" + day.ToString("dd_MM_yyyy") + ".pdf";
+            Insert(context, hotel, DateTime.Today, out stay1, out stay2);
+            string pdf = Path.Combine(Application.StartupPath, "reports", "EndOfDay_" + DateTime.Today.AddDays(-1).ToString("dd_MM_yyyy") + ".pdf");
             Directory.CreateDirectory(Path.GetDirectoryName(pdf));
             File.Delete(pdf);
+            IReport report = new ReportManager(context, Db.ReportsPath, new List<KeyValuePair<string, object>>()).GetReports().Single(r => r.Name == "End of day report");
+            report.Parameters = Preview.Parameters(hotel);
 
-            string[] lines = SummaryData.Preview("End of day report", context, day, hotel, Db.ReportsFullPath, (bool?)false);
+            string[] lines = SummaryData.Lines(Preview.Run(() => report.Generate(context), dialog => { }));
 
             Assert.Equal("End of day report", lines[0]);
-            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", lines);
-            Assert.Contains(stay2 + "\tKarta płatnicza\t200.00", SummaryData.Lines(File.ReadAllText(pdf)));
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\tCoffee\t2.00\t"));
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\tWine\t1.00\t"));
+            Assert.Contains(stay1 + "\tGotówka\t130.00", SummaryData.Lines(File.ReadAllText(pdf)));
         }
     }
 }

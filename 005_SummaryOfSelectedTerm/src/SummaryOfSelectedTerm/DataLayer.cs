@@ -410,16 +410,20 @@ namespace SummaryOfSelectedTerm
           // negative, and the division then fails or flips sign.
           int dayynumber = ((DateTime)rRes["DataDo"] - (DateTime)rRes["DataOd"]).Days + 1;
           row["DayPrice"] = decimal.Parse(rRes["cena_noc"].ToString()) / dayynumber;
+          // Only the days of the stay within the range are occupied, counted as the stay is.
+          DateTime stayFrom = (DateTime)rRes["DataOd"] > dateF ? (DateTime)rRes["DataOd"] : dateF;
+          DateTime stayTo = (DateTime)rRes["DataDo"] < dateT ? (DateTime)rRes["DataDo"] : dateT;
+          int daysInRange = (stayTo - stayFrom).Days + 1;
           // Only reservations with a positive Cena add to occupied rooms and beds. Zero-priced
           // stays are listed but not counted.
           if (decimal.Parse(rRes["Cena"].ToString()) > 0)
           {
-            // Occupied bed-nights are adults plus the three child groups, times the stay days. For
-            // example, 2 + 1 + 0 + 0 over 3 days adds 9.
+            // Occupied bed-nights are adults plus the three child groups, times the stay days in
+            // the range. For example, 2 + 1 + 0 + 0 over 3 days adds 9.
             occupiedBeds += ((int.Parse(rRes["Osob"].ToString()) +
           int.Parse(rRes["Dzieci1"].ToString()) + int.Parse(rRes["Dzieci2"].ToString()) +
-          int.Parse(rRes["Dzieci3"].ToString())) * dayynumber);
-            occubiedRooms+=dayynumber;
+          int.Parse(rRes["Dzieci3"].ToString())) * daysInRange);
+            occubiedRooms+=daysInRange;
           }
 
           row["PeopleGroup1"] = rRes["Osob"];

@@ -40,7 +40,7 @@ namespace Start
         {
             var item = new ToolStripMenuItem(plugin.System + (plugin.SubSystem == "" ? "" : " " + plugin.SubSystem));
             item.DropDownItems.Add("Configure", null, (s, e) => plugin.Configure());
-            item.DropDownItems.Add("Options", null, (s, e) => plugin.ShowOptionsForm());
+            item.DropDownItems.Add("Options", null, (s, e) => { if (plugin.Start()) plugin.ShowOptionsForm(); });
             item.DropDownItems.Add("Read card", null, (s, e) => { if (plugin.Start()) plugin.ReadCard(); });
             item.DropDownItems.Add("Write guest card", null, (s, e) =>
             {

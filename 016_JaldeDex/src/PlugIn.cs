@@ -352,7 +352,19 @@ namespace JaldeDex
 
         public bool TransactionLineRabat(char vat, string name, decimal total,  TypRabatu typ, decimal discount)
         {
-            return true;
+            // A discount off the sales of one rate, sent with the end call's discount calls: kind 3
+            // an amount, 1 a percentage; rates are numbered as in TransactionLine.
+            byte PTU = (vat >= 'A' && vat <= 'F') ? (byte)(vat - 'A' + 1) : (byte)6;
+            if (name.Length > 40)
+            {
+                name = name.Remove(40);
+            }
+            port.TRpx(typ == TypRabatu.RabatProcentowy ? 1 : 3, (double)Math.Abs(discount), name);
+            port.TRpxs(PTU, name);
+            int lberr1 = port.LBERNRQ();
+            lberr1 = port.LBERNRQ();
+            Blad(lberr1);
+            return lberr1 <= 0;
         }
 
         public bool TransactionExtraLine(byte typ, string opis)

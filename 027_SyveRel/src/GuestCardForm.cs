@@ -18,9 +18,9 @@ namespace SyveRel
             // Building defaults to "1" when none is given.
             this.textCard_building.Text = building == null ? "1" : building;
             this.textCard_floor.Text = floor;
-            // Whole days left until dateTo plus one, e.g. 2.5 days ahead gives 3. A past dateTo
-            // gives zero or less, and the control throws if the value falls outside its range.
-            this.numCard_day.Value = (decimal)((dateTo - DateTime.Now).Days+1.0);
+            // Calendar days from today to dateTo's day, counting both, e.g. tomorrow gives 2. A past
+            // dateTo gives zero or less, and the control throws if the value falls outside its range.
+            this.numCard_day.Value = (decimal)((dateTo.Date - DateTime.Today).Days+1.0);
             // Permission values are taken as starting at 1, so value 1 selects the first combo
             // entry.
             this.comboType.SelectedIndex = Convert.ToInt32(permissions) - 1;

@@ -2,7 +2,8 @@
  * Stand-in for the Elzab fiscal-printer driver elzabdr.dll, with the functions the Elzab
  * plug-in (006, through its CElzab wrapper) calls. It is not a printer: it keeps the receipt
  * the calls build and appends what a printer would print to the file elzabdr_COM<port>.txt
- * in the current folder. Built by 006's project as a shared library.
+ * in the current folder, and keeps the day's sales per rate, until the daily report, beside it
+ * in elzabdr_COM<port>.txt.day. Built by 006's project as a shared library.
  * Receipt calls answer 0 on success; reports and the drawer answer 1, as the plug-in expects.
  */
 #include <stdio.h>
@@ -11,7 +12,7 @@
 #include <time.h>
 
 static const int rates[7] = { 2300, 800, 500, 0, 10000, 10100, 10100 };
-static char path[512];
+static char path[512], day_path[520];
 static int opened, in_receipt, receipt_no, report_no, clock_offset;
 static long long per_rate[7], daily[7], paid, change;
 static char body[16384], pays[2048];
@@ -29,6 +30,12 @@ static void money(char *out, long long v)
 
 static time_t now(void) { return time(NULL) + clock_offset; }
 
+static void save_day(void)
+{
+    FILE *f = fopen(day_path, "w");
+    if (f) { fprintf(f, "%lld %lld %lld %lld %lld %lld %lld\n", daily[0], daily[1], daily[2], daily[3], daily[4], daily[5], daily[6]); fclose(f); }
+}
+
 int CommunicationInit(int port, int baud, int timeout)
 {
     char line[256], name[512];
@@ -36,8 +43,15 @@ int CommunicationInit(int port, int baud, int timeout)
     snprintf(name, sizeof name, "elzabdr_COM%d.txt", port);
     if (strcmp(name, path) != 0) {  /* another port is another printer, with its own counters */
         strcpy(path, name);
+        snprintf(day_path, sizeof day_path, "%s.day", path);
         report_no = in_receipt = 0;
         memset(daily, 0, sizeof daily);
+    }
+    f = fopen(day_path, "r");
+    if (f) {
+        if (fscanf(f, "%lld %lld %lld %lld %lld %lld %lld", &daily[0], &daily[1], &daily[2], &daily[3], &daily[4], &daily[5], &daily[6]) != 7)
+            memset(daily, 0, sizeof daily);
+        fclose(f);
     }
     receipt_no = 0;
     f = fopen(path, "r");
@@ -164,6 +178,7 @@ int ReceiptEnd(int discount)
     strcat(out, "KONIEC PARAGONU\n\n");
     print(out);
     for (i = 0; i < 7; i++) daily[i] += per_rate[i];
+    save_day();
     receipt_no++;
     in_receipt = 0;
     return 0;
@@ -201,7 +216,7 @@ int DailyReport(int mode)
     int r;
     sprintf(title, "RAPORT DOBOWY nr %d", report_no + 1);
     r = report(title);
-    if (r) { report_no++; memset(daily, 0, sizeof daily); }
+    if (r) { report_no++; memset(daily, 0, sizeof daily); remove(day_path); }
     return r;
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Innova fiscal-printer ActiveX object "innovax.printer" (COM does not run
 // here). It is not a printer: it keeps a document the way the driver's calls build it and
-// appends what a printer would print to a file, the file named by ComPort.
+// appends what a printer would print to a file, the file named by ComPort; the day's sales per
+// rate, until the daily report, are kept beside it in that name with ".day" added.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,6 +25,8 @@ namespace innovax
         decimal paid, change, discount;
         int discountKind;
 
+        string DayFile { get { return file + ".day"; } }
+
         public string ComPort { get; set; }
         public string BaudRate { get; set; }
 
@@ -41,6 +44,11 @@ namespace innovax
             if (open && File.Exists(file))
                 foreach (string l in File.ReadAllLines(file))
                     if (l.StartsWith("PARAGON FISKALNY nr ")) receiptNo = int.Parse(l.Substring(20));
+            if (open && File.Exists(DayFile))
+            {
+                string[] day = File.ReadAllText(DayFile).Split(' ');
+                for (int r = 0; r < 7; r++) daily[r] = decimal.Parse(day[r], Inv);
+            }
             return open;
         }
 
@@ -103,9 +111,19 @@ namespace innovax
             paid += (decimal)amount;
         }
         public void TRrest(int form, double amount, string name) { change = (decimal)amount; }
-        // kind 3 is an amount, 1 a percentage off the whole receipt.
+        // kind 3 is an amount, 1 a percentage; TRpxs takes it off the sales of one rate, 1..6 for A..F.
         public void TRpx(int kind, double value, string name) { discountKind = kind; discount = (decimal)value; }
-        public void TRpxs(int mode, string name) { }
+
+        public void TRpxs(int rate, string name)
+        {
+            if (!inTransaction) { Fail(21); return; }
+            if (rate < 1 || rate > 6) { Fail(18); return; }
+            decimal off = discountKind == 3 ? discount : discountKind == 1 ? Math.Round(perRate[rate - 1] * discount / 100, 2) : 0;
+            if (off > perRate[rate - 1]) { Fail(20); return; }
+            perRate[rate - 1] -= off;
+            body.Add("RABAT " + (char)('A' + rate - 1) + " -" + Money(off));
+            error = 0;
+        }
 
         public int LBTREXIT(double total) { return End((decimal)total, false); }
         public int LBTRXEND1(double total) { return End((decimal)total, true); }
@@ -131,6 +149,7 @@ namespace innovax
             lines.Add("");
             Print(lines.ToArray());
             Array.Clear(daily, 0, 7);
+            File.Delete(DayFile);
             return 1;
         }
 
@@ -179,28 +198,27 @@ namespace innovax
             return 1;
         }
 
-        // total is the sum of the lines; a whole-receipt discount set by TRpx comes off it.
+        // total is the sum of the lines less the rates' discounts.
         int End(decimal total, bool forms)
         {
             if (!inTransaction) return Fail(29);
             decimal sum = perRate.Sum();
             if (sum == 0) return Fail(23);
             if (total != sum) return Fail(27);
-            decimal off = discountKind == 3 ? discount : discountKind == 1 ? Math.Round(sum * discount / 100, 2) : 0;
             var lines = new List<string>(body);
             lines.Insert(1, (DateTime.Now + clockOffset).ToString("yyyy-MM-dd HH:mm", Inv));
             for (int r = 0; r < 7; r++)
                 if (perRate[r] != 0) lines.Add("SPRZEDAZ OPODATK. " + (char)('A' + r) + " " + Money(perRate[r]) + "  PTU " + Rates[r] + (Rates[r] == "zw" ? "" : "%"));
-            if (off != 0) lines.Add("RABAT -" + Money(off));
-            lines.Add("SUMA PLN " + Money(sum - off));
+            lines.Add("SUMA PLN " + Money(sum));
             if (forms) lines.AddRange(payments);
-            else lines.Add("Gotowka " + Money(sum - off));
+            else lines.Add("Gotowka " + Money(sum));
             if (forms && change > 0) lines.Add("Reszta " + Money(change));
             lines.Add(invoice ? "KONIEC FAKTURY" : "KONIEC PARAGONU");
             lines.Add("");
             Print(lines.ToArray());
             if (invoice) invoiceNo++; else receiptNo++;
             for (int r = 0; r < 7; r++) daily[r] += perRate[r];
+            File.WriteAllText(DayFile, string.Join(" ", daily.Select(d => d.ToString(Inv))));
             inTransaction = false;
             TRclear();
             error = 0;

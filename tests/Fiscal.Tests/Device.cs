@@ -25,7 +25,7 @@ namespace Fiscal.Tests
             Directory.CreateDirectory(dir);
             Printout = Path.Combine(dir, "printout.txt");
             if (dialect == "innovax") { Port = Printout; return; }
-            if (dialect == "elzab") { Port = "COM" + (40 + count); Printout = Path.GetFullPath("elzabdr_" + Port + ".txt"); File.Delete(Printout); return; }
+            if (dialect == "elzab") { Port = "COM" + (40 + count); Printout = Path.GetFullPath("elzabdr_" + Port + ".txt"); File.Delete(Printout); File.Delete(Printout + ".day"); return; }
             Port = Path.Combine(dir, "tty");
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ThermalPrinter.exe");
             socat = Process.Start(new ProcessStartInfo("socat", "PTY,link=" + Port + ",raw,echo=0 \"EXEC:mono " + exe + " " + Printout + " " + dialect + "\"") { UseShellExecute = false, RedirectStandardError = true });

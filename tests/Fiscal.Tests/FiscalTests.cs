@@ -234,14 +234,31 @@ namespace Fiscal.Tests
         }
 
         [Fact]
-        public void DailyReportSumsTheDay()
+        public void ReceiptWithDiscountTakesItOffTheRates()
         {
             using (Device d = new Device("innovax"))
             {
                 Kasiarz k = d.Kasiarz(Model);
                 Sale(k);
+                k.AddTransactionLine("Rabat", 1, "", ' ', -20.00m, -20.00m, 0, 0);
+                Assert.True(k.TransactionEnd(50m, 150m, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.Contains("RABAT A -9.99\nRABAT B -10.01\nSPRZEDAZ OPODATK. A 0.01  PTU 23.00%\nSPRZEDAZ OPODATK. B 169.99  PTU 8.00%\nSUMA PLN 170.00\nGotowka 50.00\nKarta 150.00\nReszta 30.00\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void DailyReportSumsTheDayWhileAnotherPrinterPrints()
+        {
+            using (Device d = new Device("innovax"))
+            using (Device other = new Device("innovax"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                Sale(k);
                 Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
-                Assert.True(k.DaportDobowy(true));
+                Kasiarz o = other.Kasiarz(Model);
+                o.AddTransactionLine("Kawa", 1, "szt", 'A', 5.00m, 5.00m, 0, 0);
+                Assert.True(o.TransactionEnd(5m, 0, 0, 0, 0, false, 2, ""), o.ErrorString);
+                Assert.True(d.Kasiarz(Model).DaportDobowy(true));
                 Assert.Contains("RAPORT DOBOWY nr 1\n" + DateTime.Today.ToString("yyyy-MM-dd") + "\nSPRZEDAZ A 23.00 10.00\nSPRZEDAZ B 8.00 180.00\nSUMA 190.00\n", d.Text);
             }
         }
@@ -298,14 +315,18 @@ namespace Fiscal.Tests
         }
 
         [Fact]
-        public void DailyReportCoversTheDay()
+        public void DailyReportCoversTheDayWhileAnotherPrinterPrints()
         {
             using (Device d = new Device("elzab"))
+            using (Device other = new Device("elzab"))
             {
                 Kasiarz k = d.Kasiarz(Model);
                 Sale(k);
                 Assert.True(k.TransactionEnd(190m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
-                Assert.True(k.DaportDobowy(true));
+                Kasiarz o = other.Kasiarz(Model);
+                o.AddTransactionLine("Kawa", 1, "szt", 'A', 5.00m, 5.00m, 0, 0);
+                Assert.True(o.TransactionEnd(5m, 0, 0, 0, 0, false, 2, ""), o.ErrorString);
+                Assert.True(d.Kasiarz(Model).DaportDobowy(true));
                 string day = DateTime.Today.ToString("yyyy-MM-dd");
                 Assert.Contains("RAPORT OKRESOWY " + day + " - " + day + "\n", d.Text);
                 Assert.Contains("SPRZEDAZ A 10.00\nSPRZEDAZ B 180.00\nSUMA 190.00\n", d.Text);

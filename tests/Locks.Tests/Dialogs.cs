@@ -78,14 +78,15 @@ namespace Locks.Tests
         }
 
         /// <summary>
-        /// Starts xdotool waiting for a window of PluginRunner named title (a regular expression)
-        /// to press keys in it; with no title (a message box has none) it presses keys in whatever
-        /// has the focus every second, until the process is killed.
+        /// Starts xdotool pressing keys every second, until the process is killed: in a window of
+        /// PluginRunner named title (a regular expression) while one is there, focused first, as
+        /// other windows on a busy display may take the focus; with no title (a message box has
+        /// none) in whatever has the focus.
         /// </summary>
         public static Process InRunner(string title, string keys)
         {
             string script = title == null ? "while sleep 1; do xdotool key " + keys + "; done"
-                : "xdotool windowfocus --sync $(xdotool search --sync --name '" + title + "' | head -1); sleep 0.5; xdotool key " + keys;
+                : "while sleep 1; do for w in $(xdotool search --name '" + title + "' | head -1); do xdotool windowfocus $w; sleep 0.3; xdotool key " + keys + "; done; done";
             return Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
         }
 

@@ -68,8 +68,9 @@ namespace Locks.Tests
             ALNOVIAZamek plugin = DalvaBex.LoadPlugin("NorveTo", "");
             Assert.IsType<KWZamek64.KWZamek64>(plugin);
             Assert.True(plugin.Start());
-            Dialogs.InRunner("^Programowanie karty", "alt+n");
+            Process write = Dialogs.InRunner("^Programowanie karty", "alt+n");
             Assert.True(plugin.WriteGuestCard("1", "2", "12", "", DateTime.Now, DateTime.Today.AddDays(3).AddHours(10), true, 0, "", Permission.Receptionist));
+            write.Kill();
             Assert.Equal(new[] { DateTime.Today.AddDays(3).ToString("yyyy/MM/dd") + " 10:00", "12" }, File.ReadAllLines(card));
             Process answer = Dialogs.InRunner(null, "Return");
             Assert.True(plugin.ReadCard());

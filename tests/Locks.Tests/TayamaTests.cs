@@ -25,10 +25,11 @@ namespace Locks.Tests
         {
             ALNOVIAZamek plugin = Configured("ABC");
             string messages;
-            DateTime to = DateTime.Now.AddDays(2).AddMinutes(5);
+            // A stay that ends earlier in the day than now still has the card until noon of its last day.
+            DateTime to = DateTime.Now.AddDays(2).AddMinutes(-5);
             Assert.True(Dialogs.Answer(() => plugin.WriteGuestCard("1", "2", "15", "", DateTime.Now, to, true, 1, "", Permission.Receptionist),
                 out messages, f => Dialogs.Click(f, "B_Programme")), messages);
-            string checkOut = DateTime.Today.AddDays(2).ToString("yy-MM-dd") + " 12:00";
+            string checkOut = to.ToString("yy-MM-dd") + " 12:00";
             Assert.Equal("Guest 414243 b=1 f=2 r=15 out=" + checkOut + " key=0 doors=0/0,0/0,0/0,0/0", File.ReadAllText("HTESReader.card").Trim());
 
             Dialogs.Answer(() => plugin.ReadCard(), out messages, f => { Dialogs.Click(f, "B_Programme"); f.Close(); });

@@ -108,7 +108,8 @@ namespace ApiRezOnLine
             Settings.Write();
 
             DialogResult = DialogResult.OK;
-            this.Dispose(); 
+            if (sender != this)
+                this.Dispose(); 
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
@@ -245,7 +246,8 @@ namespace ApiRezOnLine
                         cbRatePlan.ValueMember = "RatePlanID";
                         _edit = false;
                     }
-                    ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
+                    if (cbRatePlan.SelectedValue != null)
+                        ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
                     lblRate.Visible = cbRatePlan.Visible = true;
                 }
                 // "0" means no saved rate plan.
@@ -255,7 +257,7 @@ namespace ApiRezOnLine
                     // selection is restored.
                     var zpr = cbRatePlan.SelectedValue;
                     cbRatePlan.SelectedValue = Settings.Glowne.rateID;
-                    if (cbRatePlan.SelectedValue == null)
+                    if (cbRatePlan.SelectedValue == null && zpr != null)
                         cbRatePlan.SelectedValue = zpr;
                 }
             }
@@ -341,7 +343,8 @@ namespace ApiRezOnLine
             }
             // cbRatePlan's own handler was muted during binding, so the plan now selected is
             // passed to the plugin here.
-            ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
+            if (cbRatePlan.SelectedValue != null)
+                ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
             lblRate.Visible = cbRatePlan.Visible = true;
         }
 
@@ -418,6 +421,9 @@ namespace ApiRezOnLine
             if (_edit)
                 return;
             ipi.HotelID = Convert.ToInt32(nudPomInt.Value);
+            _edit = true;
+            cbHotelCode.Text = Convert.ToInt32(nudPomInt.Value).ToString();
+            _edit = false;
             lblRate.Visible = cbRatePlan.Visible = false;
             if (!ipi.VisibleReatePlanID)
                 return;
@@ -436,7 +442,8 @@ namespace ApiRezOnLine
                 cbRatePlan.ValueMember = "RatePlanID";
                 _edit = false;
             }
-            ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
+            if (cbRatePlan.SelectedValue != null)
+                ipi.ReatePlanID = cbRatePlan.SelectedValue.ToString();
             lblRate.Visible = cbRatePlan.Visible = true;
         }
 
@@ -482,7 +489,8 @@ namespace ApiRezOnLine
         }
 
         /// <summary>
-        /// Choosing Yes runs the whole OK path, including Settings.Write.
+        /// Choosing Yes runs the whole OK path, including Settings.Write, and leaves disposal to
+        /// the closing itself.
         /// </summary>
         private void btnKonf_FormClosing(object sender, FormClosingEventArgs e)
         {

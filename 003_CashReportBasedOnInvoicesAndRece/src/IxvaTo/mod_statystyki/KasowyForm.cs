@@ -558,7 +558,7 @@ WHERE        (dok_dokument.dok_typ < 30) AND (dok_dokument.dok_hotel_id = @hotel
 
 								// Only columns formatted "N" get number formatting; the "F"
 								// columns of the cash view print the plain ToString() text.
-								if (dgvRaport.Columns[Cel.ColumnIndex].DefaultCellStyle.Format == "N" && Cel.ValueType.Name == "Decimal")
+								if (dgvRaport.Columns[Cel.ColumnIndex].DefaultCellStyle.Format == "N" && Cel.ValueType.Name == "Decimal" && Cel.Value != DBNull.Value)
 								{
 									cellValue = ((decimal)Cel.Value).ToString(dgvRaport.Columns[Cel.ColumnIndex].DefaultCellStyle.Format);
 								}

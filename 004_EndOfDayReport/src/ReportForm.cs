@@ -28,7 +28,10 @@ namespace EndOfDayReport
                 DataLayer.Date = new DateTime(dt.Year, dt.Month, dt.Day, 7, 0, 0);
                 DataLayer.PrepareData();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void ReportForm_Load(object sender, EventArgs e)
@@ -111,7 +114,11 @@ namespace EndOfDayReport
                 dataset.Tables.Remove(DataLayer.Rooms);
                 dataset.Tables.Remove(dsLogo);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                dataset.Tables.Clear();
+                MessageBox.Show(ex.Message);
+            }
         }
         public byte[] FileToByteArray(string fileName)
         {

@@ -17,7 +17,7 @@ namespace SummaryOfSelectedTerm
         private string path { get; set; }
         /// <summary>
         /// DataLayer is prepared at construction, and Load then builds the preview from it. Errors
-        /// during preparation are swallowed.
+        /// during preparation are shown in a message box.
         /// </summary>
         public ReportForm(CAbstractDataBase context, DateTime dt, DateTime dt2, int hotel_id, string path)
         {
@@ -32,9 +32,9 @@ namespace SummaryOfSelectedTerm
                 DataLayer.DateT = dt2;
                 DataLayer.PrepareData();
             }
-            catch
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -77,8 +77,8 @@ namespace SummaryOfSelectedTerm
             ds.Tables.Add(DataLayer.History);
             ds.Tables.Add(DataLayer.PaymentMethods);
             ds.Tables.Add(TabImages);
-            // An exception anywhere here ends the block silently, and the tables below then stay
-            // in ds.
+            // An exception anywhere here is shown in a message box, and the tables below are
+            // detached from ds in any case.
             try
             {
                 Rep.SetParameterValue("OccupiedBeds", DataLayer.OccupiedBeds);
@@ -104,6 +104,13 @@ namespace SummaryOfSelectedTerm
                 Rep.GetDataSource("Payments").Enabled = true;
                 // ShowPrepared runs only when Prepare succeeds.
                 if (Rep.Prepare()) Rep.ShowPrepared();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
                 // Detaching the shared DataLayer tables lets them join another DataSet later,
                 // since a table belongs to one DataSet at a time. Charts was registered directly
                 // and is not in ds.
@@ -115,7 +122,6 @@ namespace SummaryOfSelectedTerm
                 ds.Tables.Remove(DataLayer.Rooms);
                 ds.Tables.Remove(TabImages);
             }
-            catch { }
         }
 
         /// <summary>

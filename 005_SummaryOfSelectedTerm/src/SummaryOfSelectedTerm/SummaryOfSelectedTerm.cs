@@ -55,19 +55,12 @@ namespace SummaryOfSelectedTerm
         public FastReport.Report Generate(CAbstractDataBase context, DateTime from, DateTime to, List<KeyValuePair<String, object>> parameters, int hotel_id)
         {
             DataLayer.hotel_id = hotel_id;
-            // A failure in PrepareData is swallowed, and the report is built from whatever
-            // DataLayer holds.
-            try
-            {
-                DataLayer.Context = context;
-                DataLayer.DateF = from;
-                DataLayer.DateT = to;
-                DataLayer.PrepareData();
-            }
-            catch
-            {
-
-            }
+            // A failure in PrepareData is passed on to the caller, and no report is built from
+            // whatever DataLayer holds.
+            DataLayer.Context = context;
+            DataLayer.DateF = from;
+            DataLayer.DateT = to;
+            DataLayer.PrepareData();
             var lngPath = "";
 
             // The first "langPath" value is joined straight onto the file name, so it must end

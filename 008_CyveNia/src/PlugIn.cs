@@ -288,8 +288,8 @@ namespace CyveNia
                 }
                 else
                 {
-                    // Zero nights marks the cancellation, but the room-stay loop below overwrites
-                    // it if the cancelled reservation still lists stays.
+                    // Zero nights marks the cancellation; the room-stay loop below keeps it even
+                    // if the cancelled reservation still lists stays.
                     rOrd["NoNights"] = 0;
                     rOrd["BookFrom"] = DateTime.Now.Date;
                 }
@@ -309,9 +309,10 @@ namespace CyveNia
                     // Nights are whole days between Start and End; for example 2024-05-10 to
                     // 2024-05-13 gives 3, and a same-day stay gives 0 and no Price rows.
                     int NumberOfNights = (DepartureDate - ArrivalDate).Days;
-                    // The order keeps the night count of the last room stay, which also replaces
-                    // the 0 set for cancelled orders whenever a stay is present.
-                    rOrd["NoNights"] = NumberOfNights;
+                    // The order keeps the night count of the last room stay; cancelled orders
+                    // keep their 0.
+                    if (status != "Cancelled")
+                        rOrd["NoNights"] = NumberOfNights;
                     // double.Parse and DateTime.Parse use the current culture, so a decimal comma
                     // setting can misread the amount from the service.
                     double amount = double.Parse(roomStay["Total"].Attributes["AmountAfterTax"].Value);
@@ -610,19 +611,21 @@ namespace CyveNia
         }
 
         /// <summary>
-        /// Per-period results of SetPrice are ignored; false is returned only when an exception is
+        /// Every period is sent; false is returned when any SetPrice fails or an exception is
         /// thrown, and periods sent before it remain applied.
         /// </summary>
         public bool SetRatePlan(Rateplan rateplan, string sync_id)
         {
             try
             {
+                bool ret = true;
                 foreach (RateplanPeriod item in rateplan.Dates)
                 {
                     // A period with no end date runs to the current moment.
-                    SetPrice(item.sync_room_id, sync_id, item.from, item.to ?? DateTime.Now, item.price);
+                    if (!SetPrice(item.sync_room_id, sync_id, item.from, item.to ?? DateTime.Now, item.price))
+                        ret = false;
                 }
-                return true;
+                return ret;
             }
             catch
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace CyveNia
 {
@@ -47,18 +48,18 @@ namespace CyveNia
             var buildSetAllotment = 
 @"<OTA_HotelInvCountNotifRQ><Inventories><Inventory><StatusApplicationControl Start=""{0}"" End=""{1}"" InvTypeCode=""{2}"" /><InvCounts><InvCount ActionType=""Allocation"" Count=""{3}"" /></InvCounts></Inventory></Inventories></OTA_HotelInvCountNotifRQ>";
 
-            // Dates use the current culture's short date pattern, so the Start and End text
-            // depends on the machine's regional settings.
-            return string.Format(buildSetAllotment, dtFrom.ToShortDateString(), dtTill.ToShortDateString(), roomType, available);
+            // Dates use the year-month-day pattern, so the Start and End text does not
+            // depend on the machine's regional settings.
+            return string.Format(CultureInfo.InvariantCulture, buildSetAllotment, dtFrom.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), dtTill.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), roomType, available);
         }
         internal string BuildSetPrice(string roomType, string rateID, DateTime dtFrom, DateTime dtTill, decimal price)
         {
             var buildSetRate =
 @"<OTA_HotelRateAmountNotifRQ><RateAmountMessages><RateAmountMessage><StatusApplicationControl InvTypeCode=""{0}"" RatePlanID=""{1}"" /><Rates><Rate Start=""{2}"" End=""{3}""><BaseByGuestAmts><BaseByGuestAmt AmountAfterTax=""{4}""  /></BaseByGuestAmts></Rate></Rates></RateAmountMessage></RateAmountMessages></OTA_HotelRateAmountNotifRQ>";
 
-            // The price is also formatted with the current culture, so its decimal separator can
-            // differ between machines.
-            return string.Format(buildSetRate, roomType, rateID, dtFrom.ToShortDateString(), dtTill.ToShortDateString(), price);
+            // The price is formatted with the invariant culture, so its decimal separator is
+            // the same on every machine.
+            return string.Format(CultureInfo.InvariantCulture, buildSetRate, roomType, rateID, dtFrom.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), dtTill.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), price);
         }
     }
 }

@@ -12,8 +12,8 @@ namespace ChannelService
     /// lists the rate plans and room types put in (kinds "rateplan" and "roomtype", each an element
     /// with ItemCode and the name as text); HS_ReservationsRQ hands out the bookings put in (each an
     /// OTA HotelReservation); OTA_HotelInvCountNotifRQ and OTA_HotelRateAmountNotifRQ store the
-    /// counts and amounts. Dates and amounts are read in this machine's culture, as the plug-in
-    /// writes them. A refusal is a SOAP fault.
+    /// counts and amounts. Dates and amounts are read in the invariant culture, as OTA writes
+    /// them. A refusal is a SOAP fault.
     /// </summary>
     public class CyveNiaHandler : IChannelHandler
     {
@@ -53,7 +53,7 @@ namespace ChannelService
                         XElement control = message.Element("StatusApplicationControl");
                         foreach (XElement rate in message.Descendants("Rate"))
                             state.Set((string)control.Attribute("InvTypeCode"), (string)control.Attribute("RatePlanID"), Date(rate, "Start"), Date(rate, "End"),
-                                decimal.Parse((string)rate.Descendants("BaseByGuestAmt").First().Attribute("AmountAfterTax"), CultureInfo.CurrentCulture), null);
+                                decimal.Parse((string)rate.Descendants("BaseByGuestAmt").First().Attribute("AmountAfterTax"), CultureInfo.InvariantCulture), null);
                     }
                     return Envelope(new XElement("OTA_HotelRateAmountNotifRS", new XElement("Success")));
             }
@@ -69,7 +69,7 @@ namespace ChannelService
 
         static DateTime Date(XElement e, string name)
         {
-            return DateTime.Parse((string)e.Attribute(name), CultureInfo.CurrentCulture);
+            return DateTime.Parse((string)e.Attribute(name), CultureInfo.InvariantCulture);
         }
     }
 }

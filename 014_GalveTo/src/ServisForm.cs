@@ -188,30 +188,32 @@ namespace GalveTo
             }
 
             Crc32 crc = new Crc32();
-            ZipOutputStream zipFile = new ZipOutputStream(File.Create(path));
-            zipFile.SetLevel(compression);
-            
-            for(int i = 0;i < filesToZip.Count;i++) {
+            using (ZipOutputStream zipFile = new ZipOutputStream(File.Create(path)))
+            {
+                zipFile.SetLevel(compression);
                 
-                ZipEntry entry = new ZipEntry(Path.GetFileName(filesToZip[i]));
-                entry.DateTime = DateTime.Now;
-                using (FileStream fs = File.OpenRead(filesToZip[i]))
-                {
-                    // Each file is read whole into memory so its size and CRC can be set on the
-                    // entry before PutNextEntry.
-                    byte[] buffer = new byte[fs.Length];
-                    fs.Read(buffer, 0, buffer.Length);
-                    entry.Size = fs.Length;
-                    fs.Close();
-                    crc.Reset();
-                    crc.Update(buffer);
-                    entry.Crc = crc.Value;
-                    zipFile.PutNextEntry(entry);
-                    zipFile.Write(buffer, 0, buffer.Length);
+                for(int i = 0;i < filesToZip.Count;i++) {
+                    
+                    ZipEntry entry = new ZipEntry(Path.GetFileName(filesToZip[i]));
+                    entry.DateTime = DateTime.Now;
+                    using (FileStream fs = File.OpenRead(filesToZip[i]))
+                    {
+                        // Each file is read whole into memory so its size and CRC can be set on the
+                        // entry before PutNextEntry.
+                        byte[] buffer = new byte[fs.Length];
+                        fs.Read(buffer, 0, buffer.Length);
+                        entry.Size = fs.Length;
+                        fs.Close();
+                        crc.Reset();
+                        crc.Update(buffer);
+                        entry.Crc = crc.Value;
+                        zipFile.PutNextEntry(entry);
+                        zipFile.Write(buffer, 0, buffer.Length);
+                    }
                 }
+                zipFile.Finish();
+                zipFile.Close();
             }
-            zipFile.Finish();
-            zipFile.Close();
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -240,11 +242,11 @@ namespace GalveTo
                 }
             }
             
-            WriteZipFile(zips, zipName, 1);
-            Update();
-
             try
             {
+                WriteZipFile(zips, zipName, 1);
+                Update();
+
                 Kmail.SMTP.Mailer mail = new Kmail.SMTP.Mailer();
                 Kmail.SmtpAttachment SmtpAttachment1 = new Kmail.SmtpAttachment();
                 SmtpAttachment1.FileName = zipName;

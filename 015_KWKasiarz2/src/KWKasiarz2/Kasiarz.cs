@@ -317,10 +317,8 @@ namespace KWKasiarz2
 
                                 #region rabat na poszczególne podatki
                                 // The whole-receipt discount is filled rate by rate in the fixed
-                                // order A, B, C, D, E, F, G. A rate whose total is 0 still passes
-                                // the second test while value is positive, which gives it -0.01.
-                                // The later "> 0" checks then skip it, but -0.01 is added back
-                                // into value.
+                                // order A, B, C, D, E, F, G. A rate whose total is 0 passes
+                                // neither test and takes no share of the discount.
                                 if ((value > 0) && (value <= valueVatATo89)) { valueVatAFrom89 = value; value -= valueVatAFrom89; }
                                 // When the remaining discount reaches or exceeds the rate-A total,
                                 // rate A takes its whole total minus 0.01, so every rate keeps a
@@ -328,25 +326,25 @@ namespace KWKasiarz2
                                 // gives A 5.99 and B 4.01. This check runs after the one above, so
                                 // an exact match (value == total) is first taken in full and
                                 // leaves value at 0, and this branch is then skipped.
-                                if ((value) > 0 && (value >= valueVatATo89)) { valueVatAFrom89 = valueVatATo89 - 0.01M; value -= valueVatAFrom89; }
+                                if ((value) > 0 && valueVatATo89 > 0 && (value >= valueVatATo89)) { valueVatAFrom89 = valueVatATo89 - 0.01M; value -= valueVatAFrom89; }
 
                                 if (((value) > 0) && (value <= valueVatBTo22)) { valueVatBFrom22 = value; value -= valueVatBFrom22; }
-                                if (((value) > 0) && (value >= valueVatBTo22)) { valueVatBFrom22 = valueVatBTo22 - 0.01M; value -= valueVatBFrom22; }
+                                if (((value) > 0) && valueVatBTo22 > 0 && (value >= valueVatBTo22)) { valueVatBFrom22 = valueVatBTo22 - 0.01M; value -= valueVatBFrom22; }
 
                                 if (((value) > 0) && (value <= valueVatCTo7)) { valueVatCFrom7 = value; value -= valueVatCFrom7; }
-                                if (((value) > 0) && (value >= valueVatCTo7)) { valueVatCFrom7 = valueVatCTo7 - 0.01M; value -= valueVatCFrom7; }
+                                if (((value) > 0) && valueVatCTo7 > 0 && (value >= valueVatCTo7)) { valueVatCFrom7 = valueVatCTo7 - 0.01M; value -= valueVatCFrom7; }
 
                                 if (((value) > 0) && (value <= valueVatDTo5)) { valueVatDFrom5 = value; value -= valueVatDFrom5; }
-                                if (((value) > 0) && (value >= valueVatDTo5)) { valueVatDFrom5 = valueVatDTo5 - 0.01M; value -= valueVatDFrom5; }
+                                if (((value) > 0) && valueVatDTo5 > 0 && (value >= valueVatDTo5)) { valueVatDFrom5 = valueVatDTo5 - 0.01M; value -= valueVatDFrom5; }
 
                                 if (((value) > 0) && (value <= valueVatETo3)) { valueVatEFrom3 = value; value -= valueVatEFrom3; }
-                                if (((value) > 0) && (value >= valueVatETo3)) { valueVatEFrom3 = valueVatETo3 - 0.01M; value -= valueVatEFrom3; }
+                                if (((value) > 0) && valueVatETo3 > 0 && (value >= valueVatETo3)) { valueVatEFrom3 = valueVatETo3 - 0.01M; value -= valueVatEFrom3; }
 
                                 if (((value) > 0) && (value <= valueVatFTo0)) { valueVatFFrom0 = value; value -= valueVatFFrom0; }
-                                if (((value) > 0) && (value >= valueVatFTo0)) { valueVatFFrom0 = valueVatFTo0 - 0.01M; value -= valueVatFFrom0; }
+                                if (((value) > 0) && valueVatFTo0 > 0 && (value >= valueVatFTo0)) { valueVatFFrom0 = valueVatFTo0 - 0.01M; value -= valueVatFFrom0; }
 
                                 if (((value) > 0) && (value <= valueVatGTo100)) { valueVatGFrom100 = value; value -= valueVatGFrom100; }
-                                if (((value) > 0) && (value >= valueVatGTo100)) { valueVatGFrom100 = valueVatGTo100 - 0.01M; value -= valueVatGFrom100; }
+                                if (((value) > 0) && valueVatGTo100 > 0 && (value >= valueVatGTo100)) { valueVatGFrom100 = valueVatGTo100 - 0.01M; value -= valueVatGFrom100; }
                                 #endregion
 
                                 #region rabat 
@@ -413,7 +411,7 @@ namespace KWKasiarz2
 
                                 // A discount line carrying its own VAT letter is applied only to
                                 // that rate. It is passed as the negative Gross. It is then
-                                // subtracted from countGross, which raises countGross, and added
+                                // added to countGross, which lowers countGross, and added
                                 // to saveRabatTransakcyjny, which lowers it.
                                 if (test.Vat == 'A' && !Drukarka.TransactionLineRabat('A', test.Name, valueVatATo89, TypRabatu.procentowy, test.Gross)) error = true;
                                 if (test.Vat == 'B' && !Drukarka.TransactionLineRabat('B', test.Name, valueVatBTo22, TypRabatu.procentowy, test.Gross)) error = true;
@@ -434,7 +432,7 @@ namespace KWKasiarz2
                                 }
                                 #endregion
 
-                                countGross -= test.Gross;
+                                countGross += test.Gross;
                                 saveRabatTransakcyjny += test.Gross;
                             }
                         }
@@ -596,6 +594,7 @@ namespace KWKasiarz2
                         string err = Drukarka.DataReceivedError;
                         Drukarka.PortClose();
                         StatusError(Drukarka.LastError, err);
+                        return false;
                     }
                     #endregion
 
@@ -608,6 +607,7 @@ namespace KWKasiarz2
                             string err = Drukarka.DataReceivedError;
                             Drukarka.PortClose();
                             StatusError(Drukarka.LastError, err);
+                            return false;
                         }
                     }
                     #endregion
@@ -831,7 +831,7 @@ namespace KWKasiarz2
                     {
                         if (MessageBox.Show(Drukarka.DataReceivedError + "\r\nCzy mimo to chcesz spróbować wydrukować raport dobowy z błędną datą?", "Błąd wydruku raportu dobowego", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning) == DialogResult.Yes)
                         {
-                            Drukarka.RaportDobowy(null);
+                            if (!Drukarka.RaportDobowy(null)) return false;
                         }
                         else
                         {

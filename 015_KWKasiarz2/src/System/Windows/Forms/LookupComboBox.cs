@@ -49,7 +49,6 @@ namespace System.Windows.Forms
                     if (index > -1)
                     {
                         isTextCorrect = true;
-                        base.OnKeyPress(e);
                     }
                     // if it doesn't contain the string then suppress the key press event
                     else
@@ -57,9 +56,11 @@ namespace System.Windows.Forms
                         // Marking the key handled keeps the character out of the text, so the
                         // typed prefix always matches some item.
                         e.Handled = true;
+                        return;
                     }
                 }
             }
+            base.OnKeyPress(e);
         }
 
         protected override void OnKeyUp(KeyEventArgs e)
@@ -74,6 +75,7 @@ namespace System.Windows.Forms
                 e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.Tab ||
                 e.KeyCode == Keys.Menu)
             {
+                base.OnKeyUp(e);
                 return;
             }
 
@@ -120,9 +122,9 @@ namespace System.Windows.Forms
                     // Highlights from the end of the typed prefix so the next keystroke overwrites
                     // the completed part.
                     this.SelectionLength = selectedText.Length;
-                    base.OnKeyUp(e);
                 }
             }
+            base.OnKeyUp(e);
         }
     }
 }

@@ -137,8 +137,8 @@ namespace KWKPluginInovaDF1
         public bool PortOpen(string PortName, int BaudRate, int DataBits, Parity Parity, StopBits StopBits, Handshake Handshake)
         {
             // The port is static, so all PlugIn instances share one connection and only the first
-            // call creates it. A first-time open skips the cancel byte and LBSERM(3) sent by the
-            // reopen branch, and an exception from this Open is not caught here.
+            // call creates it. The port is opened below, together with the cancel byte and
+            // LBSERM(3).
             if(port == null)
             {
                 port = new SerialPort();
@@ -153,11 +153,10 @@ namespace KWKPluginInovaDF1
                 // The second assignment wins, so writes may block for up to 5000 ms. Reads time
                 // out after 50 ms, which Read uses to detect the end of a reply.
                 port.WriteTimeout = 5000;
-                port.Open();
             }
 
-            // A closed port reaches this point only after PortClose, which keeps the object.
-            // Settings are applied again because the caller may pass different ones.
+            // A closed port reaches this point on the first call, or after PortClose, which keeps
+            // the object. Settings are applied again because the caller may pass different ones.
             if (port.IsOpen == false)
                 try
                 {
@@ -652,7 +651,8 @@ namespace KWKPluginInovaDF1
             param1 = null;
             param2 = null;
             int result = Odczyt(ref param1, ref param2, true, 50);
-            naglowek = param1[0];
+            if (param1 != null && param1.Length > 0)
+                naglowek = param1[0];
             wynik = result;
             return true;
 
@@ -1036,7 +1036,8 @@ namespace KWKPluginInovaDF1
             // 1. Opakowania -> 20
             // 2. Karta PHU -> 22
             // 3. Opłaty -> 21
-            string[] param1 = new string[2] { "20", "1" };
+            string kod = typ == 2 ? "22" : (typ == 3 ? "21" : "20");
+            string[] param1 = new string[2] { kod, "1" };
             TworzRamke(param1, "$z", opis + '\r',"","", true);
             string[] param2 = null;
 
@@ -1369,7 +1370,7 @@ namespace KWKPluginInovaDF1
             // Option 6 is the monthly report with print.
             DateTime t2 = t1.AddMonths(1).AddDays(-1);
 
-            return RaportOkresowy(6, t1, t2, kasjer, nr_kasy);
+            return RaportOkresowy(6, t1, t2, nr_kasy, kasjer);
         }
 
         public bool RaportMiesieczny2(DateTime month, string kasjer, string nr_kasy)
@@ -1379,7 +1380,7 @@ namespace KWKPluginInovaDF1
             // Option 7 is the monthly report without print.
             DateTime t2 = t1.AddMonths(1).AddDays(-1);
 
-            return RaportOkresowy(7, t1, t2, kasjer, nr_kasy);
+            return RaportOkresowy(7, t1, t2, nr_kasy, kasjer);
         }
 
         public bool RaportZmianowy(string nazwaZmiany, string kasjer, string nr_kasy, bool czyZerujący)

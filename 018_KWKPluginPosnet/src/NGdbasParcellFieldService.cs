@@ -5,7 +5,7 @@ namespace KWKPluginPosnet
     /// </summary>
     public enum Crc16Mode : ushort
     {
-        Standard = 0,
+        Standard = 0xA001,
         CcittKermit = 0x8408
     }
 

@@ -404,8 +404,7 @@ namespace KWKPluginThermal
         }
 
         /// <summary>
-        /// In ASCII mode each character is sent as one byte. Codes above 0xFF give more than two
-        /// hex digits and break the byte split in HexToBytes.
+        /// In ASCII mode each character is sent as one byte. Codes above 0xFF are sent as '?'.
         /// </summary>
         private bool SendPort(string data, bool ascii)
         {
@@ -544,15 +543,15 @@ namespace KWKPluginThermal
             }
         }
         /// <summary>
-        /// Writes each character as lowercase hex, two digits for codes under 0x100. "AB" becomes
-        /// "4142".
+        /// Writes each character as two lowercase hex digits; codes above 0xFF are written as '?'.
+        /// "AB" becomes "4142".
         /// </summary>
         private static string StrToHex(String asciiString)
         {
             string hex = "";
             foreach (char c in asciiString)
             {
-                int tmp = c;
+                int tmp = c > 0xFF ? '?' : c;
                 hex += String.Format("{0:x2}", Convert.ToUInt32(tmp.ToString()));
             }
 
@@ -1708,12 +1707,13 @@ namespace KWKPluginThermal
         }
 
         /// <summary>
-        /// Sends the extra line as '$z' with parameters 20 and 1, ended with CR. The typ argument
-        /// is not used.
+        /// Sends the extra line as '$z' with the code of typ (1 packaging 20, 2 PHU card 22, 3 fees
+        /// 21) and 1, ended with CR.
         /// </summary>
         public bool TransactionExtraLine(byte typ, string opis)
         {
-            string[] param1 = { "20", "1" };
+            string kod = typ == 2 ? "22" : (typ == 3 ? "21" : "20");
+            string[] param1 = { kod, "1" };
             CommPortSend(param1, "$z", opis+((char)13), "", "", true);
             string[] param2 = null;
             int num = CommPortReceived(ref param2);
@@ -1876,14 +1876,14 @@ namespace KWKPluginThermal
         {
             DateTime str = new DateTime(month.Year, month.Month, 1);
             DateTime end = str.AddMonths(1).AddDays(-1);
-            int num = LBFSKREP(6, str, end, kasjer, nr_kasy);
+            int num = LBFSKREP(6, str, end, nr_kasy, kasjer);
             return Wynik(num);
         }
         private bool Report(DateTime month, string kasjer, string nr_kasy)
         {
             DateTime str = new DateTime(month.Year, month.Month, 1);
             DateTime end = str.AddMonths(1).AddDays(-1);
-            int num = LBFSKREP(7, str, end, kasjer, nr_kasy);
+            int num = LBFSKREP(7, str, end, nr_kasy, kasjer);
             return Wynik(num);
         }
 

@@ -92,7 +92,8 @@ namespace TorsaLin
                 else
                     if (row.RowState == DataRowState.Modified)
                     {
-                        comm = new Command("UPDATE [countries] SET value=@value, text=@text WHERE ([value]=@value);");
+                        comm = new Command("UPDATE [countries] SET value=@value, text=@text WHERE ([value]=@oldvalue);");
+                        comm.AddParameter("@oldvalue", System.Data.SqlDbType.NChar, row["value", System.Data.DataRowVersion.Original].ToString());
                     }
                     else
                     {

@@ -32,8 +32,7 @@ namespace TorsaLin
         }
          public static void Wczytaj(bool tylkoOdswiez)
         {
-            // Read before the reload and used as a row index, not an ID. For example, 2 selects
-            // the third row, which is ID 2 only when IDs run 0, 1, 2 without gaps.
+            // Read before the reload and used to select the row with the same ID afterwards.
             int FirmaID = HotelID;
             string zapytanie = "SELECT * FROM  [NazwaObiektu] WHERE NazwaObiektuID >= 0 ORDER BY [NazwaObiektuID]";
 
@@ -87,9 +86,16 @@ namespace TorsaLin
                 {
                     rowObiekt = tabObiekt.Rows[0];
                 }
-                else if (tabObiekt.Rows.Count > FirmaID)
+                else
                 {
-                    rowObiekt = tabObiekt.Rows[FirmaID];
+                    foreach (DataRow row in tabObiekt.Rows)
+                    {
+                        if (Convert.ToInt32(row["NazwaObiektuID"]) == FirmaID)
+                        {
+                            rowObiekt = row;
+                            break;
+                        }
+                    }
                 }
 
             }

@@ -376,9 +376,18 @@ namespace TorsaLin
 
         public static byte[] ToByteArray(this Stream input)
         {
-            int length = Convert.ToInt32(input.Length);
+            int length = Convert.ToInt32(input.Length - input.Position);
             byte[] buffer = new byte[length];
-            input.Read(buffer, 0, length);
+            int offset = 0;
+            int read;
+            while (offset < length && (read = input.Read(buffer, offset, length - offset)) > 0)
+            {
+                offset += read;
+            }
+            if (offset < length)
+            {
+                Array.Resize(ref buffer, offset);
+            }
             return buffer;
         }
 

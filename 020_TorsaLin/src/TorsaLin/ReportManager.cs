@@ -71,7 +71,8 @@ namespace TorsaLin
                     {
                         // Matches the interface by simple name only, so an IReport from another
                         // namespace also passes and then fails the cast, skipping that assembly.
-                        if (type.GetInterface(typeof(IReport).Name) != null)
+                        if (type.GetInterface(typeof(IReport).Name) != null && !type.IsAbstract && !type.ContainsGenericParameters
+                            && (type.IsValueType || type.GetConstructor(Type.EmptyTypes) != null))
                         {
                             IReport report = (IReport)Activator.CreateInstance(type);
                             Reports.Add(report);

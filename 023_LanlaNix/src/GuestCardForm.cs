@@ -58,6 +58,7 @@ namespace LanlaNix
         {
             ext = true;
             button1_Click(null, null);
+            ext = false;
         }
 
         private void button1_Click(object sender, EventArgs e)

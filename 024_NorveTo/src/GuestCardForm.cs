@@ -68,8 +68,9 @@ namespace NorveTo
                 string rst = r.ToString();
                 // The room goes after the shared doors, so it is last in the list passed to
                 // CreateGuestCard.
-                this.publicDoors.Add(r);
-                string err = this.plugin.CreateGuestCard(publicDoors, from.Value, to.Value, !chDuplikat.Checked);
+                List<int> doors = new List<int>(this.publicDoors);
+                doors.Add(r);
+                string err = this.plugin.CreateGuestCard(doors, from.Value, to.Value, !chDuplikat.Checked);
                 // Only "P" means success; an empty reply fails silently, any other reply is logged
                 // and USBControler.FDUResponseMessage is shown.
                 if (err != "P")

@@ -172,8 +172,10 @@ namespace NorveTo
                 foreach (var item in recived.Split((char)0x1C))
                 {
 
-                    // Split gives an empty entry between adjacent separators, and item[0] would
-                    // throw on it. The caller's catch logs that error.
+                    // Split gives an empty entry between adjacent separators; such entries are
+                    // skipped.
+                    if (item.Length == 0)
+                        continue;
                     switch (item[0])
                     {
                         case (char)0x22: //ROOM

@@ -215,6 +215,7 @@ namespace DalsaRix
 
             // Dodanie rozszerzenia
             MainPlugin += ".dll";
+            MainPlugin = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), MainPlugin);
 
             // Sprawdzenie istnienia biblioteki do załadowania
             if (!File.Exists(MainPlugin))

@@ -221,8 +221,8 @@ namespace TalvaRix
                         cardType = "Karta piętra";
                         break;
                     case 11:
-                        // Room, floor, building and dates come from the card, not from the event,
-                        // so every event's dialog shows the same values.
+                        // Room, floor, building and dates come from the card, not from the event;
+                        // the card type and unlock time are the event's own.
                         if (csharpInterface.Room < 240)
                         {
                             cardType = "Karta pokoju";
@@ -240,13 +240,14 @@ namespace TalvaRix
                         break;
                 }
 			
-                MessageBox.Show(string.Format("{0}\r\nRoom: {1}\r\nFloor: {2}\r\nBuilding: {3}\r\nStart date: {4}\r\nExpire date: {5}",
+                MessageBox.Show(string.Format("{0}\r\nUnlock time: {6}\r\nRoom: {1}\r\nFloor: {2}\r\nBuilding: {3}\r\nStart date: {4}\r\nExpire date: {5}",
                               cardType,
                               csharpInterface.Room,
                               csharpInterface.Floor,
                               csharpInterface.Building,
                               csharpInterface.StartDate,
-                              csharpInterface.ExpireDate));
+                              csharpInterface.ExpireDate,
+                              arr[0]));
             }
 			return true;
 		}

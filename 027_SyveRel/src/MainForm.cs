@@ -117,6 +117,10 @@ namespace SyveRel
         private void B_DataCard_Click(object sender, EventArgs e)
         {
             TayamaLockController tyam = selected as TayamaLockController;
+            if (tyam == null)
+            {
+                return;
+            }
             // Results are reported through IsError, as for the init card. Codes that are not
             // listed count as success.
             int card = tyam.CreateDataCard();

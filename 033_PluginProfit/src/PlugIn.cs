@@ -489,7 +489,7 @@ namespace PluginProfit
                 KWLogs.SaveLog("SetAllotment", string.Format(
                         "roomType: {0}; dtFrom: {1}; dtTill: {2}; available: {3}; \r\n {4};",
                         roomType, dtFrom.Date.ToString("yyyy-MM-dd"), dtTill.Date.ToString("yyyy-MM-dd"), available, ex.ToString()));
-                return true;
+                return false;
             }
         }
 
@@ -777,11 +777,24 @@ CurrencyCode=""PLN"" InvCode=""{1}"">
             string request = Application.StartupPath + "\\request.xml";
             // Every request is also written next to the program, and each call overwrites the
             // previous file.
-            xD.Save(request);
+            try
+            {
+                xD.Save(request);
+            }
+            catch { }
             postParams.Add(new PostParam("XML", xD.InnerXml));                       
             string result = CHttpWeb.Post(_url + "update_rates/", postParams, null, "POST");
-
-            return true;
+            try
+            {
+                XmlDocument xDoc2 = new XmlDocument();
+                xDoc2.XmlResolver = null;
+                xDoc2.LoadXml(result);
+                if (xDoc2.DocumentElement.Name == "Status" && xDoc2.DocumentElement.Attributes["StatusCode"].Value == "OK")
+                    return true;
+            }
+            catch { }
+            _err = result;
+            return false;
         }
 
         /// <summary>
@@ -1246,11 +1259,14 @@ CurrencyCode=""PLN"" InvCode=""{1}"">
                         r_id++;
                     }
 
-                    // The order counter advances only when a reservation was read in full.
+                    // The order counter advances after each reservation; a failed one advances
+                    // the counters in the catch below, so its keys are not reused.
                     ord_id++;
                 }
                 catch (Exception ex)
                 {
+                    ord_id++;
+                    r_id++;
                     MessageBox.Show("Rezerwacja przesłana przez ProfitRoom zawiera błędy.");
                     xDoc.Save("GetOrderErr.xml");
                 }
@@ -1319,11 +1335,11 @@ TimeStamp=""2010-05-01T06:39:09"" Target=""Production"" Version=""2.001"">
                 }
                 catch (Exception ex)
                 {
-                    return true;
+                    return false;
                 }
             }
 
-            return true;
+            return false;
         }
 
         public bool AllowSendPrices

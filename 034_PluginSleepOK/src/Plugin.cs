@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Text;
 using System.Xml;
+using System.Security;
 
 using KajWare.IxvaTo;
 using KajWare.IxvaTo.PluginApiInterface;
@@ -156,7 +157,7 @@ namespace PluginSleepOK
 <UserToken>
 	<UserID>{0}</UserID>
 	<Password>{1}</Password>
-</UserToken>", this._user, this._passwd);
+</UserToken>", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd));
 
             XmlDocument req = new XmlDocument();
             // A null resolver stops the document from fetching external DTDs or entities while
@@ -205,7 +206,7 @@ namespace PluginSleepOK
 		<UserID>{0}</UserID>
 		<Password>{1}</Password>
 	</UserToken>
-</GetPropertyList>", this._user, this._passwd);
+</GetPropertyList>", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd));
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -270,7 +271,7 @@ namespace PluginSleepOK
 		<HotelID>{2}</HotelID>
 	</UserToken>
 </GetRatePlans>
-", this._user, this._passwd, this._HotelID);
+", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID);
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -325,7 +326,7 @@ namespace PluginSleepOK
 		<HotelID>{2}</HotelID>
 	</UserToken>
 </GetRoomTypes>
-", this._user, this._passwd, this._HotelID);
+", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID);
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -397,7 +398,7 @@ namespace PluginSleepOK
     <Price>{7}</Price>
 </SetPrice>
 
-", this._user, this._passwd, this._HotelID, this._reatePlanID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
+", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID, this._reatePlanID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -442,7 +443,7 @@ namespace PluginSleepOK
     <Price>{6}</Price>
     <AvailableAllotment>{7}</AvailableAllotment>
 </SetPriceAndAllotment>
-", this._user, this._passwd, this._HotelID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'), available);
+", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'), available);
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -478,12 +479,12 @@ namespace PluginSleepOK
 @"<?xml version=""1.0"" encoding=""UTF-8"" ?>
             <GetRateAndAllotmentInfo>
                 <UserToken>
-                    <UserID>" + this._user + @"</UserID>
-                    <Password>" + this._passwd + @"</Password>
+                    <UserID>" + SecurityElement.Escape(this._user) + @"</UserID>
+                    <Password>" + SecurityElement.Escape(this._passwd) + @"</Password>
                     <HotelID>" + this._HotelID + @"</HotelID>
                 </UserToken>
                 <RatePlanID>" + this._reatePlanID + @"</RatePlanID>
-                <RoomTypeID>" + roomType + @"</RoomTypeID>
+                <RoomTypeID>" + SecurityElement.Escape(roomType) + @"</RoomTypeID>
                 <DateFrom>" + dtFrom.ToString("yyyy-MM-dd") + @"</DateFrom>
                 <DateTill>" + dtTill.ToString("yyyy-MM-dd") + @"</DateTill>
             </GetRateAndAllotmentInfo>
@@ -544,7 +545,7 @@ namespace PluginSleepOK
 	    <HotelID>{2}</HotelID>
     </UserToken>
     <Since>{3}</Since>
-</GetOrders>", this._user, this._passwd, this._HotelID, DateTime.Today.ToString("yyyy-MM-dd"));
+</GetOrders>", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID, DateTime.Today.ToString("yyyy-MM-dd"));
 
             XmlDocument req = new XmlDocument();
             req.XmlResolver = null;
@@ -606,7 +607,7 @@ namespace PluginSleepOK
         <HotelID>{2}</HotelID>
     </UserToken>
     <Orders>
-", this._user, this._passwd, this._HotelID);
+", SecurityElement.Escape(this._user), SecurityElement.Escape(this._passwd), this._HotelID);
 
             // Each id is inserted as raw text, so an id holding XML markup would make LoadXml
             // below throw before anything is sent.

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using KajWare.IxvaTo.PluginApiInterface;
 using System.Xml;
+using System.Security;
 using System.Data;
 using System.IO;
 
@@ -350,7 +351,7 @@ namespace PluginUpdate247
 	                                            <Password>{1}</Password>
                                                 <HotelID>{2}</HotelID>
                                             </UserToken>
-                                        </GetRoomTypes>", _user, _passwd, _HotelID);
+                                        </GetRoomTypes>", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _HotelID);
 
             XmlDocument sendXml = new XmlDocument();
             sendXml.XmlResolver = null;
@@ -402,7 +403,7 @@ namespace PluginUpdate247
 		                                        <UserID>{0}</UserID>
 		                                        <Password>{1}</Password>
 	                                        </UserToken>
-                                        </GetPropertyList>", _user, _passwd);
+                                        </GetPropertyList>", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd));
 
             XmlDocument sendXml = new XmlDocument();
             sendXml.XmlResolver = null;
@@ -488,7 +489,7 @@ namespace PluginUpdate247
 		                                        <HotelID>{2}</HotelID>
 	                                        </UserToken>
                                         </GetRoomTypes>
-                                        ", _user, _passwd, _HotelID);
+                                        ", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _HotelID);
 
             XmlDocument sendXml = new XmlDocument();
             sendXml.XmlResolver = null;
@@ -574,7 +575,7 @@ namespace PluginUpdate247
                                             <AvailableAllotment>{7}</AvailableAllotment>
                                         </SetAllotment>
 
-                                        ", _user, _passwd, _HotelID, _reatePlanID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), available);
+                                        ", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _HotelID, _reatePlanID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), available);
 
             XmlDocument sendXml = new XmlDocument();
             sendXml.XmlResolver = null;
@@ -654,7 +655,7 @@ namespace PluginUpdate247
                                             <Price>{6}</Price>
                                         </SetPrice>
 
-                                        ", _user, _passwd, _HotelID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
+                                        ", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _HotelID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
 
             XmlDocument sendXml = new XmlDocument();
             sendXml.XmlResolver = null;
@@ -741,8 +742,8 @@ namespace PluginUpdate247
                 </UserToken>
                 <Since>{3}</Since>
             </GetOrders>",
-                _user,
-                _passwd,
+                SecurityElement.Escape(_user),
+                SecurityElement.Escape(_passwd),
                 _HotelID,
                 DateTime.Today.AddYears(-5).ToString("yyyy-MM-dd"));
 
@@ -837,7 +838,7 @@ namespace PluginUpdate247
                                                 <HotelID>{2}</HotelID>
                                             </UserToken>
                                             <Orders>
-                                        ", _user, _passwd, _HotelID);
+                                        ", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _HotelID);
             foreach (string id in OrderIDs)
             {
                 sendStr += String.Format("\t    <OrderID>{0}</OrderID>\r\n", id);

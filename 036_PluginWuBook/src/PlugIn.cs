@@ -175,7 +175,7 @@ namespace PluginWuBook
       <value><string>{2}</string></value>
     </param>
   </params>
-</methodCall>", _user, _passwd,prvKey));
+</methodCall>", System.Security.SecurityElement.Escape(_user), System.Security.SecurityElement.Escape(_passwd), System.Security.SecurityElement.Escape(prvKey)));
                 if (Logs)
                 {
                     try
@@ -607,7 +607,7 @@ namespace PluginWuBook
                 string responseFromServer = CHttpWeb.PostXml(_url, myxmledita.InnerXml);
 
                 string responseFromServer2 = responseFromServer;
-                myxmledita.LoadXml(responseFromServer2);
+                myxmledita.LoadXml(responseFromServer2.Replace("</error>\n<errors>", "</error>\n</errors>").Replace("&amp;", "&").Replace("&", "&amp;"));
 
                 if (Logs)
                     try { myxmledita.Save(Application.StartupPath + "\\logs\\GetRatePlansA_" + GetDate() + ".xml"); }
@@ -617,9 +617,8 @@ namespace PluginWuBook
                 try
                 {
                     ok = true;
-                    // The response was already parsed once above, for logging, before this
-                    // cleanup. A bare ampersand in that response throws there, outside this try
-                    // block.
+                    // The response was already parsed once above, for logging, with the same
+                    // cleanup.
                     responseFromServer2 = responseFromServer2.Replace("</error>\n<errors>", "</error>\n</errors>");
                     responseFromServer2 = responseFromServer2.Replace("&amp;", "&");
                     responseFromServer2 = responseFromServer2.Replace("&", "&amp;");
@@ -877,7 +876,7 @@ namespace PluginWuBook
                         return true;
                     }
             }
-            return true;
+            return false;
         }
 
         #region setorders
@@ -1082,12 +1081,12 @@ namespace PluginWuBook
                     }
                 }
                 // A row is added only when a day carries both price and avail. The date advances
-                // only for added rows, so a skipped day shifts every later row one day earlier.
+                // for every day, so a skipped day does not shift later rows.
                 if (rate != decimal.MinusOne && availability != -1)
                 {
                     tabRates.Rows.Add(roomType, reatePlanID, date.ToShortDateString(), rate, availability);
-                    date = date.AddDays(1);
                 }
+                date = date.AddDays(1);
                 // Sentinels are reset for each day, so values never carry over from the previous
                 // day.
                 availability = -1;
@@ -1401,9 +1400,8 @@ namespace PluginWuBook
             {
                 DataRow drOrder = tabOrder.NewRow();
                 drOrder["Order_Id"] = iOrderID;
-                // NoNights on the order is computed when date_arrival is read, from whatever
-                // departure date has been seen by then. Until date_departure is read, this holds
-                // the current time, so the result depends on member order.
+                // NoNights on the order is computed after all members are read, from the arrival
+                // and departure dates. Without date_departure, this holds the current time.
                 DateTime dataMeldunku = DateTime.Now;
                 foreach (XmlNode xn3 in xn["struct"].ChildNodes)
                 {
@@ -1534,6 +1532,9 @@ namespace PluginWuBook
                             drOrder["Comments"] = drOrder["Comments"].ToString()+ " " + xn3["value"]["string"].FirstChild.Value;
                     }
                 }
+
+                if (drOrder["BookFrom"] != DBNull.Value)
+                    drOrder["NoNights"] = (dataMeldunku - (DateTime)drOrder["BookFrom"]).Days;
 
                 tabOrder.Rows.Add(drOrder);
 
@@ -1810,11 +1811,13 @@ namespace PluginWuBook
 
                         // On an invalid token a new one is acquired and the same batch is sent
                         // again on the second pass. If the second pass also fails with -1, the
-                        // loop moves on to the next batch and the method can still return true.
+                        // method returns false.
                         if (myxmledita.DocumentElement["params"]["param"]["value"]["array"]["data"]["value"]["int"].FirstChild.Value == "-1")
                         {
                             _err = "Błąd - Incorrect Token.\r\n\r\nWysłano:\r\n" + myxmledita.InnerText + "\r\n\r\nOdebrano:\r\n" + myxmledita.InnerXml;
                             token = "";
+                            if (i == 1)
+                                return false;
                             Connect();
                         }
                         else

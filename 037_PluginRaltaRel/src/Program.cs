@@ -952,7 +952,7 @@ namespace PluginRaltaRel
                         SetAllotmentForAllRatePlans = null,
                         Sun = rp.Sunday,
                         Thu = rp.Thurday,
-                        Tue = rp.Thurday,
+                        Tue = rp.Tuesday,
                         Wed = rp.Wednesday
                     };
 

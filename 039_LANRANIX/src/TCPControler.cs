@@ -37,7 +37,7 @@ namespace LANRANIX{
 
 
 		public override bool CheckConnection(){
-			if (client == null)
+			if (client == null || !client.Connected)
 			{
 				client = new TcpClient();
 				// Connect blocks until the socket is connected or throws, and the throw here is
@@ -50,10 +50,12 @@ namespace LANRANIX{
  			
 			}
 			try{
-				// A new listener thread starts on every call, even if one from an earlier call is
+				// A new listener thread starts only when no thread from an earlier call is
 				// still running.
-				th = new Thread(Listener);
-				th.Start(); 
+				if (th == null || !th.IsAlive) {
+					th = new Thread(Listener);
+					th.Start(); 
+				}
 				// Clears the id on USBControler, not on this class, so TCPControler.Terminal_id
 				// keeps its old value.
 				USBControler.Terminal_id = "";
@@ -157,9 +159,8 @@ namespace LANRANIX{
 			try{
 				
 				ResponseFactory.LogRequest(message.GetMessage(logging:true));
-				// Bytes are decoded as UTF-8 and re-encoded in WriteData, so any byte of 128 or
-				// more, including a large length byte, is not sent as-is.
-				WriteData (client.GetStream (), string.Format("{0}",System.Text.Encoding.UTF8.GetString (all.ToArray (), 0, all.ToArray ().Length)));
+				// The framed bytes are written to the stream as-is.
+				client.GetStream ().Write (all.ToArray (), 0, all.Count);
 			}catch(System.Exception){
 			}
 		}

@@ -128,30 +128,41 @@ namespace LANRANIX
 			try{
 				SerialPort sp = (SerialPort)sender;
 				Byte[] data = new Byte[1];
-				// The first byte is read apart and then thrown away; data[0] below is the first
-				// byte after it.
+				// The first byte is read apart and kept as data[0] below.
 				sp.Read(data, 0, 1);
 
 				String command = System.Text.Encoding.ASCII.GetString(data);
+				Byte[] first = data;
 				data = new Byte[sp.ReadBufferSize];
+				data[0] = first[0];
 				if(!sp.IsOpen)
 					sp.Open();
-				int bytes = sp.Read(data, 0, sp.ReadBufferSize);
-				recived = System.Text.Encoding.UTF8.GetString(data, 0, bytes);
-				// ACK (6), NAK (21) or ETX (3) in the chunk makes it reply with ACK.
-				if (data [0] == 6 || data [0] == 21 || recived.Contains('\u0003'))
+				int bytes = 1;
+				if (sp.BytesToRead > 0)
+					bytes += sp.Read(data, 1, sp.ReadBufferSize - 1);
+				recived += System.Text.Encoding.UTF8.GetString(data, 0, bytes);
+				recived = recived.TrimStart('\u0006', '\u0015');
+				// A frame is whole once the LRC byte after its ETX is in.
+				int etx = recived.IndexOf('\u0003');
+				bool whole = etx >= 0 && etx < recived.Length - 1;
+				// ACK (6), NAK (21) or a whole frame makes it reply with ACK.
+				if (data [0] == 6 || data [0] == 21 || whole)
 				{
 					SendConfirmation(true);
 				}
 				ResponseFactory.LogResponse (recived);
-				// DLE (0x10) anywhere in the chunk is treated as a terminal error before any other
+				// DLE (0x10) before the ETX is treated as a terminal error before any other
 				// reply is parsed.
-				if (recived.Contains ('\u0010')) {
+				int dle = recived.IndexOf('\u0010');
+				if (dle >= 0 && (etx < 0 || dle < etx)) {
+					recived = "";
 					Response r = new LANRANIX.responses.PosError (new List<string> ());
 					r.model = formModel;
 					r.DoWork ();
-				} else if (recived.Contains('\u0003')) {
-					Response response = LANRANIX.responses.ResponseFactory.Create (recived);
+				} else if (whole) {
+					string frame = recived;
+					recived = "";
+					Response response = LANRANIX.responses.ResponseFactory.Create (frame);
 					if (response == null)
 						return;
 					response.model = formModel;

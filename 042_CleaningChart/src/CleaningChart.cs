@@ -249,6 +249,9 @@ FROM cleaning_days
                     {
                         date0 = date0.AddDays(7 - (int)fromDay + (int)dayOfWeek);
                     }
+                    // A first weekday before the charted month is moved on by whole weeks into it.
+                    while (date0 < new DateTime(year, month, 1))
+                        date0 = date0.AddDays(7);
                     // If that first weekday lands in the next month, it is dropped, and no later
                     // weeks are counted for it.
                     if (date0.Month == month)
@@ -272,9 +275,9 @@ FROM cleaning_days
                 var dateTmp = date;
                 while (dateTmp <= to)
                 {
-                    // The arrival day itself is skipped. Days are taken without a month check, so
-                    // dates outside the month are written into same-numbered columns.
-                    if (dateTmp != from)
+                    // The arrival day itself is skipped, and only days in the charted month are
+                    // taken.
+                    if (dateTmp != from && dateTmp.Month == month && dateTmp.Year == year)
                         days.Add(dateTmp.Day);
                     dateTmp = dateTmp.AddDays(interval);
                 }
@@ -282,7 +285,7 @@ FROM cleaning_days
             }
             else
             {
-                return new List<int>() { date.Day };
+                return date.Month == month && date.Year == year ? new List<int>() { date.Day } : new List<int>();
             }
         }
 

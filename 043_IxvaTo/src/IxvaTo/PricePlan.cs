@@ -171,7 +171,7 @@ WHERE id=@id");
             if (id == 0)
                 return;
             // Delete only sets active=0 and leaves the row in place, so it can still be read by id
-            // and is still returned by GetPlans.
+            // and is still returned by GetPlans when active is false.
             Command com = new Command("UPDATE price_plan SET active=0 WHERE id=@id");
             com.AddParameter("@id", SqlDbType.Int, id);
             // If the first attempt reports failure, the same update runs again through
@@ -182,6 +182,7 @@ WHERE id=@id");
                 com.AddParameter("@id", SqlDbType.Int, id);
                 DayPerson.DataBase.Basic.ExecuteNonQuery(com);
             }
+            tabPlans = null;
             ServiceType.UpdateDBDate();
         }
         #endregion
@@ -229,10 +230,10 @@ WHERE id=@id");
             // Times are minutes from midnight of the start day, so a booking that runs past
             // midnight gives endTime above 1440 and fails whenever end_time is at most 1440.
             // Example: 23:00 for two hours gives startTime 1380 and endTime 1500. A zero
-            // granularity throws DivideByZeroException here.
+            // granularity places no restriction on the start time.
             return (startTime >= start_time)
                 && (endTime <= end_time)
-                &&(startTime % granularity == 0);
+                &&(granularity == 0 || startTime % granularity == 0);
         }
 
         /// <summary>
@@ -300,8 +301,8 @@ WHERE id=@id");
         public static BindingList<PricePlan> GetPlans(int type, bool active)
         {
             BindingList<PricePlan> ret = new BindingList<PricePlan>();
-            // The active flag is ignored, so deactivated plans are included too.
-            foreach (DataRow dr in GetTabPlans(false).Select(string.Format("type_id={0} ", type)))
+            // When active is true only active plans are returned; otherwise deactivated plans are included too.
+            foreach (DataRow dr in GetTabPlans(false).Select(active ? string.Format("type_id={0} AND active=1", type) : string.Format("type_id={0} ", type)))
             {
                 PricePlan p = new PricePlan(dr);
                 ret.Add(p);

@@ -276,7 +276,6 @@ namespace IxvaTo
 			r["item_id"] = item_id.HasValue ? item_id : (object)DBNull.Value;
 			r["plan_id"] = plan_id;
 			r["active"] = 1;
-            r["item_id"] = DBNull.Value;
             r["currency"] = this.currency;
             r["exchange"] = this.exchange;
 
@@ -320,8 +319,7 @@ namespace IxvaTo
 				throw new Exception(mod_services.Meals.T("ServiceWriteError"));
 			if ((id == 0)) {
 				// ustal id
-				c = new Command("SELECT MAX(id) FROM service WHERE date_from=@date_from");
-				c.AddParameter("@date_from", SqlDbType.DateTime, date_from);
+				c = new Command("SELECT @@IDENTITY");
 				object ido = DayPerson.DataBase.Basic.ExecuteScalar(c);
 				if (ido == null | ido is DBNull)
 					throw new Exception(mod_services.Meals.T("ServiceWriteError"));

@@ -184,11 +184,11 @@ namespace IxvaTo
 			Command c = new Command("SELECT * FROM service_type WHERE id=@id");
 			c.AddParameter("@id",SqlDbType.Int, id);
 			DataTable dt = DayPerson.DataBase.Basic.ExecuteDataTable(c);
-			// When no row is found the message is shown but execution continues, and indexing
-			// Rows[0] then throws.
+			// When no row is found the message is shown and the instance keeps its defaults.
 			if(dt.Rows.Count==0)
 			{
 				MessageBox.Show(T("typeReadError"));
+				return;
 			}
 			DataRow row = dt.Rows[0];
 			

@@ -269,11 +269,11 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                         if (SkipID == null || row["RezerwacjaID"].ToInt() != SkipID)
                         {
                             int iCS = int.Parse(row["CalyS"].ToString());
-                            int iPS = int.Parse(row["PolowaS"].ToString());
+                            int iPS = row["PolowaS"] == DBNull.Value ? 0 : int.Parse(row["PolowaS"].ToString());
                             int iCO = int.Parse(row["CalyO"].ToString());
-                            int iPO = int.Parse(row["PolowaO"].ToString());
+                            int iPO = row["PolowaO"] == DBNull.Value ? 0 : int.Parse(row["PolowaO"].ToString());
                             int iCK = int.Parse(row["CalyK"].ToString());
-                            int iPK = int.Parse(row["PolowaK"].ToString());
+                            int iPK = row["PolowaK"] == DBNull.Value ? 0 : int.Parse(row["PolowaK"].ToString());
                             int d = 0;
                             DateTime dzien = new DateTime();
                             // The day count d is the stay length plus one, because a stay of
@@ -334,6 +334,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stBL.on_check_in) d--;
                                         if (!stBL.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
                                         DateTime service_date = dzien.AddDays(i);
                                         // Unit price = stored total price / whole count. A CalyS
@@ -373,6 +374,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stBLh.on_check_in) d--;
                                         if (!stBLh.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
                                         DateTime service_date = dzien.AddDays(i);
                                         decimal price = (decimal)row["CenaS2"] / int.Parse(row["PolowaS"].ToString());
@@ -403,6 +405,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stDN.on_check_in) d--;
                                         if (!stDN.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
 
                                         DateTime service_date = dzien.AddDays(i);
@@ -435,6 +438,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stDNh.on_check_in) d--;
                                         if (!stDNh.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
 
                                         DateTime service_date = dzien.AddDays(i);
@@ -466,6 +470,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stSU.on_check_in) d--;
                                         if (!stSU.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
 
                                         DateTime service_date = dzien.AddDays(i);
@@ -500,6 +505,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
                                         d = days;
                                         if (!stSUh.on_check_in) d--;
                                         if (!stSUh.on_check_out) d--;
+                                        if (d < 1) d = 1;
 
 
 
@@ -530,6 +536,7 @@ WHERE DataOd <= @dataE AND DataDo >= @dataS");
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 		

@@ -143,10 +143,9 @@ Pokoje ON Rezerwacje.PokojID=Pokoje.PokojID {0}
 WHERE        (Rezerwacje.DataOd >= @dtStr) AND (Rezerwacje.DataOd <= @dtEnd) AND Pokoje.hotel_id=@hotel_id {1}
 GROUP BY GrupyAsortyment.GrupyAsortymentID, GrupyAsortyment.Nazwa, GrupyAsortyment.Ilosc, GrupyAsortyment.Netto, GrupyAsortyment.Rabat, GrupyAsortyment.VAT, Klienci.Nazwisko, Grupy.GrupaID{2}
 ", dodatkoweJoin, cond, extrafields));
-            // Only the date part is sent here. With an end date that carries a time of day, the
-            // group query and the single query cover different ranges.
-            cmd.AddParameter("@dtStr", SqlDbType.DateTime, dtStr.ToShortDateString());
-            cmd.AddParameter("@dtEnd", SqlDbType.DateTime, dtEnd.ToShortDateString());
+            // These bounds are passed as DateTime values, the same as in the first query.
+            cmd.AddParameter("@dtStr", SqlDbType.DateTime, dtStr);
+            cmd.AddParameter("@dtEnd", SqlDbType.DateTime, dtEnd);
             cmd.AddParameter("@GrupaID", SqlDbType.Int, grupaA);
             cmd.AddParameter("@Asort", SqlDbType.NVarChar, asort);
             cmd.AddParameter("@hotel_id", SqlDbType.Int, hotel_id);
@@ -164,12 +163,12 @@ GROUP BY GrupyAsortyment.GrupyAsortymentID, GrupyAsortyment.Nazwa, GrupyAsortyme
 
             foreach (DataRow dr in tab2.Rows)
             {
-                // VAT and discount are percentages. A null value in any of these columns makes
-                // Convert.ToDecimal return 0, so a null discount means no discount.
-                decimal vat = (decimal)Convert.ToDecimal(dr["Vat"]) / 100 + 1;
-                decimal rabat = 1 - (decimal)Convert.ToDecimal(dr["Rabat"]) / 100;
-                decimal il = (decimal)Convert.ToDecimal(dr["Ilosc"]);
-                decimal net = (decimal)Convert.ToDecimal(dr["Netto"]) * il * rabat;
+                // VAT and discount are percentages. A null value in any of these columns is
+                // read as 0, so a null discount means no discount.
+                decimal vat = (dr.IsNull("Vat") ? 0m : Convert.ToDecimal(dr["Vat"])) / 100 + 1;
+                decimal rabat = 1 - (dr.IsNull("Rabat") ? 0m : Convert.ToDecimal(dr["Rabat"])) / 100;
+                decimal il = dr.IsNull("Ilosc") ? 0m : Convert.ToDecimal(dr["Ilosc"]);
+                decimal net = (dr.IsNull("Netto") ? 0m : Convert.ToDecimal(dr["Netto"])) * il * rabat;
                 decimal brutto = net * vat;
                 tab3.Rows.Add(dr["GrupaID"].ToString(), dr["Nazwisko"].ToString(), dr["Nazwa"].ToString(), il, net, brutto);
             }

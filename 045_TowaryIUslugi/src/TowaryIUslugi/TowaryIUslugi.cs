@@ -129,10 +129,9 @@ Pokoje ON Rezerwacje.PokojID=Pokoje.PokojID
 WHERE        (Rezerwacje.DataOd >= @dtStr) AND (Rezerwacje.DataOd <= @dtEnd) AND Pokoje.hotel_id=@hotel_id
 GROUP BY GrupyAsortyment.GrupyAsortymentID, GrupyAsortyment.Nazwa, GrupyAsortyment.Ilosc, GrupyAsortyment.Netto, GrupyAsortyment.Rabat, GrupyAsortyment.Vat
 ");
-            // These bounds are passed as short date strings, so the time of day is dropped and the
-            // value is parsed back by the provider.
-            command.AddParameter("@dtStr", SqlDbType.DateTime, dtStr.ToShortDateString());
-            command.AddParameter("@dtEnd", SqlDbType.DateTime, dtEnd.ToShortDateString());
+            // These bounds are passed as DateTime values, the same as in the first query.
+            command.AddParameter("@dtStr", SqlDbType.DateTime, dtStr);
+            command.AddParameter("@dtEnd", SqlDbType.DateTime, dtEnd);
             command.AddParameter("@GrupaID", SqlDbType.Int, grupaA);
             command.AddParameter("@Asort", SqlDbType.NVarChar, asort);
             command.AddParameter("@hotel_id", SqlDbType.Int, hotel_id);
@@ -153,11 +152,11 @@ GROUP BY GrupyAsortyment.GrupyAsortymentID, GrupyAsortyment.Nazwa, GrupyAsortyme
             tab3.PrimaryKey = new DataColumn[] { tab3.Columns[2] };
             foreach (DataRow row in tab2.Rows)
             {
-                // 23 in Vat gives a factor of 1.23; 10 in Rabat gives 0.9.
-                decimal vat = 1 + Convert.ToDecimal(row["Vat"]) / 100;
-                decimal rabat = 1 - Convert.ToDecimal(row["Rabat"]) / 100;
-                decimal ilosc = Convert.ToDecimal(row["Ilosc"]);
-                decimal netto = Convert.ToDecimal(row["Netto"]) * ilosc * rabat;
+                // 23 in Vat gives a factor of 1.23; 10 in Rabat gives 0.9. A null value is read as 0.
+                decimal vat = 1 + (row.IsNull("Vat") ? 0m : Convert.ToDecimal(row["Vat"])) / 100;
+                decimal rabat = 1 - (row.IsNull("Rabat") ? 0m : Convert.ToDecimal(row["Rabat"])) / 100;
+                decimal ilosc = row.IsNull("Ilosc") ? 0m : Convert.ToDecimal(row["Ilosc"]);
+                decimal netto = (row.IsNull("Netto") ? 0m : Convert.ToDecimal(row["Netto"])) * ilosc * rabat;
                 decimal brutto = netto * vat;
                 DataRow item = tab3.Rows.Find(row["Name"].ToString());
                 if (item == null)

@@ -92,12 +92,12 @@ namespace Gus
             {
 
                 document.Load("GUSSettings.xml");
-                // An element with empty text has no child node, so reading its Value throws.
-                REGON = document.GetElementsByTagName("REGON")[0].FirstChild.Value;
-                portalSprawozdawczy = document.GetElementsByTagName("Portal")[0].FirstChild.Value;
-                wojewodztwo = document.GetElementsByTagName("Wojewodztwo")[0].FirstChild.Value;
-                powiat = document.GetElementsByTagName("Powiat")[0].FirstChild.Value;
-                gmina = document.GetElementsByTagName("Gmina")[0].FirstChild.Value;
+                // An element with empty text has no child node, so InnerText is read instead.
+                REGON = document.GetElementsByTagName("REGON")[0].InnerText;
+                portalSprawozdawczy = document.GetElementsByTagName("Portal")[0].InnerText;
+                wojewodztwo = document.GetElementsByTagName("Wojewodztwo")[0].InnerText;
+                powiat = document.GetElementsByTagName("Powiat")[0].InnerText;
+                gmina = document.GetElementsByTagName("Gmina")[0].InnerText;
             }
             else
             {
@@ -164,17 +164,16 @@ WHERE        (pole_rez.status = 3 OR
                 
                 // Rows arrive ordered by RezerwacjaID, so rows of one reservation sit next to each
                 // other. Each such row except the last gets osob2 = 1, and the next row's osob2
-                // drops by this row's guest count. Example: 4 booked persons, one guest from A and
-                // one from B: A(osob 1, osob2 4), B(1, 4) become A(1, 1), B(1, 3).
+                // becomes this row's remaining count less this row's guest count, never below 0.
+                // Example: 4 booked persons, one guest from A and one from B: A(osob 1, osob2 4),
+                // B(1, 4) become A(1, 1), B(1, 3).
                 for (int i = 0; i < tab_.Rows.Count; i++)
                 {
                     if ( i < tab_.Rows.Count - 1 && (int)tab_.Rows[i]["RezerwacjaID"] == (int)tab_.Rows[i + 1]["RezerwacjaID"])
                     {
+                        int pozostalo = Convert.ToInt32(tab_.Rows[i]["osob2"]);
                         tab_.Rows[i]["osob2"] = 1;
-                        if (Convert.ToInt32(tab_.Rows[i + 1]["osob2"]) > Convert.ToInt32(tab_.Rows[i]["osob"]))
-                        {
-                            tab_.Rows[i + 1]["osob2"] = Convert.ToInt32(tab_.Rows[i + 1]["osob2"]) - Convert.ToInt32(tab_.Rows[i]["osob"]);
-                        }
+                        tab_.Rows[i + 1]["osob2"] = Math.Max(pozostalo - Convert.ToInt32(tab_.Rows[i]["osob"]), 0);
                     }
                 }
                 // When fewer guests are registered than booked, osob is raised to osob2, so in the

@@ -66,9 +66,9 @@ namespace LocalTax
             DataBase.Basic = db;
             UstawieniaForm usta = new UstawieniaForm(DataBase.Basic, false, false, true, false);
             if (usta.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
-            // One day is added to the end date so stays touching the last chosen day still match,
-            // since both dates are truncated to midnight.
-            FastReport.Report report = Report(db, hotel_id, path, usta.dtStart.Date, usta.dtEnd.Date.AddDays(1));
+            // The chosen end day is passed as the last day of the range, which getData takes in
+            // whole.
+            FastReport.Report report = Report(db, hotel_id, path, usta.dtStart.Date, usta.dtEnd.Date);
             LocalTaxViewer viewer = new LocalTaxViewer(report);
             viewer.ShowDialog();
         }

@@ -55,9 +55,8 @@ namespace LocalTaxesCamping
 
 			// Pobieranie danych
 			System.DateTime dtStr = form.dtStart.Date;
-			// The end becomes the day after the chosen end date, so the last chosen day is
-			// included.
-			System.DateTime dtEnd = form.dtEnd.Date.AddDays(1);
+			// The chosen end date is the last day of the period, which Klimatyczne takes in whole.
+			System.DateTime dtEnd = form.dtEnd.Date;
 			int userID = form.userID;
 
 			new LocalTaxesCampingViewer(Report(db, hotel_id, path, dtStr, dtEnd, userID)).ShowDialog();
@@ -144,8 +143,8 @@ WHERE pole_rez.data_od < @dtDo AND pole_rez.data_do >= @dtOd AND pole_rez_uslugi
 ORDER BY pole_rez.data_od, pole_rez.rez_id
 ");
 			cmd.AddParameter("@dtOd", System.Data.SqlDbType.DateTime, dtOd.ToShortDateString());
-			// The upper bound is moved one day past dtDo. Show has already added one day to the
-			// chosen end date.
+			// The upper bound is moved one day past dtDo, so stays starting on the last day of the
+			// period are included.
 			cmd.AddParameter("@dtDo", System.Data.SqlDbType.DateTime, dtDo.AddDays(1).ToShortDateString());
 
 			System.Data.DataTable posTables = DataBase.Basic.ExecuteDataTable2(cmd);

@@ -95,16 +95,16 @@ FROM            Rezerwacje INNER JOIN
                         rez_skad ON Rezerwacje.rez_rsk_id = rez_skad.rsk_id LEFT OUTER JOIN
                         GrupyRezerwacje ON Rezerwacje.RezerwacjaID = GrupyRezerwacje.RezerwacjaID
 WHERE        (Rezerwacje.status_id = 3 OR
-                        Rezerwacje.status_id = 4) AND (Pokoje.hotel_id = @hotel_id) AND (Rezerwacje.DataOd <= @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
+                        Rezerwacje.status_id = 4) AND (Pokoje.hotel_id = @hotel_id) AND (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
 ORDER BY rez_skad.rsk_nazwa, Rezerwacje.rez_rsk_id, GrupyRezerwacje.GrupaID");
 
             // The dates are passed as short date strings, so any time of day is dropped. The
             // overlap test then compares whole days against DataOd and DataDo.
             cmd.AddParameter("@DataOd", SqlDbType.DateTime, dtStr.ToShortDateString());
             cmd.AddParameter("@DataDo", SqlDbType.DateTime, dtEnd.ToShortDateString());
-            // The hotel filter uses CDaneObiektu.HotelID, not the HotelID argument. The same
+            // The hotel filter uses the HotelID argument. The same
             // applies to the documents query below.
-            cmd.AddParameter("@hotel_id", System.Data.SqlDbType.TinyInt, CDaneObiektu.HotelID);
+            cmd.AddParameter("@hotel_id", System.Data.SqlDbType.TinyInt, HotelID);
 
             DataTable tablica = DataBase.Basic.ExecuteDataTable2(cmd); // wykonanie zapytania
 
@@ -230,7 +230,7 @@ ORDER BY rez_skad.rsk_nazwa
             // which matches the dtEnd convention.
             cmd.AddParameter("@DataS", SqlDbType.DateTime, dtStr);
             cmd.AddParameter("@DataK", SqlDbType.DateTime, dtEnd);
-            cmd.AddParameter("@dok_hotel_id", System.Data.SqlDbType.TinyInt, CDaneObiektu.HotelID);
+            cmd.AddParameter("@dok_hotel_id", System.Data.SqlDbType.TinyInt, HotelID);
             DataTable tablica3 = DataBase.Basic.ExecuteDataTable2(cmd);
 
             tablica3.Columns["opis"].ColumnName = "Source";

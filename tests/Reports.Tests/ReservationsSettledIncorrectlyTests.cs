@@ -12,8 +12,7 @@ namespace Reports.Tests
         public void ShowsWhatThePaymentsLackInDocumentsPerReservationAndPerGroup()
         {
             CAbstractDataBase context = Db.Connect();
-            // Group documents are read for the program's own hotel (1), so the test keeps to
-            // hotel 1 in a period of its own.
+            // The test keeps to hotel 1 in a period of its own.
             DateTime day = new DateTime(2100, 1, 1).AddDays(new Random(Guid.NewGuid().GetHashCode()).Next(0, 200000));
             int group = Db.NewHotelId();
             Func<string, object> form = n => context.ExecuteScalar("SELECT MIN(FormyPlatnosciID) FROM FormyPlatnosci WHERE Nazwa = '" + n + "'");

@@ -77,7 +77,7 @@ FROM            Rezerwacje INNER JOIN
 Klienci on Rezerwacje.KlientID=Klienci.KlientID INNER JOIN
                          Pokoje ON Rezerwacje.PokojID = Pokoje.PokojID LEFT OUTER JOIN
                          GrupyRezerwacje ON Rezerwacje.RezerwacjaID = GrupyRezerwacje.RezerwacjaID
-WHERE        (Pokoje.hotel_id = @hotel_id)  AND (Rezerwacje.DataOd <= @DataDo) AND (Rezerwacje.DataDo >= @DataOd)");
+WHERE        (Pokoje.hotel_id = @hotel_id)  AND (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >= @DataOd)");
             cmd.AddParameter("@DataOd", SqlDbType.DateTime, dtStr);
             cmd.AddParameter("@DataDo", SqlDbType.DateTime, dtEnd);
             cmd.AddParameter("@hotel_id", SqlDbType.Int, HotelID);
@@ -116,7 +116,7 @@ dok_wbrutto1, dok_wbrutto2,dok_rez_id, dok_datautw, dok_hotel_id from dok_dokume
 join Rezerwacje on dok_rez_id=Rezerwacje.RezerwacjaID INNER JOIN
                          Pokoje ON Rezerwacje.PokojID = Pokoje.PokojID
 WHERE        (Pokoje.hotel_id = @hotel_id) AND (dok_dokument.dok_typ < 30)
-    AND (Rezerwacje.DataOd <= @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
+    AND (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
 ");
             cmd.AddParameter("@DataOd", SqlDbType.DateTime, dtStr);
             cmd.AddParameter("@DataDo", SqlDbType.DateTime, dtEnd);
@@ -133,12 +133,12 @@ dok_wbrutto1, dok_wbrutto2 from Rezerwacje INNER JOIN
                          GrupyRezerwacje ON Rezerwacje.RezerwacjaID = GrupyRezerwacje.RezerwacjaID   INNER JOIN
                         dok_dokument on dok_rezgrup_id=GrupyRezerwacje.GrupaID
 WHERE        (Pokoje.hotel_id = @hotel_id) AND (dok_dokument.dok_typ < 30)
-    AND (Rezerwacje.DataOd <= @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
+    AND (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >= @DataOd)
 GROUP BY GrupyRezerwacje.GrupaID, dok_id,dok_typ, dok_dodok_id, dok_nrpelny, dok_datawyst, dok_platnosc1_id, dok_platnosc2_id, dok_wbrutto1, dok_wbrutto2
 ");
             cmd.AddParameter("@DataOd", SqlDbType.DateTime, dtStr);
             cmd.AddParameter("@DataDo", SqlDbType.DateTime, dtEnd);
-            cmd.AddParameter("@hotel_id", SqlDbType.Int, CDaneObiektu.HotelID);
+            cmd.AddParameter("@hotel_id", SqlDbType.Int, HotelID);
             DataTable dokGrupowe = DataBase.Basic.ExecuteDataTable2(cmd);
             dokGrupowe = UsunFakturyZParagonu(dokGrupowe);
 
@@ -237,7 +237,9 @@ GROUP BY GrupyRezerwacje.GrupaID, dok_id,dok_typ, dok_dodok_id, dok_nrpelny, dok
             for (int i = rezTable.Rows.Count - 1; i >= 0; i--)
             {
                 if (rezTable.Rows[i]["GrupaID"] != DBNull.Value
-                  && rezTable.Rows[i]["RezerwacjaID"] != DBNull.Value)
+                  && rezTable.Rows[i]["RezerwacjaID"] != DBNull.Value
+                  && rezTable.Select("GrupaID=" + rezTable.Rows[i]["GrupaID"] + " AND RezerwacjaID is NULL").Length == 1
+                  && dok_tab.Select("RezerwacjaID=" + rezTable.Rows[i]["RezerwacjaID"]).Length == 0)
                 {
                     rezTable.Rows[i].Delete();
                 }

@@ -54,9 +54,9 @@ namespace SaleCanceled
    IxvaTo.mod_statystyki.UstawieniaForm sett = new IxvaTo.mod_statystyki.UstawieniaForm(DataBase.Basic, false, false, true, false);
    if (sett.ShowDialog() != DialogResult.OK) return;
    DateTime dtStr = sett.dtStart.Date;
-   // The end is moved to the next midnight so sales on the whole last chosen day fall inside the
-   // inclusive upper bound.
-   DateTime dtEnd = sett.dtEnd.Date.AddDays(1);
+   // The end is moved to the last moment of the chosen day so sales on the whole last chosen day
+   // fall inside the inclusive upper bound.
+   DateTime dtEnd = sett.dtEnd.Date.AddDays(1).AddMilliseconds(-3);
 
    SaleCanceledViewer saleDaily = new SaleCanceledViewer(SaleCanceled.Report(db, hotel_id, path, dtStr, dtEnd));
    saleDaily.ShowDialog();

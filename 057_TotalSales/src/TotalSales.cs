@@ -227,11 +227,11 @@ namespace TotalSales
                         query += " AND Asortyment.GrupaID = @GrupaID ";
                     }
                     query += "GROUP BY dok_pozycja.dpoz_nazwa" + o;
-                    // On MySQL the sort puts the payment columns first and orders by Nazwa. Other
-                    // engines sort by the Name alias.
+                    // On MySQL the sort puts the payment columns first and orders by the Name alias.
+                    // Other engines sort by the Name alias.
                     if (DataBase.Basic is CKWSQL.CMySQL)
                     {
-                        query += " ORDER BY " + gro + "Nazwa";
+                        query += " ORDER BY " + gro + "Name";
                     }
                     else
                     {

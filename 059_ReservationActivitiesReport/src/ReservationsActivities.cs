@@ -199,8 +199,10 @@ namespace ReservationActivitiesReport
                 DataLayer.To = to;
                 DataLayer.PrepareData();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
+                return null;
             }
             #region Wyliczenie parametrów
             string path = "";

@@ -65,8 +65,8 @@ namespace IxvaTo.mod_statystyki
             }
             CKWSQL.Command command = new CKWSQL.Command(sqlToExec);
 
-            command.AddParameter("@DataOd", System.Data.SqlDbType.VarChar, dt.ToShortDateString());
-            command.AddParameter("@DataDo", System.Data.SqlDbType.VarChar, dtEnd.ToShortDateString());
+            command.AddParameter("@DataOd", System.Data.SqlDbType.VarChar, dt.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
+            command.AddParameter("@DataDo", System.Data.SqlDbType.VarChar, dtEnd.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
             command.AddParameter("@hotel_id", System.Data.SqlDbType.Int, hotID);
             // This parameter is always added, but the query refers to it only when a staff member
             // is chosen.

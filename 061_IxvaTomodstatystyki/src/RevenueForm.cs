@@ -50,11 +50,10 @@ namespace IxvaTo.mod_statystyki
             decimal[,] totalcolumn = new decimal[dtt.Rows.Count, 3];
 
             
-            // Sized by whole days, so this matches the day columns only when dt and dtEnd share a
-            // time of day. The end date gets no column.
-            decimal[] wynikCol = new decimal[(dtEnd-dt).Days];
-            int[] rezCol = new int[(dtEnd - dt).Days];
-            int[] noclegowCol = new int[(dtEnd - dt).Days];
+            // Sized by the day columns added above. The end date gets no column.
+            decimal[] wynikCol = new decimal[dtTotal.Columns.Count - 1];
+            int[] rezCol = new int[dtTotal.Columns.Count - 1];
+            int[] noclegowCol = new int[dtTotal.Columns.Count - 1];
 
             // A stored rate such as 8 becomes the divisor 1.08.
             decimal VAT = (decimal)Basic.ExecuteScalar("SELECT cena FROM const_dec WHERE nazwa LIKE 'VATnocleg%'") / 100 + 1;
@@ -140,10 +139,10 @@ WHERE                    (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >=
 
 
                 }
-                // This must run before the next line, which reads slot 1 as a percent. For
+                // Slot 1 becomes the occupancy percent. For
                 // example, 3 occupied of 10 days gives 30.
-                totalcolumn[i, 1] = (totalcolumn[i, 1] / (totalcolumn[i, 1] + totalcolumn[i, 2]))*100;
-                totalcolumn[i, 2] = ((totalcolumn[i, 0] * totalcolumn[i, 1] / 100) / (dtt.Columns.Count - 4));
+                totalcolumn[i, 1] = dtt.Columns.Count > 4 ? (totalcolumn[i, 1] / (totalcolumn[i, 1] + totalcolumn[i, 2]))*100 : 0;
+                totalcolumn[i, 2] = dtt.Columns.Count > 4 ? totalcolumn[i, 0] / (dtt.Columns.Count - 4) : 0;
             }
             dtt.Columns.Add("Sum", Type.GetType("System.Decimal"));
             dtt.Columns.Add("Occupancy", Type.GetType("System.String"));
@@ -172,7 +171,7 @@ WHERE                    (Rezerwacje.DataOd < @DataDo) AND (Rezerwacje.DataDo >=
             drToalWiersz6["Total"] = lblAvailable.Text;
             drToalWiersz7["Total"] = lblSold.Text;
             // Column 0 holds the row label, so day i sits in column i.
-            for (int i = 1; i < ((TimeSpan)(dtEnd - dt)).Days + 1; i++)
+            for (int i = 1; i < dtTotal.Columns.Count; i++)
             {
                 drToalWiersz1[i] = Math.Round(wynikCol[i - 1],2);
                 // Revenue is added only together with a reservation count, so a nonzero total

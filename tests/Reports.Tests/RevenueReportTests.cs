@@ -46,7 +46,7 @@ namespace Reports.Tests
             // and RevPAR over the period.
             Run("RevenueReportNetto", (rooms, totals) =>
             {
-                Assert.Equal(new[] { "A1|Double|100|100||200.00|66.7 %|44.44", "B1|Single||||0.00|0.0 %|0.00" }, rooms);
+                Assert.Equal(new[] { "A1|Double|100|100||200.00|66.7 %|66.67", "B1|Single||||0.00|0.0 %|0.00" }, rooms);
                 Assert.Equal(new[] { "Revenue|100|100|0", "ADR|100|100|0", "RevPAR|50|50|0", "Occupancy|50.0%|50.0%|0.0%", "Residents|2|2|0", "Available rooms|1|1|2", "Sold rooms|1|1|0" }, totals);
             });
         }

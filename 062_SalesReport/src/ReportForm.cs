@@ -638,13 +638,18 @@ WHERE dok_dokument.dok_hotel_id=@hotel_id AND dok_dokument.dok_typ<60 AND dok_do
             // keeps RachunekZal rows.
             if (cbRodzajDok.Text != "") 
                 filter += string.Format(" AND RodzajDokumentu like '%{0}%'", cbRodzajDok.Text.Replace("'", "''"));
-            // Both bounds are strict, and both apply once either is non-zero; e.g. 10 and 100 keep
+            // Both bounds are strict; the lower applies once either is non-zero and the upper only
+            // when it is non-zero; e.g. 10 and 100 keep
             // rows with 10 < Netto < 100. InvariantCulture keeps the dot as decimal separator, as
             // the filter expression requires.
             if (nudNettoOd.Value != 0 || nudNettoDo.Value != 0)
-                filter += string.Format(CultureInfo.InvariantCulture, " AND Netto > {0} AND Netto < {1}", nudNettoOd.Value, nudNettoDo.Value);
+                filter += string.Format(CultureInfo.InvariantCulture, " AND Netto > {0}", nudNettoOd.Value);
+            if (nudNettoDo.Value != 0)
+                filter += string.Format(CultureInfo.InvariantCulture, " AND Netto < {0}", nudNettoDo.Value);
             if (nudBruttoOd.Value != 0 || nudBruttoDo.Value != 0)
-                filter += string.Format(CultureInfo.InvariantCulture, " AND Brutto > {0} AND Brutto < {1}", nudBruttoOd.Value, nudBruttoDo.Value);
+                filter += string.Format(CultureInfo.InvariantCulture, " AND Brutto > {0}", nudBruttoOd.Value);
+            if (nudBruttoDo.Value != 0)
+                filter += string.Format(CultureInfo.InvariantCulture, " AND Brutto < {0}", nudBruttoDo.Value);
             bs.Filter = filter;
             // Totals are recomputed from the grid, so they follow the filter.
             ObliczPodsumowanie();

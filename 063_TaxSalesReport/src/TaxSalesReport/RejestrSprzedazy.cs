@@ -253,17 +253,17 @@ ORDER BY dok_dokument.dok_datawyst, dok_dokument.dok_nrpelny
                 if (vat == 0) {
                     lastRow["Netto0"] = (decimal)(lastRow["Netto0"]) + value3;
                 }
-                else if(vatRows[1]!=null && (decimal)vatRows[1]["vat_wartosc"] != 0
+                else if(vatRows.Count > 1 && (decimal)vatRows[1]["vat_wartosc"] != 0
                     && vat == (decimal)vatRows[1]["vat_wartosc"]) {
                     lastRow["Netto5"] = (decimal)(lastRow["Netto5"]) + value3;
                     lastRow["VAT5"] = (decimal)(lastRow["VAT5"]) + value4 - value3;
                 }
-                else if (vatRows[2] != null && (decimal)vatRows[2]["vat_wartosc"] != 0
+                else if (vatRows.Count > 2 && (decimal)vatRows[2]["vat_wartosc"] != 0
                    && vat == (decimal)vatRows[2]["vat_wartosc"]) {
                     lastRow["Netto8"] = (decimal)(lastRow["Netto8"]) + value3;
                     lastRow["VAT8"] = (decimal)(lastRow["VAT8"]) + value4 - value3;
                 }
-                else if (vatRows[3] != null && (decimal)vatRows[3]["vat_wartosc"] != 0
+                else if (vatRows.Count > 3 && (decimal)vatRows[3]["vat_wartosc"] != 0
                     && vat == (decimal)vatRows[3]["vat_wartosc"]) {
                     lastRow["Netto23"] = (decimal)(lastRow["Netto23"]) + value3;
                     lastRow["VAT23"] = (decimal)(lastRow["VAT23"]) + value4 - value3;
@@ -301,6 +301,7 @@ FROM            dok_dokument AS fak INNER JOIN
                          dok_pozycja ON fak.dok_id = dok_pozycja.dpoz_dok_id
 WHERE        kor.dok_hotel_id = @dok_hotel_id AND (kor.dok_typ = 62) AND (kor.dok_datawyst >= @DataS) AND (kor.dok_datawyst < @DataK)
 GROUP BY fak.dok_id, dok_pozycja.dpoz_vat
+ORDER BY fak.dok_id
 ");
                 cmd_dok2.AddParameter("@DataS", SqlDbType.DateTime, dtStr);
                 // Here a day is always added to the end, unlike the time check in getDataTable, so

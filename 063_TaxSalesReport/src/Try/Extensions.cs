@@ -62,9 +62,6 @@ namespace Try {
             ret.Clear();
 
             foreach (System.Data.DataRow row in newDt.Rows) {
-                // Casting doc_id to int throws for a table without an int doc_id column, even
-                // though the value is never read.
-                int id = (int)row["doc_id"];
                 if (!ret.Contains<T>(new KeyValuePair<string, T>(columnName, (T)row[columnName]))) {
                     ret.ImportRow(row);
                 }

@@ -54,7 +54,7 @@ namespace wFirmaClient.Dto
                     tax_id_type = "regon";
                     break;
 				case TaxIdType.none:
-					tax_id_type = "nones";
+					tax_id_type = "none";
 					break;
             }
         }

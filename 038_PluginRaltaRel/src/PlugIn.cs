@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using KajWare.IxvaTo;
 using KajWare.IxvaTo.PluginApiInterface;
 using System.Xml;
+using System.Security;
 using System.IO;
 using System.Data;
 using System.Text;
@@ -402,7 +403,7 @@ namespace PluginRaltaRel
 <userToken>
 		<userID>{0}</userID>
 		<password>{1}</password>
-</userToken>", _user, _passwd);
+</userToken>", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd));
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -461,7 +462,7 @@ namespace PluginRaltaRel
 		<userID>{0}</userID>
 		<password>{1}</password>
 	</userToken>
-</GetPropertyList>", _user, _passwd);
+</GetPropertyList>", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd));
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -538,7 +539,7 @@ namespace PluginRaltaRel
 		<hotelID>{2}</hotelID>
 	</userToken>
 </GetRatePlans>
-", _user, _passwd, _hotelID);
+", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID);
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -609,7 +610,7 @@ namespace PluginRaltaRel
 		<hotelID>{2}</hotelID>
 	</userToken>
 </GetRoomTypes>
-", _user, _passwd, _hotelID);
+", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID);
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -687,7 +688,7 @@ namespace PluginRaltaRel
     <availableAllotment>{7}</availableAllotment>
 </SetRateAndAllotment>
 
-", _user, _passwd, _hotelID, reatePlanID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), available);
+", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID, reatePlanID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), available);
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -756,7 +757,7 @@ namespace PluginRaltaRel
                 <dateFrom>{5}</dateFrom>
                 <dateTill>{6}</dateTill>
             </GetRateAndAllotmentInfo>
-", _user, _passwd, _hotelID, reatePlanID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"));
+", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID, reatePlanID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"));
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -810,7 +811,7 @@ namespace PluginRaltaRel
     <Price>{7}</Price>
 </SetRateAndAllotmentInfo>
 
-", _user, _passwd, _hotelID, _reatePlanID, roomType, dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
+", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID, _reatePlanID, SecurityElement.Escape(roomType), dtFrom.ToString("yyyy-MM-dd"), dtTill.ToString("yyyy-MM-dd"), price.ToString("F2").Replace(',', '.'));
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();
@@ -881,7 +882,7 @@ namespace PluginRaltaRel
 	    <hotelID>{2}</hotelID>
     </userToken>
     <since>{3}</since>
-</GetOrders>", _user, _passwd, _hotelID, now.ToString("yyyy-MM-dd"));
+</GetOrders>", SecurityElement.Escape(_user), SecurityElement.Escape(_passwd), _hotelID, now.ToString("yyyy-MM-dd"));
 
             // Tworzymy dokument XML
             XmlDocument oDoc = new XmlDocument();

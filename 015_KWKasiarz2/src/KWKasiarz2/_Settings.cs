@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DrivverPrinter2;
 using KWKasiarzPlugin;
 
 namespace KWKasiarz2

@@ -1,5 +1,4 @@
 using CKWSQL;
-using Try;
 using FastReport;
 using TorsaLin;
 using IxvaTo.mod_statystyki;

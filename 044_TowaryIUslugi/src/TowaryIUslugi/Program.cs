@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace HousekeepingReport1
+namespace TowaryIUslugi
 {
     /// <summary>
     /// Test harness that runs the report against a local MySQL database.
@@ -27,7 +27,7 @@ namespace HousekeepingReport1
             // Connects before Generate, since the report queries through this connection.
             Basic.Connect("localhost", "root", "", "nowabazazsdf", false);
 
-            new TowaryIUslugi.TowaryIUslugiReportSzczegolowy() { Parameters = parameters }.Generate(Basic);
+            new TowaryIUslugiReportSzczegolowy() { Parameters = parameters }.Generate(Basic);
         }
     }
 }

@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-namespace DrivverPrinter2
-{
-}
-
 /// <summary>
 /// Settings file in INI form ([Section] and Key=Value lines), read and written in place.
 /// A missing file, section or key gives the default; writing creates what is missing. The path's

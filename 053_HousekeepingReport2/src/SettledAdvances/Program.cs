@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using FastReport;
 using CKWSQL;
 
-namespace HousekeepingReport2
+namespace SettledAdvances
 {
 	static class Program
 	{
@@ -25,7 +25,7 @@ namespace HousekeepingReport2
             // The connection must be open before Generate, because the report passes this database
             // object on to the settings and cash forms.
             basic.Connect("localhost", "root", "mysqlpassword", "nowabazazsdf", false);
-            SettledAdvances.SettledAdvancesReport sar = new SettledAdvances.SettledAdvancesReport();
+            SettledAdvancesReport sar = new SettledAdvancesReport();
             // Generate reads "hotel_id" from this list, so it must be assigned before the call.
             sar.Parameters = list;
             sar.Generate(basic);

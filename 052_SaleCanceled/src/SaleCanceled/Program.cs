@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace HousekeepingReport2
+namespace SaleCanceled
 {
  /// <summary>
  /// Test harness that runs the report against a local MySQL database with hotel 1 and user 1,
@@ -27,7 +27,7 @@ namespace HousekeepingReport2
     sa.Connect("localhost", "root", "<password>", "nowabazazsdf", false);
     // With no "langPath" parameter the template path stays empty, so loading falls back to the
     // relative reports folder.
-    SaleCanceled.SaleCanceledReport dd = new SaleCanceled.SaleCanceledReport { Parameters = op };
+    SaleCanceledReport dd = new SaleCanceledReport { Parameters = op };
     dd.Generate(sa);
    }
   }

@@ -4,7 +4,7 @@ using System.Linq;
 using TorsaLin;
 using System.Data;
 
-namespace Try {
+namespace TaxSalesReport {
     static class Extensions {
         /// <summary>
         /// Returns a new table with the same columns, holding copies of the rows for which func is

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CKWSQL;
 
-namespace HousekeepingReport1
+namespace TowaryIUslugi
 {
     static class Program
     {
@@ -25,7 +25,7 @@ namespace HousekeepingReport1
             pars.Add(new KeyValuePair<string,object>("hotel_id",1));
             pars.Add(new KeyValuePair<string, object>("user_id", 1));
             db.Connect("localhost", "root", "", "nowabazazsdf",false);
-            var repo = new TowaryIUslugi.TowaryIUslugiReportZbiorczy();
+            var repo = new TowaryIUslugiReportZbiorczy();
             repo.Parameters = pars;
             repo.Generate(db);
         }

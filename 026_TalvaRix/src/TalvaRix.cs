@@ -287,7 +287,7 @@ namespace TalvaRix
                 csharpInterface.Cleaning = this.cleaning;
                 // Type 11 is the value ReadCard shows as a room card, or a conference room card
                 // when Room is 240 or more.
-                csharpInterface.CardType = (CCardType)11; //int for CCardType ENUM
+                csharpInterface.CardType = CCardType.GuestCard;
 
                 // The filled card goes to the form before anything is written; if the dialog is
                 // not OK, nothing is issued and false is returned.

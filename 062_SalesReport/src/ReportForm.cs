@@ -264,7 +264,7 @@ WHERE dok_dokument.dok_hotel_id=@hotel_id AND dok_dokument.dok_typ<60 AND dok_do
             DataRowView drv = (DataRowView)cbKolumny.Items[e.Index];
             if (e.NewValue == CheckState.Checked)
             {
-                if ((int)drv[2] == 2) //boolean
+                if ((int)drv[2] == (int)ColumnaTyp.BOOL) //boolean
                 {
                     System.Windows.Forms.DataGridViewCheckBoxColumn col = new DataGridViewCheckBoxColumn();
                     col.HeaderText = drv[1].ToString();
@@ -277,7 +277,7 @@ WHERE dok_dokument.dok_hotel_id=@hotel_id AND dok_dokument.dok_typ<60 AND dok_do
                     col.HeaderText = drv[1].ToString();
                     // Typ 3 columns are named with a "_" prefix, and unchecking removes them by
                     // the same prefixed name.
-                    if ((int)drv["Typ"] != 3) //nie kolumna ukryta
+                    if ((int)drv["Typ"] != (int)ColumnaTyp.ENUM) //nie kolumna ukryta
                         col.Name = col.DataPropertyName = drv[0].ToString();
                     else
                         col.Name = col.DataPropertyName = "_" + drv[0].ToString();
@@ -285,11 +285,11 @@ WHERE dok_dokument.dok_hotel_id=@hotel_id AND dok_dokument.dok_typ<60 AND dok_do
                     dgv.Columns.Add(col);
                 }
             }
-            else if ((int)e.NewValue == 0 && (int)drv["Typ"] != 3)
+            else if (e.NewValue == CheckState.Unchecked && (int)drv["Typ"] != (int)ColumnaTyp.ENUM)
             {
                 dgv.Columns.Remove(drv[0].ToString());
             }
-            else if ((int)e.NewValue == 0 && (int)drv["Typ"] == 3)
+            else if (e.NewValue == CheckState.Unchecked && (int)drv["Typ"] == (int)ColumnaTyp.ENUM)
             {
                 dgv.Columns.Remove("_" + drv[0].ToString());
             }

@@ -134,7 +134,7 @@ namespace HousekeepingReport1
             {
                 hotel_id = query.First();
             }
-            IEnumerable<string> query1 = from p in parameters where p.Key == "langPath" select (string)p.Value.ToString();
+            IEnumerable<string> query1 = from p in parameters where p.Key == "langPath" select p.Value.ToString();
             if (query1.Count() > 0)
             {
                 path = query1.First();
@@ -148,7 +148,7 @@ namespace HousekeepingReport1
         public Report Generate(CAbstractDataBase context, DateTime from, DateTime to, List<KeyValuePair<string, object>> parameters, int hotel_id)
         {
             string path = "";
-            IEnumerable<string> query = from p in parameters where p.Key == "langPath" select (string)p.Value.ToString();
+            IEnumerable<string> query = from p in parameters where p.Key == "langPath" select p.Value.ToString();
             if (query.Count() > 0)
             {
                 path = query.First();

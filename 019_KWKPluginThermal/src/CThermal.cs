@@ -304,8 +304,8 @@ namespace KWKPluginThermal
             }
             catch (Exception ex)
             {
-                _statusChanged = string.Format("{0}", (string)ex.ToString());
-                _dataReceivedError = string.Format("{0}", (string)ex.ToString());
+                _statusChanged = string.Format("{0}", ex.ToString());
+                _dataReceivedError = string.Format("{0}", ex.ToString());
             }
 
             if (_serialPort.IsOpen)

@@ -184,10 +184,10 @@ ORDER BY dok_user_id
                 }
                 else
                 {
-                    foreach (DataRow dr7 in (DataRowCollection)tab5.Rows)
+                    foreach (DataRow dr7 in tab5.Rows)
                         if ((int)tabDok.Rows[i]["PlatnoscID"] == (int)dr7["FormyPlatnosciID"])
                         {
-                            tabDok.Rows[i]["Platnosc"] = (object)dr7["Nazwa"].ToString();
+                            tabDok.Rows[i]["Platnosc"] = dr7["Nazwa"].ToString();
                             break;
                         }
                 }
@@ -209,7 +209,7 @@ ORDER BY dok_user_id
             {
                 if ((int)tab1.Rows[i]["PlatnoscID"] == plID)
                 {
-                    tab1.Rows[i]["Brutto"] = (object)((decimal)tab1.Rows[i]["Brutto"] + dec);
+                    tab1.Rows[i]["Brutto"] = (decimal)tab1.Rows[i]["Brutto"] + dec;
                     break;
                 }
             }

@@ -45,13 +45,13 @@ namespace DayPerson
                 hotel_id = j.First();
             }
             // When several entries share a key, only the first one counts.
-            var l = Parameters.Where(p => p.Key == "langPath").Select(p => (string)p.Value.ToString());
+            var l = Parameters.Where(p => p.Key == "langPath").Select(p => p.Value.ToString());
            if (l.Count() > 0)
             {
                 langPath = l.First();
             }
             // ToBool converts the stored value, so the SPA entry need not be a bool.
-            var k = Parameters.Where(p => p.Key == "SPA").Select(p => (bool)p.Value.ToBool());
+            var k = Parameters.Where(p => p.Key == "SPA").Select(p => p.Value.ToBool());
             if (k.Count() > 0)
             {
                 SPA = k.First();
@@ -66,7 +66,7 @@ namespace DayPerson
             var langPath = "";
             var user_id = 0;
             var SPA = false;
-            var k = parameters.Where(p => p.Key == "langPath").Select(p => (string)p.Value.ToString());
+            var k = parameters.Where(p => p.Key == "langPath").Select(p => p.Value.ToString());
             if (k.Count() > 0)
             {
                 langPath = k.First();
@@ -77,7 +77,7 @@ namespace DayPerson
             {
                 user_id = t.First();
             }
-            var r = parameters.Where(p => p.Key == "SPA").Select(p => (bool)p.Value.ToBool());
+            var r = parameters.Where(p => p.Key == "SPA").Select(p => p.Value.ToBool());
             if (r.Count() > 0)
             {
                 SPA = r.First();

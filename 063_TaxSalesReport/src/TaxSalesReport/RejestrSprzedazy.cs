@@ -40,7 +40,7 @@ namespace TaxSalesReport {
             string Description = "";
 
             //czy rozpatrywac stawki VAT w brutto czy netto
-            oblBrutto = (bool)TorsaLin.Extensions.ToBool(context.ExecuteScalar(String.Format("SELECT bool from const_bool WHERE nazwa like 'OblBrutto' and hotel_id={0}", HotelID)));
+            oblBrutto = TorsaLin.Extensions.ToBool(context.ExecuteScalar(String.Format("SELECT bool from const_bool WHERE nazwa like 'OblBrutto' and hotel_id={0}", HotelID)));
 
             RejestrSprzedazy.HotelID = HotelID;
             //pobierz dane

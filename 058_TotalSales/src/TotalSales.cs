@@ -129,18 +129,18 @@ ORDER BY dok_user_id
             tabPom.Columns.Add(new DataColumn("Platnosc", System.Type.GetType("System.String")));
             tabPom.Columns.Add(new DataColumn("Brutto", System.Type.GetType("System.Decimal")));
 
-            tabPara = Sswpzpnfp(DokumentTyp.Paragon, tabPom, tabDok, tab5, tab6);
-            tabFak = Sswpzpnfp(DokumentTyp.Faktura, tabPom, tabDok, tab5, tab6);
-            tabFakZ = Sswpzpnfp(DokumentTyp.FakturaZal, tabPom, tabDok, tab5, tab6);
-            tabFakK = Sswpzpnfp(DokumentTyp.FakturaKor, tabPom, tabDok, tab5, tab6);
-            tabRach = Sswpzpnfp(DokumentTyp.Rachunek, tabPom, tabDok, tab5, tab6);
-            tabRachZ = Sswpzpnfp(DokumentTyp.RachunekZal, tabPom, tabDok, tab5, tab6);
+            tabPara = SalesByStaffAndPayment(DokumentTyp.Paragon, tabPom, tabDok, tab5, tab6);
+            tabFak = SalesByStaffAndPayment(DokumentTyp.Faktura, tabPom, tabDok, tab5, tab6);
+            tabFakZ = SalesByStaffAndPayment(DokumentTyp.FakturaZal, tabPom, tabDok, tab5, tab6);
+            tabFakK = SalesByStaffAndPayment(DokumentTyp.FakturaKor, tabPom, tabDok, tab5, tab6);
+            tabRach = SalesByStaffAndPayment(DokumentTyp.Rachunek, tabPom, tabDok, tab5, tab6);
+            tabRachZ = SalesByStaffAndPayment(DokumentTyp.RachunekZal, tabPom, tabDok, tab5, tab6);
 
         }
 		/// <summary>
 		/// Gets data - dirty code.
 		/// </summary>
-        private static DataTable Sswpzpnfp(DokumentTyp dok_typ, DataTable tabDok1, DataTable tabPom1, DataTable tab5, DataTable tab6)
+        private static DataTable SalesByStaffAndPayment(DokumentTyp dok_typ, DataTable tabDok1, DataTable tabPom1, DataTable tab5, DataTable tab6)
         {
             // Parameters arrive swapped by the caller: tabDok1 is the empty output template and
             // tabPom1 holds the document rows.
@@ -171,8 +171,8 @@ ORDER BY dok_user_id
                 }
                 // A document can be split across two payment forms, and each non-zero part is
                 // added to its own form.
-                if ((decimal)dr["dok_wbrutto1"] != 0) { Sswpzpnfp_Pom(tabDok, tab5, (int)dr["dok_platnosc1_id"], (decimal)dr["dok_wbrutto1"]); }
-                if ((decimal)dr["dok_wbrutto2"] != 0) { Sswpzpnfp_Pom(tabDok, tab5, (int)dr["dok_platnosc2_id"], (decimal)dr["dok_wbrutto2"]); }
+                if ((decimal)dr["dok_wbrutto1"] != 0) { AddToPaymentForm(tabDok, tab5, (int)dr["dok_platnosc1_id"], (decimal)dr["dok_wbrutto1"]); }
+                if ((decimal)dr["dok_wbrutto2"] != 0) { AddToPaymentForm(tabDok, tab5, (int)dr["dok_platnosc2_id"], (decimal)dr["dok_wbrutto2"]); }
             }
 
             for (int i = 0; i < tabDok.Rows.Count; i++)
@@ -201,7 +201,7 @@ ORDER BY dok_user_id
 		/// <summary>
 		/// Gets data - dirty code.
 		/// </summary>
-        private static void Sswpzpnfp_Pom(DataTable tab1, DataTable tab2, int plID, decimal dec)
+        private static void AddToPaymentForm(DataTable tab1, DataTable tab2, int plID, decimal dec)
         {
             // Searches from the end, so the most recently added block, which belongs to the
             // current user, is matched first.

@@ -71,5 +71,19 @@ namespace Locks.Tests
             Assert.Contains("DoorID: 020107", messages);
             Assert.Contains("PublicDoors: 00000015", messages);
         }
+
+        [Fact]
+        public void CyvonixNewCardAfterAFailedExtendIsWritten()
+        {
+            ALNOVIAZamek plugin = Dialogs.Direct("Cyvonix", "");
+            File.Delete("btlock57L.card");
+            Configure(plugin, "password", "Hotel2", "port", "1", "reader", "1", "sector", "3", "guestSN", "0", "cardNo", "0", "publicDoor", "1;3");
+            Assert.True(plugin.Start());
+            string messages;
+            // With no card on the reader Extend fails and the dialog stays open for New card.
+            Assert.True(Dialogs.Answer(() => plugin.WriteGuestCard("2", "1", "7", "", From, To, true, 1, "5", Permission.User),
+                out messages, f => { Dialogs.Click(f, "btnExt"); Dialogs.Click(f, "btnNew"); if (f.Visible) f.Close(); }), messages);
+            Assert.Equal("020107", File.ReadAllLines("btlock57L.card")[4]);
+        }
     }
 }

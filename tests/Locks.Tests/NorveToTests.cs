@@ -61,6 +61,28 @@ namespace Locks.Tests
         }
 
         [Fact]
+        public void NorveToRetryAfterAFailedWriteCarriesTheRoomOnce()
+        {
+            new NorveTo.Settings { PortName = port, PublicDoors = "1;2" }.Save();
+            ALNOVIAZamek plugin = Dialogs.Direct("NorveTo", "");
+            Assert.True(plugin.Start());
+            string messages;
+            // With no card yet the duplicate (an update) is refused; the retry writes a new card.
+            Assert.True(Dialogs.Answer(() => plugin.WriteGuestCard("1", "1", "105", "7", new DateTime(2027, 5, 3, 14, 0, 0), new DateTime(2027, 5, 6, 11, 30, 0), true, 1, "", Permission.User),
+                out messages, f =>
+                {
+                    var duplicate = (System.Windows.Forms.CheckBox)f.Controls.Find("chDuplikat", true).Single();
+                    duplicate.Checked = true;
+                    Dialogs.Click(f, "btnNew");
+                    duplicate.Checked = false;
+                    Dialogs.Click(f, "btnNew");
+                    if (f.Visible) f.Close();
+                }), messages);
+            Assert.Equal(new[] { "2027/05/06 11:30", "1", "2", "7", "105" }, File.ReadAllLines(card));
+            plugin.Stop();
+        }
+
+        [Fact]
         public void NorveToWriteAndReadThroughPluginRunner()
         {
             var settings = new NorveTo.Settings { PortName = port, PublicDoors = "" };

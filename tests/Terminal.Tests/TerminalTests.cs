@@ -64,6 +64,47 @@ namespace Terminal.Tests
 		}
 
 		[Fact]
+		public void CheckConnectionReconnectsAfterAFailedFirstConnect()
+		{
+			Settings settings = new Settings ();
+			settings.Read ();
+			pad.Stop ();
+			TCPControler terminal = new TCPControler ();
+			terminal.SetDefaultPort ();
+			pad.Start (settings.TCPPort);
+			Assert.True (terminal.CheckConnection ());
+			for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
+				Thread.Sleep (100);
+			terminal.Disconnect ();
+			Assert.Equal ("T0000042", USBControler.Terminal_id);
+		}
+
+		[Fact]
+		public void MessageOf128BytesOrMoreReachesTheTerminalWhole()
+		{
+			TextWriter console = Console.Out;
+			StringWriter padLog = new StringWriter ();
+			Console.SetOut (padLog);
+			try {
+				TCPControler terminal = new TCPControler ();
+				terminal.SetDefaultPort ();
+				terminal.CheckConnection ();
+				for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
+					Thread.Sleep (100);
+				USBControler.Terminal_id = "";
+				EcrHello hello = new EcrHello ();
+				hello.parameters.Add (new string ('x', 130));
+				terminal.SendMessage (hello);
+				for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
+					Thread.Sleep (100);
+				terminal.Disconnect ();
+				Assert.Contains ("ECR >>> " + hello.GetMessage (false) + Environment.NewLine, padLog.ToString ());
+			} finally {
+				Console.SetOut (console);
+			}
+		}
+
+		[Fact]
 		public void SaleIsAcceptedAndCharged()
 		{
 			Assert.True (new TCPControler ().SendTransaction (TransactionType.Sale, 12.50m, 0, 0, "PLN", true));

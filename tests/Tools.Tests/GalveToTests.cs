@@ -54,5 +54,36 @@ namespace Tools.Tests
                 sink.Stop();
             }
         }
+
+        [Fact]
+        public void Send_WithoutTheDatabaseFile_EndsInTheFailureMessageAndHidesTheProgress()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "galveto-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            string before = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                using (var form = new GalveTo.ServisForm())
+                {
+                    // Shown, so that Visible tells whether the progress is hidden again.
+                    form.Show();
+                    var closer = new Timer { Interval = 300 };
+                    closer.Tick += (s, e) => { foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList()) open.Close(); };
+                    closer.Start();
+                    typeof(GalveTo.ServisForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                    closer.Stop();
+
+                    var label = (Label)typeof(GalveTo.ServisForm).GetField("wysylanieLabel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    var picture = (PictureBox)typeof(GalveTo.ServisForm).GetField("pictureBox1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    Assert.True(form.Visible);
+                    Assert.False(label.Visible || picture.Visible);
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = before;
+            }
+        }
     }
 }

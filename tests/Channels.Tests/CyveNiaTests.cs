@@ -38,6 +38,20 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void Connect_WithNoRatePlans_LeavesTheListEmpty()
+        {
+            using (Harness h = Service())
+            {
+                btnKonf tester = Tester("CyveNia.dll", h.Base + "cyvenia/", "hs", "pw", 1);
+                Settings.Glowne.rateID = "BAR";
+                Click(tester, "btnPolacz_Click");
+                Settings.Glowne.rateID = "0";
+                Assert.True(Get<Label>(tester, "lblPolaczono").Visible);
+                Assert.Empty(Get<ComboBox>(tester, "cbRatePlan").Items);
+            }
+        }
+
+        [Fact]
         public void WsSecurityHeaderCarriesTheLogin_WrongPasswordIsRefused()
         {
             using (Harness h = Service())
@@ -75,6 +89,22 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void SetPrice_UnderCommaCulture_StoresThePriceOnItsDay()
+        {
+            using (Harness h = Service())
+            {
+                IPlugin ipi = Get<IPlugin>(Tester("CyveNia.dll", h.Base + "cyvenia/", "hs", "pw", 1), "ipi");
+                var saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pl-PL");
+                try { Assert.True(ipi.SetPrice("SGL", "BAR", D(12), D(12), 88.5m)); }
+                finally { System.Threading.Thread.CurrentThread.CurrentCulture = saved; }
+                var day = h.State("cyvenia").Days.Single();
+                Assert.Equal(D(12), day.Key.Item3);
+                Assert.Equal(88.5m, day.Value.Price);
+            }
+        }
+
+        [Fact]
         public void GetOrders_ParsesOtaReservationsIntoOrderDataSet()
         {
             using (Harness h = Service())
@@ -93,6 +123,7 @@ namespace Channels.Tests
                 Assert.Equal(new object[] { "CY-3001", "Confirmed", D(10), 100m, "Długa 5", "Quiet room, please." + Environment.NewLine },
                     new[] { "OrderID", "Status", "BookFrom", "Paid", "Address", "Comments" }.Select(c => orders[0][c]));
                 Assert.Equal(new object[] { "CY-3002", "Cancelled", DateTime.Today, 0m }, new[] { "OrderID", "Status", "BookFrom", "Paid" }.Select(c => orders[1][c]));
+                Assert.Equal("0", orders[1]["NoNights"]);
                 DataRow room = orders[0].GetChildRows("tabOrd_tabRooms")[0].GetChildRows("tabRooms_Room").Single();
                 Assert.Equal(new object[] { "BAR", "DBL", 3, 300m, 2 }, new[] { "RatePlanId", "RoomTypeID", "NoNights", "RoomPrice", "NumberOfAdults" }.Select(c => room[c]));
                 DataRow[] prices = room.GetChildRows("Room_Prices")[0].GetChildRows("Prices_Price");

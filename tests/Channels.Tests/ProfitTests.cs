@@ -72,6 +72,19 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void SetPriceAndSetOrders_RefusedLoginIsFalse()
+        {
+            using (Harness h = new Harness())
+            {
+                IPlugin ipi = Get<IPlugin>(Profit(h), "ipi");
+                ipi.Password = "bad";
+                Assert.False(ipi.SetPrice("DBL", "BB", D(1), D(2), 180m));
+                Assert.False(ipi.SetOrders(new[] { "[5001]-[2026-12-12]" }));
+                Assert.Empty(h.State("profit").Days);
+            }
+        }
+
+        [Fact]
         public void GetOrder_ReadsAmountsInMinorUnitsWithAdditions_SetOrdersConfirms()
         {
             using (Harness h = new Harness())

@@ -89,6 +89,20 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void SetRatePlan_SendsTheTuesdayFlag()
+        {
+            using (Harness h = Service())
+            {
+                IPlugin ipi = Get<IPlugin>(Tester("PluginRaltaRel.dll", h.Base + "raltarel/", "rr", "pw", 5), "ipi");
+                DateTime mon = new DateTime(2027, 3, 1);
+                Rateplan plan = new Rateplan();
+                plan.Dates.Add(new RateplanPeriod { sync_room_id = "11", from = mon, to = mon.AddDays(6), price = 200m, Tuesday = true, Thurday = false });
+                Assert.True(ipi.SetRatePlan(plan, "3"));
+                Assert.Equal(new[] { mon.AddDays(1) }, h.State("raltarel").Days.Keys.Select(k => k.Item3));
+            }
+        }
+
+        [Fact]
         public void GetOrders_BuildsOrderDataSet_SetOrdersConfirms()
         {
             using (Harness h = Service())

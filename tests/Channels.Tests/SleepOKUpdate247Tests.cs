@@ -94,6 +94,18 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void PasswordWithMarkup_ConnectsToSleepOKAndUpdate247()
+        {
+            using (Harness h = new Harness())
+            {
+                h.State("sleepok").Accounts["ola"] = "p<w&";
+                h.State("update247").Accounts["ola"] = "p<w&";
+                Assert.True(Get<IPlugin>(Tester("PluginSleepOK.dll", h.Base + "sleepok/", "ola", "p<w&", 7), "ipi").Connect());
+                Assert.True(Get<IPlugin>(Tester("PluginUpdate247.dll", h.Base + "update247/", "ola", "p<w&", 7), "ipi").Connect());
+            }
+        }
+
+        [Fact]
         public void Update247_ConnectsAndListsHotelsAndRoomTypes()
         {
             using (Harness h = new Harness())

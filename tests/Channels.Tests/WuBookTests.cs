@@ -138,6 +138,19 @@ namespace Channels.Tests
         }
 
         [Fact]
+        public void GetPrice_DayWithoutPrice_DoesNotShiftLaterDays()
+        {
+            using (Harness h = new Harness())
+            {
+                h.State("wubook").Set("11", "", Start, Start, null, 4);
+                h.State("wubook").Set("11", "", Start.AddDays(1), Start.AddDays(1), 99.5m, 4);
+                IPlugin ipi = Get<IPlugin>(WuBook(h, "pw"), "ipi");
+                DataTable rates = ipi.GetPriceAndAllotment("11", "5", Start, Start.AddDays(1));
+                Assert.Equal(new[] { Start.AddDays(1) }, rates.Rows.Cast<DataRow>().Select(r => (DateTime)r["RateDate"]));
+            }
+        }
+
+        [Fact]
         public void GetOrders_BuildsTheOrderDataSet_SetOrdersMarksThemRead()
         {
             using (Harness h = new Harness())

@@ -31,6 +31,26 @@ namespace Fiscal.Tests
         }
 
         [Fact]
+        public void DiscountSkipsARateWithNoSalesAndADiscountOnOneRateLowersTheTotal()
+        {
+            using (Device d = new Device("df1"))
+            {
+                Kasiarz k = d.Kasiarz(Model);
+                k.AddTransactionLine("Śniadanie", 1, "szt", 'B', 30.00m, 30.00m, 0, 0);
+                k.AddTransactionLine("Rabat", 1, "", ' ', -12.00m, -12.00m, 0, 0);
+                Assert.True(k.TransactionEnd(18m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.Contains("Śniadanie 1 szt x 30.00 = 30.00 B\nRABAT B -12.00\n", d.Text);
+                Assert.Contains("SUMA PLN 18.00\nGotowka 18.00\n", d.Text);
+                k = d.Kasiarz(Model);
+                Sale(k);
+                k.AddTransactionLine("Rabat", 1, "", 'A', -5.00m, -5.00m, 0, 0);
+                Assert.True(k.TransactionEnd(35m, 0, 0, 0, 0, false, 2, ""), k.ErrorString);
+                Assert.Contains("RABAT A -5.00\n", d.Text);
+                Assert.Contains("SUMA PLN 35.00\nGotowka 35.00\n", d.Text);
+            }
+        }
+
+        [Fact]
         public void InvoiceCarriesBuyerAndLines()
         {
             using (Device d = new Device("df1"))
@@ -178,6 +198,19 @@ namespace Fiscal.Tests
                 Assert.True(k.DaportDobowy(true));
                 Assert.Contains("RAPORT DOBOWY nr 1\n", d.Text);
                 Assert.Contains("SPRZEDAZ A 23.00 3.83\nSPRZEDAZ B 8.00 30.00\nLICZBA PARAGONOW 1\nSUMA 33.83\n", d.Text);
+            }
+        }
+
+        [Fact]
+        public void MonthlyReportSendsTillThenCashier()
+        {
+            using (Device d = new Device("thermal"))
+            {
+                var p = new KWKPluginThermal.CThermal { ShowErrorDialogBox = false };
+                Assert.True(p.PortOpen(d.Port, 9600, 8, System.IO.Ports.Parity.None, System.IO.Ports.StopBits.One, System.IO.Ports.Handshake.None));
+                Assert.True(p.RaportMiesieczny(new DateTime(2026, 12, 5), "Jan", "001"));
+                p.PortClose();
+                Assert.Contains("RAPORT #o 26;12;1;26;12;31;6 001 Jan", d.Text);
             }
         }
 

@@ -58,5 +58,22 @@ namespace Reports.Tests
 
             Assert.Equal(new Dictionary<string, string> { { "1", A + "/" + D }, { "4", D + "/C" } }, chart["M1"]);
         }
+
+        [Fact]
+        public void PlansOfAStayFromTheMonthBeforeMarkOnlyThisMonthsDays()
+        {
+            CAbstractDataBase context = Db.Connect();
+            int hotel = Hotel(context);
+            int room = ReportRows.Room(context, hotel, "M1");
+            int stay = ReportRows.Stay(context, room, new DateTime(2031, 4, 28), new DateTime(2031, 5, 9), 2);
+            ReportRows.Cleaning(context, stay, room, new DateTime(2031, 4, 28), 4, null, "Wednesday");
+            ReportRows.Cleaning(context, stay, room, new DateTime(2031, 4, 28), null, 2, "Refresh towels");
+            ReportRows.Cleaning(context, stay, room, new DateTime(2031, 4, 29), null, null, "once");
+
+            var chart = Chart(context, hotel);
+
+            // Wednesdays from 7 May, every other day from 30 April, the one-off day of April not at all.
+            Assert.Equal(new Dictionary<string, string> { { "2", R }, { "4", R }, { "6", R }, { "7", "C" }, { "8", R }, { "10", D + "/" + R } }, chart["M1"]);
+        }
     }
 }

@@ -116,5 +116,22 @@ namespace Reports.Tests
             Assert.Equal(new[] { "3", "2 \\ 1", "2", "" }, meals(2));
             Assert.Equal("meals of Nowak", Day(context, hotel, arrival)[stay.ToString()][12]);
         }
+
+        [Fact]
+        public void MealTotalsWithoutHalfPortionsGiveTheFullMeals()
+        {
+            CAbstractDataBase context = Connect();
+            int hotel = Db.NewHotelId();
+            var arrival = new DateTime(2031, 7, 1);
+            int room = Insert(context, "Pokoje", "Symbol, hotel_id", "'P2', " + hotel);
+            int stay = Reservation(context, room, "Wrobel", arrival, arrival.AddDays(1), 2, 0);
+            context.ExecuteNonQuery("INSERT INTO PosilkiSuma (RezerwacjaID, CalyS, PolowaS, CalyO, PolowaO, CalyK, PolowaK, CenaS, CenaO, CenaK) VALUES (" + stay + ", 4, NULL, 6, NULL, 4, NULL, 80, 120, 80)");
+
+            Func<int, string[]> meals = d => { string[] c = Day(context, hotel, arrival.AddDays(d))[stay.ToString()]; return new[] { c[5], c[7], c[9] }; };
+
+            Assert.Equal(new[] { "", "2", "2" }, meals(0));
+            Assert.Equal(new[] { "2", "2", "2" }, meals(1));
+            Assert.Equal(new[] { "2", "2", "" }, meals(2));
+        }
     }
 }

@@ -74,6 +74,18 @@ namespace Reports.Tests
         }
 
         [Fact]
+        public void GroupItemsWithoutDiscountOrVatCountAsNone()
+        {
+            db.ExecuteNonQuery("INSERT INTO GrupyAsortyment (GrupaID, AsortymentID, Nazwa, Ilosc, Netto, Rabat, VAT) VALUES (" + group2 + ", 0, 'Tea', 2, 5, NULL, NULL)");
+
+            string detailed = Preview.Text(Report("GoodsAndServicesDetailedReport").Generate(db, new DateTime(2030, 6, 1), new DateTime(2030, 6, 30), Preview.Parameters(hotel), hotel));
+            string summary = Preview.Text(Report("Goods And Services Summary report").Generate(db, new DateTime(2030, 6, 1), new DateTime(2030, 6, 30), Preview.Parameters(hotel), hotel));
+
+            Assert.Contains(group2 + " Tour Tea 2 10 10", Preview.Rows(detailed, "GroupReservations"));
+            Assert.Contains("0  Tea 2 10 10", Preview.Rows(summary, "GroupReservation"));
+        }
+
+        [Fact]
         public void SummarySumsEachItemNameOverReservationsAndOverGroups()
         {
             string text = Preview.Text(Report("Goods And Services Summary report").Generate(db, new DateTime(2030, 6, 1), new DateTime(2030, 6, 30), Preview.Parameters(hotel), hotel));

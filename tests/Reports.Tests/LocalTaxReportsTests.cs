@@ -4,10 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CKWSQL;
+using TorsaLin;
 using Xunit;
 
 namespace Reports.Tests
 {
+    // Windows are opened from one test at a time: Mono's Windows Forms is not safe across threads.
+    [Collection("Windows")]
     public class LocalTaxReportsTests
     {
         /// <summary>The two property rows the reports' headers read, and the countries' names.</summary>
@@ -69,6 +72,32 @@ INSERT INTO RezerwKlient VALUES (@a, @k1), (@a, @k4), (@b, @k2), (@b, @k3), (@c,
         }
 
         [Fact]
+        public void GusCountsAStayOfThreeCountriesOnceWithBlankSettings()
+        {
+            // Hotel 1 in a period of its own: Gus reads its settings of const_bool once per
+            // process, so a hotel added after that has none.
+            CAbstractDataBase context = Connect();
+            int hotel = 1;
+            DateTime day = SummaryData.Day(Db.NewHotelId());
+            var insert = new Command(@"
+INSERT INTO Pokoje (Symbol, hotel_id) VALUES ('G1', @h); SET @r = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Kowalski', 'PL'); SET @k1 = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Muller', 'DE'); SET @k2 = LAST_INSERT_ID();
+INSERT INTO Klienci (Nazwisko, Countrie) VALUES ('Smith', 'GB'); SET @k3 = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, status_id) VALUES (@r, @d, @d, 4, 3); SET @a = LAST_INSERT_ID();
+INSERT INTO RezerwKlient VALUES (@a, @k1), (@a, @k2), (@a, @k3)");
+            insert.AddParameter("h", SqlDbType.Int, hotel);
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+            File.WriteAllText("GUSSettings.xml", "<Settings><REGON /><Portal /><Wojewodztwo /><Powiat /><Gmina /></Settings>");
+
+            string[] lines = SummaryData.Generate("GusReport", context, day, day, hotel);
+
+            // Four booked, one guest of each of three countries: the fourth person is counted once.
+            Assert.Contains("Total guests: 4", lines);
+        }
+
+        [Fact]
         public void LocalTaxListsTaxedStaysOfThePeriod()
         {
             CAbstractDataBase context = Connect();
@@ -107,6 +136,49 @@ INSERT INTO pole_rez_uslugi (rez_id, uslugi_id, ilosc, dni, brutto) VALUES (@p, 
             // the pitch (service 3) carries no tax.
             Assert.Contains(string.Format("{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\tKowalski\tMain St 2, Poznan\t2\t2\t20.00\t4\t5\t1\t2\t2\t2\t4.00\t6\t24.00", day, day.AddDays(1)), lines);
             Assert.Contains("(1 rows)", lines);
+        }
+
+        [Fact]
+        public void LocalTaxFromTheDialogEndsWithThePickedDay()
+        {
+            CAbstractDataBase context = Connect();
+            DateTime day = SummaryData.Day(Db.NewHotelId());
+            var insert = new Command(@"
+INSERT INTO Klienci (Nazwisko) VALUES ('Kowalski'); SET @k = LAST_INSERT_ID();
+INSERT INTO Rezerwacje (KlientID, DataOd, DataDo, Osob, status_id, OplMiejscowa, OplataKlimat) VALUES
+  (@k, @d - INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 2, 3, 1, 16), (@k, @d + INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 1, 3, 1, 5)");
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+            IReport report = new ReportManager(context, Db.ReportsPath, Preview.Parameters(1)).GetReports().Single(r => r.Name == "LocalTaxReport");
+            report.Parameters = Preview.Parameters(1);
+
+            string text = Preview.Run(() => report.Generate(context), dialog => { Preview.Set(dialog, "dtpStart", day); Preview.Set(dialog, "dtpEnd", day); });
+
+            // The stay starting the day after the picked one is left out.
+            Assert.Single(Preview.Rows(text, "LocalTax"));
+        }
+
+        [Fact]
+        public void CampingTaxFromTheDialogEndsWithThePickedDay()
+        {
+            CAbstractDataBase context = Connect();
+            DateTime day = SummaryData.Day(Db.NewHotelId());
+            var insert = new Command(@"
+INSERT INTO Klienci (Nazwisko) VALUES ('Kowalski'); SET @k = LAST_INSERT_ID();
+INSERT INTO pole_rez (data_od, data_do, klient_id) VALUES (@d - INTERVAL 2 DAY, @d + INTERVAL 1 DAY, @k); SET @p = LAST_INSERT_ID();
+INSERT INTO pole_rez (data_od, data_do, klient_id) VALUES (@d + INTERVAL 1 DAY, @d + INTERVAL 2 DAY, @k); SET @q = LAST_INSERT_ID();
+INSERT INTO pole_rez_uslugi (rez_id, uslugi_id, ilosc, dni, brutto) VALUES (@p, 1, 2, 4, 40), (@q, 1, 1, 2, 10)");
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+            IReport report = new ReportManager(context, Db.ReportsPath, Preview.Parameters(1)).GetReports().Single(r => r.Name == "LocalTaxesCamping");
+            report.Parameters = Preview.Parameters(1);
+
+            string text = Preview.Run(() => report.Generate(context), dialog => { Preview.Set(dialog, "dtpStart", day); Preview.Set(dialog, "dtpEnd", day); });
+
+            // The picked day of 2 adults at 5; the stay of the next day not at all.
+            var rows = Preview.Rows(text, "LocalTaxesCamping");
+            Assert.Single(rows);
+            Assert.Contains(" 2 1 10 ", rows[0]);
         }
     }
 }

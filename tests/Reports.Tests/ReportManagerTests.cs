@@ -10,6 +10,9 @@ using Xunit;
 
 namespace Reports.Tests
 {
+    /// <summary>A report type the manager cannot create, exported before the ones it can.</summary>
+    public abstract class AbstractReport : FakeReport { }
+
     /// <summary>A report plug-in whose menu place the derived classes set.</summary>
     public class FakeReport : IReport
     {
@@ -52,6 +55,19 @@ namespace Reports.Tests
             Assert.Equal(new[] { "B", "InA" }, a.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
             var b = (ToolStripMenuItem)a.DropDownItems[0];
             Assert.Equal(new[] { "FirstInB", "SecondInB" }, b.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+        }
+
+        [Fact]
+        public void AnAbstractReportTypeDoesNotHideTheOtherReportsOfItsDll()
+        {
+            string folder = "menu" + Guid.NewGuid().ToString("N") + Path.DirectorySeparatorChar;
+            string full = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+            Directory.CreateDirectory(full);
+            File.Copy(typeof(FakeReport).Assembly.Location, Path.Combine(full, "fake.dll"));
+
+            var names = new ReportManager(null, Db.Relative(folder), new List<KeyValuePair<string, object>>()).GetReports().Select(r => r.Name);
+
+            Assert.Equal(new[] { "Base", "FirstInB", "InA", "SecondInB" }, names.OrderBy(n => n));
         }
     }
 }

@@ -83,5 +83,24 @@ namespace Reports.Tests
                 "[GroupReservations]", "Source\tCount\tPeopleNights\tRoomNights\tPrice", source + "\t1\t4\t2\t50.00", "(1 rows)", "",
                 "[Documents]", "Source\tNetValue\tGrossValue", source + "\t100.00\t108.00", "(1 rows)" }, lines.SkipWhile(l => l != "[Reservations]").Take(14));
         }
+
+        [Fact]
+        public void ReservationSourcesOfTheGivenHotelLeaveOutStaysFromTheEndOn()
+        {
+            CAbstractDataBase context = Db.Connect();
+            DateTime day = Day();
+            string source = "Web" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int hotel = Db.NewHotelId();
+            context.ExecuteNonQuery(string.Format(@"INSERT INTO rez_skad (rsk_nazwa) VALUES ('{0}'); SET @source = LAST_INSERT_ID();
+                INSERT INTO Pokoje (Symbol, hotel_id) VALUES ('S3', {3}); SET @room = LAST_INSERT_ID();
+                INSERT INTO Rezerwacje (PokojID, rez_rsk_id, status_id, DataOd, DataDo, Osob, Wplata) VALUES
+                    (@room, @source, 3, '{1:yyyy-MM-dd}', '{1:yyyy-MM-dd}' + INTERVAL 1 DAY, 1, 10), (@room, @source, 3, '{2:yyyy-MM-dd}', '{2:yyyy-MM-dd}' + INTERVAL 1 DAY, 1, 10)",
+                source, day, day.AddDays(2), hotel));
+
+            string[] lines = Print(context, "ReservationSourceReport", day, day.AddDays(2), hotel);
+
+            // The end is exclusive: only the first stay, with its two nights.
+            Assert.Contains(source + "\t1\t2\t2\t10.00", lines);
+        }
     }
 }

@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Reports.Tests
 {
+    // Windows are opened from one test at a time: Mono's Windows Forms is not safe across threads.
+    [Collection("Windows")]
     public class ReservationsSettledIncorrectlyTests
     {
         [Fact]
@@ -40,6 +42,27 @@ namespace Reports.Tests
             Assert.Equal(2, rows.Count);
             Assert.EndsWith("|" + stay + "300.00|250.00|100.00|50.00|0|0|100.00", rows[0]);
             Assert.Equal("|" + group + stay + "300.00|150.00|0|0|120.00|0|30.00", rows[1]);
+        }
+
+        [Fact]
+        public void AGroupWithoutAGroupDocumentKeepsItsMembersRow()
+        {
+            CAbstractDataBase context = Db.Connect();
+            DateTime day = new DateTime(2100, 1, 1).AddDays(new Random(Guid.NewGuid().GetHashCode()).Next(0, 200000));
+            int group = Db.NewHotelId();
+            context.ExecuteNonQuery("INSERT INTO Pokoje (Symbol, hotel_id) VALUES ('S1', 1)");
+            context.ExecuteNonQuery("INSERT INTO Klienci (Nazwisko) VALUES ('Nowak')");
+            context.ExecuteNonQuery(string.Format(@"SET @room = (SELECT MAX(PokojID) FROM Pokoje), @client = (SELECT MAX(KlientID) FROM Klienci);
+                INSERT INTO Rezerwacje (PokojID, KlientID, DataOd, DataDo, Cena, Wplata) VALUES (@room, @client, '{0:yyyy-MM-dd}', '{1:yyyy-MM-dd}', 200, 100);
+                INSERT INTO GrupyRezerwacje VALUES (LAST_INSERT_ID(), {2});", day, day.AddDays(2), group));
+
+            List<string> rows = null;
+            Dialogs.Run(() => CashReportTests.Report(context, "ReservationsSettledIncorrectly", 1).Generate(context),
+                day, day, window => rows = Dialogs.Rows(window));
+
+            string stay = "|" + day.ToString("yyyy-MM-dd") + "|" + day.AddDays(3).ToString("yyyy-MM-dd") + "|Nowak|";
+            Assert.Single(rows);
+            Assert.EndsWith("|" + group + stay + "200.00|100.00|0|0|0|0|100.00", rows[0]);
         }
     }
 }

@@ -56,6 +56,9 @@ namespace Reports.Tests
                 Field<TextBox>(register, "tbNumerDok").Text = tag;
                 Assert.Equal(2, grid.Rows.Count);
                 Assert.Equal(150m, Field<NumericUpDown>(register, "nudNetto").Value);
+                Field<NumericUpDown>(register, "nudNettoOd").Value = 60;
+                Assert.Equal(1, grid.Rows.Count);
+                Field<NumericUpDown>(register, "nudNettoOd").Value = 0;
                 Assert.Equal("Cash" + tag, ((System.Data.DataRowView)grid.Rows[1].DataBoundItem)["FormaPlatnosci"]);
 
                 Field<ComboBox>(register, "cbRodzajDok").SelectedIndex = 1; // Faktura

@@ -153,5 +153,19 @@ namespace Reports.Tests
 
             Assert.Equal(new[] { anna + " " + cash + " 70", piotr + " " + card + " 15" }, Preview.Rows(text, "Receipts"));
         }
+
+        [Fact]
+        public void ByNameListsTheItemsInTheOrderOfTheirShownNames()
+        {
+            IReport report = Report("TotalSalesByAssortmentName");
+            string text = Preview.Run(() => report.Generate(db), dialog =>
+            {
+                Period(dialog);
+                Preview.Set(dialog, "cbDokument", 1);
+            });
+
+            // The tip has no assortment item, and sorts under its own name.
+            Assert.Equal(new[] { "Coffee", "Dinner", "Tip" }, Preview.Rows(text, "Assortment").Select(r => r.Split(' ')[0]));
+        }
     }
 }

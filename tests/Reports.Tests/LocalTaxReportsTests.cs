@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -149,13 +150,8 @@ INSERT INTO Rezerwacje (KlientID, DataOd, DataDo, Osob, status_id, OplMiejscowa,
   (@k, @d - INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 2, 3, 1, 16), (@k, @d + INTERVAL 1 DAY, @d + INTERVAL 2 DAY, 1, 3, 1, 5)");
             insert.AddParameter("d", SqlDbType.DateTime, day);
             context.ExecuteNonQuery(insert);
-            IReport report = new ReportManager(context, Db.ReportsPath, Preview.Parameters(1)).GetReports().Single(r => r.Name == "LocalTaxReport");
-            report.Parameters = Preview.Parameters(1);
-
-            string text = Preview.Run(() => report.Generate(context), dialog => { Preview.Set(dialog, "dtpStart", day); Preview.Set(dialog, "dtpEnd", day); });
-
             // The stay starting the day after the picked one is left out.
-            Assert.Single(Preview.Rows(text, "LocalTax"));
+            Assert.Single(PickedDay(context, "LocalTaxReport", day, "LocalTax"));
         }
 
         [Fact]
@@ -170,15 +166,20 @@ INSERT INTO pole_rez (data_od, data_do, klient_id) VALUES (@d + INTERVAL 1 DAY, 
 INSERT INTO pole_rez_uslugi (rez_id, uslugi_id, ilosc, dni, brutto) VALUES (@p, 1, 2, 4, 40), (@q, 1, 1, 2, 10)");
             insert.AddParameter("d", SqlDbType.DateTime, day);
             context.ExecuteNonQuery(insert);
-            IReport report = new ReportManager(context, Db.ReportsPath, Preview.Parameters(1)).GetReports().Single(r => r.Name == "LocalTaxesCamping");
-            report.Parameters = Preview.Parameters(1);
-
-            string text = Preview.Run(() => report.Generate(context), dialog => { Preview.Set(dialog, "dtpStart", day); Preview.Set(dialog, "dtpEnd", day); });
-
             // The picked day of 2 adults at 5; the stay of the next day not at all.
-            var rows = Preview.Rows(text, "LocalTaxesCamping");
+            var rows = PickedDay(context, "LocalTaxesCamping", day, "LocalTaxesCamping");
             Assert.Single(rows);
             Assert.Contains(" 2 1 10 ", rows[0]);
+        }
+
+        /// <summary>The rows of one data source of the named report, run from its dialog with
+        /// one day picked as the whole period.</summary>
+        static List<string> PickedDay(CAbstractDataBase context, string name, DateTime day, string source)
+        {
+            IReport report = new ReportManager(context, Db.ReportsPath, Preview.Parameters(1)).GetReports().Single(r => r.Name == name);
+            report.Parameters = Preview.Parameters(1);
+            string text = Preview.Run(() => report.Generate(context), dialog => { Preview.Set(dialog, "dtpStart", day); Preview.Set(dialog, "dtpEnd", day); });
+            return Preview.Rows(text, source);
         }
     }
 }

@@ -34,6 +34,13 @@ namespace Terminal.Tests
 			Environment.CurrentDirectory = oldDirectory;
 		}
 
+		/// <summary>Waits up to 5 s for the terminal's answer to the hello to set its id.</summary>
+		private static void WaitForTerminalId ()
+		{
+			for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
+				Thread.Sleep (100);
+		}
+
 		private static DialogResult Run(SaleForm form)
 		{
 			using (form)
@@ -56,8 +63,7 @@ namespace Terminal.Tests
 			TCPControler terminal = new TCPControler ();
 			terminal.SetDefaultPort ();
 			Assert.True (terminal.CheckConnection ());
-			for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
-				Thread.Sleep (100);
+			WaitForTerminalId ();
 			terminal.Disconnect ();
 			Assert.Equal ("T0000042", USBControler.Terminal_id);
 			Assert.Contains ("<<< \u0002|2840000|0|||T0000042|", File.ReadAllText ("logTerminal.txt"));
@@ -73,8 +79,7 @@ namespace Terminal.Tests
 			terminal.SetDefaultPort ();
 			pad.Start (settings.TCPPort);
 			Assert.True (terminal.CheckConnection ());
-			for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
-				Thread.Sleep (100);
+			WaitForTerminalId ();
 			terminal.Disconnect ();
 			Assert.Equal ("T0000042", USBControler.Terminal_id);
 		}
@@ -89,14 +94,12 @@ namespace Terminal.Tests
 				TCPControler terminal = new TCPControler ();
 				terminal.SetDefaultPort ();
 				terminal.CheckConnection ();
-				for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
-					Thread.Sleep (100);
+				WaitForTerminalId ();
 				USBControler.Terminal_id = "";
 				EcrHello hello = new EcrHello ();
 				hello.parameters.Add (new string ('x', 130));
 				terminal.SendMessage (hello);
-				for (int i = 0; i < 50 && USBControler.Terminal_id == ""; i++)
-					Thread.Sleep (100);
+				WaitForTerminalId ();
 				terminal.Disconnect ();
 				Assert.Contains ("ECR >>> " + hello.GetMessage (false) + Environment.NewLine, padLog.ToString ());
 			} finally {

@@ -118,6 +118,29 @@ namespace Reports.Tests
         }
 
         [Fact]
+        public void MealTotalsOfAGroupSpanItsLongestStayAndKeepARemarkOf64Characters()
+        {
+            CAbstractDataBase context = Connect();
+            int hotel = Db.NewHotelId();
+            var day = new DateTime(2031, 8, 10);
+            int room1 = Insert(context, "Pokoje", "Symbol, hotel_id", "'T1', " + hotel), room2 = Insert(context, "Pokoje", "Symbol, hotel_id", "'T2', " + hotel);
+            int room3 = Insert(context, "Pokoje", "Symbol, hotel_id", "'T3', " + hotel);
+            int g1 = Reservation(context, room1, "Tour", day.AddDays(-1), day, 2, 0);
+            int g2 = Reservation(context, room2, "Tour", day.AddDays(-1), day.AddDays(1), 2, 0);
+            int group = Insert(context, "Grupy", "Uwagi", "'tour'");
+            context.ExecuteNonQuery(string.Format("INSERT INTO GrupyRezerwacje (RezerwacjaID, GrupaID) VALUES ({0}, {2}), ({1}, {2})", g1, g2, group));
+            int single = Reservation(context, room3, "Zielinski", day, day, 1, 0);
+            string remark = new string('x', 64);
+            context.ExecuteNonQuery("UPDATE Rezerwacje SET UwagiPosilki='" + remark + "' WHERE RezerwacjaID=" + single);
+            context.ExecuteNonQuery(string.Format("INSERT INTO PosilkiSuma (RezerwacjaID, CalyO, CenaO) VALUES ({0}, 6, 60), ({1}, 8, 80), ({2}, 2, 20)", g1, g2, single));
+
+            Dictionary<string, string[]> rows = Day(context, hotel, day);
+
+            Assert.Equal(Dates(day.AddDays(-1), day.AddDays(2)), rows["G " + group][2]);
+            Assert.Equal(remark, rows[single.ToString()][12]);
+        }
+
+        [Fact]
         public void MealTotalsWithoutHalfPortionsGiveTheFullMeals()
         {
             CAbstractDataBase context = Connect();

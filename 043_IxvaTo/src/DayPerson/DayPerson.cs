@@ -405,7 +405,7 @@ GROUP BY service_type.symbol, service_type.is_half, service.date_from, Rezerwacj
                 grView["Numer"] = rez["RezerwacjaID"].ToString();
                 // Meal remarks are cut to 64 characters. A 100-character remark shows only its
                 // first 64.
-                if (rez["UwagiPosilki"].ToString().Length < 64)
+                if (rez["UwagiPosilki"].ToString().Length <= 64)
                     grView["Uwagi"] = rez["UwagiPosilki"].ToString();
                 else
                     grView["Uwagi"] = rez["UwagiPosilki"].ToString().Remove(64);
@@ -429,7 +429,7 @@ GROUP BY service_type.symbol, service_type.is_half, service.date_from, Rezerwacj
                 grView["Pokoj"] = "";
                 grView["Nazwisko"] = rez["Nazwisko"].ToString();
                 grView["Termin"] = string.Format("{0} - {1}", DateTime.Parse(tabRezTabSum.Compute("MIN(DataOd)", "GrupaID=" + rez["GrupaID"]).ToString()).ToShortDateString(),
-                    DateTime.Parse(tabRezTabSum.Compute("MIN(DataDo)", "GrupaID=" + rez["GrupaID"]).ToString()).AddDays(1).ToShortDateString());
+                    DateTime.Parse(tabRezTabSum.Compute("MAX(DataDo)", "GrupaID=" + rez["GrupaID"]).ToString()).AddDays(1).ToShortDateString());
                 // The headcount sums adults and children over every reservation of the group
                 // within the queried window.
                 grView["Osob"] = (tabRezTabSum.Compute("SUM(Osob)", "GrupaID=" + rez["GrupaID"].ToInt()).ToInt() + tabRezTabSum.Compute("SUM( Dzieci1)", "GrupaID=" + rez["GrupaID"].ToInt()).ToInt() +
@@ -488,7 +488,7 @@ GROUP BY service_type.symbol, service_type.is_half, service.date_from, Rezerwacj
                     grView["TimeKo"] = services.Where(s => s.type_id == IxvaTo.mod_services.Meals.FindMealBySymbol("Supper", true).id).First().date_from.ToString("HH:mm");
                 }
                 grView["Numer"] = "G " + rez["GrupaID"];
-                if (rez["UwagiPosilki"].ToString().Length < 64)
+                if (rez["UwagiPosilki"].ToString().Length <= 64)
                     grView["Uwagi"] = rez["UwagiPosilki"].ToString();
                 else
                     grView["Uwagi"] = rez["UwagiPosilki"].ToString().Remove(64);
@@ -561,7 +561,7 @@ WHERE        (spa_rez.srez_dataOd < @dataDo) AND (spa_rez.srez_dataDo >= @dataOd
                     // SPA rows carry no headcount or meal figures.
                     grView["Osob"] = "";
                     grView["Numer"] = dr["srez_id"].ToString();
-                    if (dr["srez_uwagi"].ToString().Length < 64)
+                    if (dr["srez_uwagi"].ToString().Length <= 64)
                         grView["Uwagi"] = dr["srez_uwagi"].ToString();
                     else
                         grView["Uwagi"] = dr["srez_uwagi"].ToString().Remove(64);

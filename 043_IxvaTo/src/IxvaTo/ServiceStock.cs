@@ -42,8 +42,7 @@ namespace IxvaTo
 			return tabStocks;
 		}
 		/// <summary>
-		/// Reads from the cached table, so a stock written since the last reload throws here as not
-		/// found.
+		/// Reads from the cached table, which Write reloads.
 		/// </summary>
 		public void Read(int id)
 		{
@@ -61,7 +60,8 @@ namespace IxvaTo
 			max = row["max"] as decimal?;
 		}
 		/// <summary>
-		/// After saving, ServiceType.UpdateDBDate is called, as after Delete and SetCanteenSeats.
+		/// After saving, the cached stock table is reloaded and ServiceType.UpdateDBDate is called, as
+		/// after Delete and SetCanteenSeats.
 		/// </summary>
 		public void Write()
 		{
@@ -90,6 +90,7 @@ WHERE id=@id");
 					throw new Exception("Error writing service type");
 				id = Convert.ToInt32(tmp);
 			}
+			GetStocksTable(true);
 			ServiceType.UpdateDBDate();
 		}
 		public static void Delete(int id)
@@ -130,7 +131,7 @@ WHERE id=@id");
 		public BindingList<ServiceItem> GetItems(bool requery = false)
 		{
 			if(items == null || requery) {
-				Command cmd = new Command("SELECT * FROM service_item WHERE stock_id=@id");
+				Command cmd = new Command("SELECT * FROM service_item WHERE stock_id=@id AND active=1");
 				cmd.AddParameter("@id", SqlDbType.Int, id);
 				DataTable tab = Basic.ExecuteDataTable(cmd);
 				items = new BindingList<ServiceItem>();
@@ -235,19 +236,19 @@ WHERE id=@id");
 					service.active = 1
 				");
 				cmd.AddParameter("@id", SqlDbType.Int, id);
-				cmd.AddParameter("@date_from", SqlDbType.Date, from);
-				cmd.AddParameter("@date_to", SqlDbType.Date, to);
+				cmd.AddParameter("@date_from", SqlDbType.DateTime, from);
+				cmd.AddParameter("@date_to", SqlDbType.DateTime, to);
 				object q = Basic.ExecuteScalar(cmd);
 				tmpQ = (q == null || q is DBNull) ? (0.0M) : Convert.ToDecimal(q);
 			}
 			return max.Value - tmpQ - tmpQm;
 		}
 		/// <summary>
-		/// Without max, the item count is stored into max, which changes quantity and later
-		/// Available calls on this instance.
+		/// Without max, the item count is used in its place for this call only.
 		/// </summary>
 		public decimal Available(DateTime from, DateTime to, int service_id)
 		{
+			decimal? max = this.max;
 			if (max == null)
 			{
 				Command countCmd = new Command("SELECT count([id]) as [max] FROM [service_item] where stock_id = @id");
@@ -267,8 +268,8 @@ WHERE id=@id");
             				");
 			cmd.AddParameter("@id", SqlDbType.Int, id);
 			cmd.AddParameter("@service_id", SqlDbType.Int, service_id);
-			cmd.AddParameter("@date_from", SqlDbType.Date, from);
-			cmd.AddParameter("@date_to", SqlDbType.Date, to);
+			cmd.AddParameter("@date_from", SqlDbType.DateTime, from);
+			cmd.AddParameter("@date_to", SqlDbType.DateTime, to);
 			DataTable tab = Basic.ExecuteDataTable2(cmd);
 			var items = new List<Service>();
 			foreach (DataRow row in tab.Rows)
@@ -312,8 +313,8 @@ WHERE id=@id");
 					service.item_id = @item_id AND service.active = 1
 			");
 			cmd.AddParameter("@item_id", SqlDbType.Int, item.id);
-			cmd.AddParameter("@date_from", SqlDbType.Date, from);
-			cmd.AddParameter("@date_to", SqlDbType.Date, to);
+			cmd.AddParameter("@date_from", SqlDbType.DateTime, from);
+			cmd.AddParameter("@date_to", SqlDbType.DateTime, to);
 			object tmp = Basic.ExecuteScalar(cmd);
 			if(tmp != null && !(tmp is DBNull) && Convert.ToInt32(tmp) > 0) return false;
 			return true;

@@ -285,11 +285,8 @@ WHERE id=@id");
 
 			if (id == 0)
 			{
-				// The new row's id is taken as the highest id whose quantity matches the one just
-				// inserted, so a concurrent insert with the same quantity can hand back another
-				// row's id; the insert itself does not return the key.
-				c = new Command("SELECT MAX(id) FROM service_type WHERE quantity=@quantity");
-				c.AddParameter("@quantity", SqlDbType.Decimal, quantity);
+				// The new row's id is the one the insert just generated on this connection.
+				c = new Command("SELECT @@IDENTITY");
 				object obj = DayPerson.DataBase.Basic.ExecuteScalar(c);
 				if (obj == null || obj is DBNull)
 					throw new Exception("Error writing service type");

@@ -175,10 +175,11 @@ where (Rezerwacje.DataDo>=@DataOd and Rezerwacje.DataOd<=@DataDo AND OplMiejscow
             tab.Columns["Dzieci2"].ColumnName = "Children2";
             tab.Columns["Dzieci3"].ColumnName = "Children3";
             tab.Columns["Osob"].ColumnName = "People";
-            tab.Columns["LiczbaDni"].ColumnName = "Days";
-            tab.Columns["OplataKlimat"].ColumnName = "LocalTax";
-            tab.Columns.Remove("Liczba2");
-            tab.Columns.Remove("Kwota2");
+            // The prorated days and fee are the ones reported.
+            tab.Columns.Remove("LiczbaDni");
+            tab.Columns.Remove("OplataKlimat");
+            tab.Columns["Liczba2"].ColumnName = "Days";
+            tab.Columns["Kwota2"].ColumnName = "LocalTax";
             // On MySQL, Days is rebuilt as an Int32 column so the template sees the same type as
             // with the other provider.
             if (DataBase.Basic is CMySQL)

@@ -112,8 +112,9 @@ INSERT INTO Rezerwacje (KlientID, DataOd, DataDo, Osob, Dzieci2, status_id, OplM
 
             string[] lines = SummaryData.Generate("LocalTaxReport", context, day, day.AddDays(3), 1);
 
-            // Only the stay liable to the tax and confirmed or checked in, with its days counted whole.
-            Assert.Contains(string.Format("Kowalski\t{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\t2\t0\t1\t0\t16.00\t4", day.AddDays(-1), day.AddDays(2)), lines);
+            // Only the stay liable to the tax and confirmed or checked in, with its 3 days of 4 in the
+            // period and their share of the fee.
+            Assert.Contains(string.Format("Kowalski\t{0:yyyy-MM-dd}\t{1:yyyy-MM-dd}\t2\t0\t1\t0\t12\t3", day.AddDays(-1), day.AddDays(2)), lines);
             Assert.Contains("(1 rows)", lines);
             Assert.Contains(lines, l => l.StartsWith("Object: Hotel Malta") && l.EndsWith("NIP 7771234567"));
             Assert.Contains("Child2: Children 4-7", lines);

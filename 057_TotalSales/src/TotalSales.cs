@@ -206,6 +206,7 @@ namespace TotalSales
                 tab_1.Rows.Add(new Object[] { T("Receipts"), iloscParagon, nettoParagon, bruttoParagon });
                 tab_1.Rows.Add(new Object[] { T("Invoices"), iloscFaktura, nettoFaktura, bruttoFaktura });
                 tab_1.Rows.Add(new Object[] { T("Bills"), iloscRachunek, nettoRachunek, bruttoRachunek });
+                tab_1.Rows.Add(new Object[] { T("CorrectionInvoices"), iloscFakturaKor, nettoFakturaKor, bruttoFakturaKor });
             }
 
             else //wybrany dokument

@@ -87,6 +87,8 @@ namespace Reports.Tests
         [Fact]
         public void ByNameSumsAllDocumentsPerKindWithAdvancesInTheirKind()
         {
+            int correction = Preview.Id(db, "INSERT INTO dok_dokument (dok_hotel_id, dok_typ, dok_datawyst) VALUES (" + hotel + ", 62, '2030-06-04 11:00')");
+            db.ExecuteNonQuery("INSERT INTO dok_pozycja (dpoz_dok_id, dpoz_nazwa, dpoz_ilosc, dpoz_wnetto, dpoz_wbrutto, dpoz_asort_id) VALUES (" + correction + ", 'Dinner', -1, -9.26, -10, (SELECT MAX(AsortymentID) FROM Asortyment WHERE Nazwa = 'Dinner'))");
             IReport report = Report("TotalSalesByAssortmentName");
             string text = Preview.Run(() => report.Generate(db), dialog =>
             {
@@ -94,7 +96,7 @@ namespace Reports.Tests
                 Preview.Set(dialog, "cbDokument", 0);
             });
 
-            Assert.Equal(new[] { "Receipts 4 70.69 80 ", "Invoices 3 120.37 130 ", "Bills 4 7.41 8 " }, Preview.Rows(text, "Assortment"));
+            Assert.Equal(new[] { "Receipts 4 70.69 80 ", "Invoices 3 120.37 130 ", "Bills 4 7.41 8 ", "Correction invoices -1 -9.26 -10 " }, Preview.Rows(text, "Assortment"));
         }
 
         [Fact]

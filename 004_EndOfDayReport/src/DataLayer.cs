@@ -65,7 +65,7 @@ namespace EndOfDayReport
             if (File.Exists(Application.StartupPath + "\\reports\\logo.jpg"))
                 images.Rows.Add(File.ReadAllBytes(Application.StartupPath + "\\reports\\logo.jpg"));
 
-            // As in the preview, a failure here leaves the rest unregistered.
+            // As in the preview, a failure here is passed on.
             try
             {
                 report.SetParameterValue("OccupiedBeds", OccupiedBeds);
@@ -75,15 +75,15 @@ namespace EndOfDayReport
                 report.SetParameterValue("AverageBedPrice", AverageBedPrice);
                 report.SetParameterValue("AverageMealsPrice", AverageMealsPrice);
                 report.SetParameterValue("AverageRoomPrice", AverageRoomPrice);
-                report.SetParameterValue("OccupiedBedsPercent", OccupiedBeds / (OccupiedBeds + FreeBeds));
-                report.SetParameterValue("OccupiedRoomsPercent", OccupiedRooms / (OccupiedRooms + FreeRooms));
+                report.SetParameterValue("OccupiedBedsPercent", OccupiedBeds + FreeBeds == 0 ? 0 : OccupiedBeds / (OccupiedBeds + FreeBeds));
+                report.SetParameterValue("OccupiedRoomsPercent", OccupiedRooms + FreeRooms == 0 ? 0 : OccupiedRooms / (OccupiedRooms + FreeRooms));
                 foreach (DataTable table in new[] { Reservations, Meals, Rooms, Products, History, PaymentMethods, images, Charts })
                 {
                     report.RegisterData(table, table.TableName);
                     report.GetDataSource(table.TableName).Enabled = true;
                 }
             }
-            catch { }
+            catch { throw; }
             return report;
         }
     }

@@ -108,6 +108,51 @@ INSERT INTO log_rez (data, rez_id, opis, user_id) VALUES (@d - INTERVAL 1 DAY, @
         }
 
         [Fact]
+        public void ARangeFromInsideAStayTakesItsPaymentsAndHistoryAndTheMealsOfAOneNightStay()
+        {
+            CAbstractDataBase context = Db.Connect();
+            int stay1, stay2, hotel = Db.NewHotelId();
+            DateTime day = SummaryData.Day(hotel);
+            SummaryData.Insert(context, hotel, day, out stay1, out stay2);
+            // A one-night stay with two dinners in its meal summary, and a guest of another hotel's
+            // room who had this hotel's dinner.
+            var insert = new Command(@"
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, Cena, cena_noc) SELECT PokojID, @d + INTERVAL 3 DAY, @d + INTERVAL 3 DAY, 2, 100, 100 FROM Pokoje WHERE hotel_id = @h AND Symbol = 'R2';
+INSERT INTO PosilkiSuma (RezerwacjaID, CalyO, CenaO) VALUES (LAST_INSERT_ID(), 2, 40);
+INSERT INTO Pokoje (Symbol, hotel_id) VALUES ('X1', @h + 1);
+INSERT INTO Rezerwacje (PokojID, DataOd, DataDo, Osob, Cena, cena_noc) VALUES (LAST_INSERT_ID(), @d, @d, 1, 50, 50);
+INSERT INTO service (quantity, date_from, reservation_id, type_id, amount_total) SELECT 1, @d + INTERVAL 13 HOUR, LAST_INSERT_ID(), id, 30 FROM service_type WHERE hotel_id = @h AND symbol = 'Dinner';");
+            insert.AddParameter("h", SqlDbType.Int, hotel);
+            insert.AddParameter("d", SqlDbType.DateTime, day);
+            context.ExecuteNonQuery(insert);
+
+            string[] lines = SummaryData.Generate("Summary of selected term", context, day.AddDays(-1), day.AddDays(3), hotel);
+
+            Assert.Contains(stay1 + "\tGotówka\t130.00", lines);
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\t") && l.EndsWith("\tTrue"));
+            Assert.Contains(lines, l => l.StartsWith(stay1 + "\tR1\tKowalski\t6\tDinner\t180.00\t"));
+            Assert.Contains(lines, l => l.Contains("\tR2\t\t2\tDinner\t40.00\t" + day.AddDays(3).ToString("yyyy-MM-dd") + " 13:00"));
+        }
+
+        [Fact]
+        public void FreeOfChargeStaysInRoomsWithoutBedsGiveNoShareOfBedsAndTheRestOfTheReport()
+        {
+            CAbstractDataBase context = Db.Connect();
+            int stay1, stay2, hotel = Db.NewHotelId();
+            DateTime day = SummaryData.Day(hotel);
+            SummaryData.Insert(context, hotel, day, out stay1, out stay2);
+            context.ExecuteNonQuery("UPDATE Pokoje JOIN Rezerwacje ON Rezerwacje.PokojID = Pokoje.PokojID SET Lozka = 0, LozkaDB = 0, Cena = 0 WHERE hotel_id = " + hotel);
+
+            foreach (string name in new[] { "Summary of selected term", "End of day report" })
+            {
+                string[] lines = SummaryData.Generate(name, context, day.AddDays(-1), day.AddDays(3), hotel);
+
+                Assert.Contains("OccupiedBedsPercent: 0", lines);
+                Assert.Contains(lines, l => l.StartsWith(stay1 + "\t") && l.Contains("\tKowalski\t"));
+            }
+        }
+
+        [Fact]
         public void PreviewShowsTheTermOfTheDialog()
         {
             CAbstractDataBase context = Db.Connect();

@@ -245,7 +245,7 @@ namespace SummaryOfSelectedTerm
 
         cmd = new Command(String.Format("SELECT * FROM  dok_dokument INNER JOIN Rezerwacje ON dok_dokument.dok_rez_id=Rezerwacje.RezerwacjaID\r\n" +
           "WHERE dok_dokument.dok_rez_id IS NOT NULL AND dok_dokument.dok_typ<60 AND dok_dokument.dok_dodok_id IS NULL AND\r\n" +
-        "Rezerwacje.DataOd<=@DataOd AND Rezerwacje.DataDo>=@DataDo AND dok_hotel_id=@hotel_id"));
+        "Rezerwacje.DataOd<=@DataDo AND Rezerwacje.DataDo>=@DataOd AND dok_hotel_id=@hotel_id"));
         cmd.AddParameter("DataOd", SqlDbType.SmallDateTime, dateF);
         cmd.AddParameter("DataDo", SqlDbType.SmallDateTime, dateT);
         cmd.AddParameter("hotel_id", SqlDbType.Int, hotel_id);
@@ -260,9 +260,10 @@ namespace SummaryOfSelectedTerm
       }
       catch
       {
+        throw;
       }
-      // This runs even when a query above threw, because the catch swallows all errors. It
-      // rebuilds the output tables from whatever was loaded.
+      // A query above that threw is passed on, so the output tables are not built from half
+      // loaded data.
       PrepareReservationsData();
     }
     private static bool PrepareReservationsData()
@@ -503,10 +504,9 @@ namespace SummaryOfSelectedTerm
                       row["RezerwacjaID"].ToString()));
         DataRow reservation;
         DataRow[] reservations = tabReservations.Select("RezerwacjaID=" + row["RezerwacjaID"].ToString());
-        // A reservation missing from tabReservations ends the whole method, so later rows in this
-        // loop and the next loop are not processed.
+        // A reservation missing from tabReservations is skipped.
         if (reservations.Length == 0)
-          return;
+          continue;
         reservation = reservations[0];
         if (rows.Length == 1)
         {
@@ -625,7 +625,7 @@ namespace SummaryOfSelectedTerm
             // Unit price is the total price over the count. Each day gets count / (times - 1)
             // units, at least 1, and the last day takes whatever is left. For example, CalyS = 5
             // and times = 3 gives 2 on day 1 and the remaining 3 on day 2, each priced at Cena
-            // times units. With times = 1 the division by (times - 1) throws.
+            // times units.
             decimal Cena = (decimal)tab2["CenaS"] / int.Parse(tab2["CalyS"].ToString());
             int Ilosc = int.Parse(tab2["CalyS"].ToString()) / (times - 1);
             if (Ilosc == 0) Ilosc = 1;
@@ -672,7 +672,8 @@ namespace SummaryOfSelectedTerm
             decimal Cena = (decimal)tab2["CenaO"] / int.Parse(tab2["CalyO"].ToString());
             // Dinners also divide by (times - 1) although they start on day 0. For example, CalyO
             // = 6 and times = 3 gives 3 on day 0 and 3 on day 1, and nothing is left for day 2.
-            int Ilosc = int.Parse(tab2["CalyO"].ToString()) / (times - 1);
+            // A one-day stay (times = 1) divides by 1 and takes them all on day 0.
+            int Ilosc = int.Parse(tab2["CalyO"].ToString()) / Math.Max(times - 1, 1);
             if (Ilosc == 0) Ilosc = 1;
             decimal suma = Cena * Ilosc;
             if (i + 1 >= times)
@@ -692,7 +693,7 @@ namespace SummaryOfSelectedTerm
             DataRow row = rows[0];
             DateTime mealDate = date.AddDays(i);
             decimal Cena = (decimal)tab2["CenaO2"] / int.Parse(tab2["PolowaO"].ToString());
-            int Ilosc = int.Parse(tab2["PolowaO"].ToString()) / (times - 1);
+            int Ilosc = int.Parse(tab2["PolowaO"].ToString()) / Math.Max(times - 1, 1);
             if (Ilosc == 0) Ilosc = 1;
             decimal suma = Cena * Ilosc;
             if (i + 1 >= times)
@@ -714,7 +715,7 @@ namespace SummaryOfSelectedTerm
             decimal Cena = (decimal)tab2["CenaK"] / int.Parse(tab2["CalyK"].ToString());
             // Ilosc is decimal here, unlike the other meal blocks; the per-day value still comes
             // from integer division.
-            decimal Ilosc = (int.Parse(tab2["CalyK"].ToString()) / (times - 1));
+            decimal Ilosc = (int.Parse(tab2["CalyK"].ToString()) / Math.Max(times - 1, 1));
             if (Ilosc == 0) Ilosc = 1;
             decimal suma = Cena * Ilosc;
             if (i + 1 >= times)
@@ -734,7 +735,7 @@ namespace SummaryOfSelectedTerm
             DataRow row = rows[0];
             DateTime mealDate = date.AddDays(i);
             decimal Cena = (decimal)tab2["CenaK2"] / int.Parse(tab2["PolowaK"].ToString());
-            int Ilosc = int.Parse(tab2["PolowaK"].ToString()) / (times - 1);
+            int Ilosc = int.Parse(tab2["PolowaK"].ToString()) / Math.Max(times - 1, 1);
             if (Ilosc == 0) Ilosc = 1;
             decimal suma = Cena * Ilosc;
             if (i + 1 >= times)
@@ -767,7 +768,7 @@ namespace SummaryOfSelectedTerm
 "FROM            log_rez Right JOIN Rezerwacje ON log_rez.rez_id=Rezerwacje.RezerwacjaID\r\n" +
 "INNER JOIN\r\n" +
 "                         Users ON log_rez.user_id = Users.UserID\r\n" +
-"WHERE        Rezerwacje.DataOd<=@DataOd AND Rezerwacje.DataDo>=@DataDo\r\n" +
+"WHERE        Rezerwacje.DataOd<=@DataDo AND Rezerwacje.DataDo>=@DataOd\r\n" +
 "ORDER BY log_rez.data DESC\r\n"));
       cmd.AddParameter("DataOd", SqlDbType.SmallDateTime, dateF);
       cmd.AddParameter("DataDo", SqlDbType.SmallDateTime, dateT);

@@ -121,8 +121,7 @@ namespace SummaryOfSelectedTerm
             ds.Tables.Add(DataLayer.History);
             ds.Tables.Add(DataLayer.PaymentMethods);
             ds.Tables.Add(TabImages);
-            // Any exception here skips every later parameter and data source, and the partly set
-            // report is still returned.
+            // An exception here is passed on, so no partly set report is returned.
             try
             {
                 Rep.SetParameterValue("OccupiedBeds", DataLayer.OccupiedBeds);
@@ -133,9 +132,9 @@ namespace SummaryOfSelectedTerm
                 Rep.SetParameterValue("AverageMealsPrice", DataLayer.AverageMealsPrice);
                 Rep.SetParameterValue("AverageRoomPrice", DataLayer.AverageRoomPrice);
                 // This is the share of all beds that are occupied, e.g. 30 occupied and 10 free
-                // give 30 over 40.
-                var BedsOccPercent = DataLayer.OccupiedBeds / (DataLayer.OccupiedBeds + DataLayer.FreeBeds);
-                var RoomsOccPercent = DataLayer.OccupiedRooms / (DataLayer.OccupiedRooms + DataLayer.FreeRooms);
+                // give 30 over 40; with no beds (or rooms) set up at all it is 0.
+                var BedsOccPercent = DataLayer.OccupiedBeds + DataLayer.FreeBeds == 0 ? 0 : DataLayer.OccupiedBeds / (DataLayer.OccupiedBeds + DataLayer.FreeBeds);
+                var RoomsOccPercent = DataLayer.OccupiedRooms + DataLayer.FreeRooms == 0 ? 0 : DataLayer.OccupiedRooms / (DataLayer.OccupiedRooms + DataLayer.FreeRooms);
                 Rep.SetParameterValue("OccupiedBedsPercent", BedsOccPercent);
                 Rep.SetParameterValue("OccupiedRoomsPercent", RoomsOccPercent);
                 Rep.RegisterData(ds, "DataSet");
@@ -149,7 +148,7 @@ namespace SummaryOfSelectedTerm
                 Rep.GetDataSource("Charts").Enabled = true;
                 Rep.GetDataSource("Payments").Enabled = true;
             }
-            catch { }
+            catch { throw; }
 
             return Rep;
         }

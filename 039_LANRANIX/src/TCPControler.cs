@@ -64,6 +64,7 @@ namespace LANRANIX{
 				
 			}catch{
 				//It s not connected
+				return false;
 			}
 			return true;
 		}
@@ -169,9 +170,9 @@ namespace LANRANIX{
 			string str=string.Empty;
 			Byte[] data = new Byte[1024];
 			Int32 bytes = 0;
-			// Reads only what has already arrived, so one reply can be split across several
-			// returns.
-			while(network.DataAvailable)
+			// Reads what has arrived, and once a reply has begun, on until the LRC byte after its
+			// ETX is in, so a reply split across segments comes back whole.
+			while(network.DataAvailable || (str != string.Empty && (str.IndexOf('\u0003') < 0 || str.IndexOf('\u0003') == str.Length - 1)))
 			{
 				bytes = network.Read(data, 0, data.Length);
 				str += String.Format("{0}", System.Text.Encoding.UTF8.GetString(data, 0, bytes));

@@ -59,6 +59,7 @@ namespace LANRANIX
 				SendMessage(message);
 
 			}catch(Exception){
+				return false;
 			}
 			return true;
 		}

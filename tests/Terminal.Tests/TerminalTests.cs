@@ -85,6 +85,33 @@ namespace Terminal.Tests
 		}
 
 		[Fact]
+		public void ReplySplitAcrossTwoSegmentsIsReadWhole()
+		{
+			// A terminal that sends its answer to the hello in two parts, 300 ms apart.
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener (System.Net.IPAddress.Loopback, 0);
+			listener.Start ();
+			new Settings{ Medium = "TCP", IPAddress = "127.0.0.1", TCPPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, Logs = true }.Save ();
+			new Thread (() => {
+				using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient ()) {
+					System.Net.Sockets.NetworkStream stream = client.GetStream ();
+					stream.Read (new byte[256], 0, 256);
+					byte[] reply = System.Text.Encoding.ASCII.GetBytes ("\u0002|2840000|0|||T0000077|\u0003?");
+					stream.Write (reply, 0, 20);
+					Thread.Sleep (300);
+					stream.Write (reply, 20, reply.Length - 20);
+					Thread.Sleep (1000);
+				}
+			}){ IsBackground = true }.Start ();
+			TCPControler terminal = new TCPControler ();
+			terminal.SetDefaultPort ();
+			terminal.CheckConnection ();
+			WaitForTerminalId ();
+			terminal.Disconnect ();
+			listener.Stop ();
+			Assert.Equal ("T0000077", USBControler.Terminal_id);
+		}
+
+		[Fact]
 		public void MessageOf128BytesOrMoreReachesTheTerminalWhole()
 		{
 			TextWriter console = Console.Out;

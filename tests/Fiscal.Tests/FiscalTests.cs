@@ -121,6 +121,21 @@ namespace Fiscal.Tests
                 Assert.Equal("PARAGON ANULOWANY\n\n", d.Text);
             }
         }
+
+        [Fact]
+        public void MonthlyReportsSendTillThenCashier()
+        {
+            using (Device d = new Device("df1"))
+            {
+                var p = new KWKPluginInovaDF1.PlugIn { ShowErrorDialogBox = false };
+                Assert.True(p.PortOpen(d.Port, 9600, 8, System.IO.Ports.Parity.None, System.IO.Ports.StopBits.One, System.IO.Ports.Handshake.None));
+                Assert.True(p.RaportMiesieczny(new DateTime(2026, 12, 5), "Jan", "001"));
+                Assert.True(p.RaportMiesieczny2(new DateTime(2026, 11, 5), "Jan", "001"));
+                p.PortClose();
+                Assert.Contains("RAPORT #o 26;12;1;26;12;31;6 001 Jan", d.Text);
+                Assert.Contains("RAPORT #o 26;11;1;26;11;30;7 001 Jan", d.Text);
+            }
+        }
     }
 }
 
